@@ -1,0 +1,842 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+
+namespace StrongMotion
+{
+    /// <summary>
+    /// Thin managed layer over the native routines in analyzer.dll, plus peak, spectrum and
+    /// distance helpers. Results go into Record.DataList under fixed string keys, with one double[]
+    /// per channel or per channel pair, and the peaks go into PeakList and PeakValue.
+    /// </summary>
+    public static class Analyzer
+    {
+        /// <summary>
+        /// Mean radius used by EpicDist, so distances come out in km.
+        /// </summary>
+        public const double EARTH_RADIUS = 6371.2;	//[km]
+        /// <summary>
+        /// Standard gravity in cm/s^2, the same unit as the acceleration data.
+        /// </summary>
+        public const double GRAVITY = 980.665;	//[cm/s^2]
+
+        /// <summary>
+        /// The entry points are module-qualified native symbols, so these names must match the
+        /// library exactly. Every scalar is passed by ref because the native side takes all
+        /// arguments by address. The callers here treat a return of 0 as failure.
+        /// </summary>
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integfft", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int integfft(ref int nn, ref double dt, ref int nbut, ref double fcut, double[] acc, double[] vel, double[] dis);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integsdf", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int integsdf(ref int nn, ref double dt, ref double fv, ref double hv, ref double fd, ref double hd, double[] acc, double[] vel, double[] dis);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integlat", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int integlat(ref int nn, ref double dt, ref double f0, double[] acc, double[] vel, double[] dis);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integtra", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int integtra(ref int nn, ref double dt, ref int ibase, double[] acc, double[] vel, double[] dis);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_husid", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int husid(ref int nn, ref double dt, double[] acc, double[] hsd);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_differentiate", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int differentiate(ref int nn, ref double dt, double[] vel, double[] acc);
+
+        /// <summary>
+        /// Array arguments are passed as "ref x[0]", which hands over the address of the first
+        /// element. Each array must already hold at least nn or nf elements.
+        /// </summary>
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_fourier", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int fourier(ref int nn, ref int nf, ref double dt, ref double parz, ref double a,
+            ref double fr, ref double fi, ref double amp, ref double phs, ref double pwr, ref double cor);
+
+        /// <summary>
+        /// Takes two complex spectra of nf points and writes the ratio amplitude, the ratio phase,
+        /// the cross spectrum, the coherence and the cross-correlation, each of nf points.
+        /// </summary>
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_relation", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int relation(ref int nf, ref double df, ref double parz,
+            ref double xr, ref double xi, ref double yr, ref double yi,
+            ref double rat, ref double phs, ref double crs, ref double coh, ref double cor);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_respec", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int respec(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] acc,
+            double[] sd, double[] sv, double[] sa);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_respec2d", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int respec2d(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] x, double[] y,
+            double[] sd, double[] sv, double[] sa);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_enspec", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int enspec(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] acc, double[] ve);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_sijma", CallingConvention = CallingConvention.Cdecl)]
+        public static extern double sijma(ref int nn, ref double dt, ref double x, ref double y, ref double z);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_bandpassfilter", CallingConvention = CallingConvention.Cdecl)]
+        public static extern int bandpassfilter(ref int nn, ref double dt, ref int nbut, ref double flc, ref double fhc, double[] x);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_turnwave", CallingConvention = CallingConvention.Cdecl)]
+        public static extern void turnwave(ref int nn, ref double angle, double[] x, double[] y);
+
+        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_resample", CallingConvention = CallingConvention.Cdecl)]
+        public static extern void resample(ref int nn_org, ref int nfrq_org, ref int nfrq_new, double[] x_org, double[] x_new);
+
+        /// <summary>
+        /// An empty array gives 0/0, which is NaN.
+        /// </summary>
+        public static double Average(double[] arr)
+        {
+            double sum = 0.0;
+            int i, n = arr.Length;
+
+            for (i = 0; i < n; ++i)
+            {
+                sum += arr[i];
+            }
+            return sum / n;
+        }
+
+        /// <summary>
+        /// Fills FspAmp, FspPhase, FspReal, FspImag, Power and AutoCor for channels startCh and
+        /// above. With startCh 0 the lists are recreated. Otherwise new channels are appended to
+        /// the lists, so the earlier channels must already be present and must have used the same
+        /// settings.
+        /// </summary>
+        public static void CalcFourSpectrum(Record rec, FourierSpectrum fsp, int startCh = 0)
+        {
+            List<string> keys = new List<string> { "FspAmp", "FspPhase", "FspReal", "FspImag", "Power", "AutoCor" };
+            // The +0.001 stops a product such as 19.9999999 being truncated to 19.
+            int ts = (int)(fsp.Settings.TimeStart * rec.SampleFreq + 0.001);
+            int len = (int)(fsp.Settings.TimeLength * rec.SampleFreq + 0.001);
+            int end = len + ts;
+            // The window is clipped to the record. Samples past the clip are filled with zeros.
+            if (end > rec.StepCount) end = rec.StepCount;
+            // The FFT length is the smallest power of two that is at least len, and never below 8.
+            // Example: len 3000 gives num 4096 and nf 2048. With dt 0.01 that is ef 40.96 s and fn
+            // about 0.0244 Hz.
+            int num = 8;
+            while (num < len)
+            {
+                num *= 2;
+            }
+            int nf = num / 2;
+            double dt = rec.TimeInterval;
+            double ef = num * rec.TimeInterval;
+            double fn = 1.0 / ef;
+            double parz = fsp.Settings.ParzenWidth;
+            fsp.FrequencyInterval = fn;
+            fsp.FrequencyCount = nf;
+
+            if (startCh == 0)
+            {
+                foreach (string key in keys)
+                {
+                    rec.DataList[key] = new List<double[]>();
+                }
+
+                fsp.Frequencies = new double[nf];
+                for (int k = 0; k < nf; ++k)
+                {
+                    // The frequency axis starts at 0 Hz and is built only once, when the lists are
+                    // first created.
+                    fsp.Frequencies[k] = k * fn;
+                }
+            }
+
+            for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+            {
+                foreach (string key in keys)
+                {
+                    rec.DataList[key].Add(new double[nf]);
+                }
+            }
+
+            double[] a = new double[num];
+
+            for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+            {
+                int j = 0;
+                for (int i = ts; i < end; ++i)
+                {
+                    a[j++] = rec.DataList["Acc"][ch][i];
+                }
+                // Zero padding up to num. The buffer is reused across channels, so without this
+                // step stale samples from the previous channel would remain in the tail.
+                while (j < num)
+                {
+                    a[j++] = 0.0;
+                }
+                if (fourier(ref num, ref nf, ref dt, ref parz, ref a[0],
+                    ref rec.DataList["FspReal"][ch][0], ref rec.DataList["FspImag"][ch][0],
+                    ref rec.DataList["FspAmp"][ch][0], ref rec.DataList["FspPhase"][ch][0],
+                    ref rec.DataList["Power"][ch][0], ref rec.DataList["AutoCor"][ch][0]) == 0)
+                {
+                    throw new Exception("CalcFourSpectrum: Error in fourier@analyzer.dll.");
+                }
+            }
+
+            // Phase and autocorrelation are left out of the peak tables. The other keys get signed
+            // peaks by absolute value.
+            keys.Remove("FspPhase");
+            keys.Remove("AutoCor");
+
+            foreach (string key in keys)
+            {
+                rec.PeakList[key] = Analyzer.PeakInList(rec.DataList[key]);
+            }
+
+            foreach (string key in keys)
+            {
+                rec.PeakValue[key] = Analyzer.PeakInList(rec.PeakList[key]);
+            }
+        }
+
+        /// <summary>
+        /// Builds Sa, Sv, Sd, pSv, Ve and VepSv for each channel. In multi-damping mode only
+        /// MultiDampingChannel is used, and list index j means the damping ratio, not the channel.
+        /// </summary>
+        public static void CalcRespSpectrum(Record rec, ResponseSpectrum rsp, int startCh = 0)
+        {
+            int num = rec.StepCount;
+            int len = rsp.Settings.PeriodCount;
+            double dt = rec.TimeInterval;
+            List<string> keys = new List<string> { "Sa", "Sv", "Sd", "pSv", "Ve", "VepSv" };
+
+            if (startCh == 0)
+            {
+                foreach (string key in keys)
+                {
+                    rec.DataList[key] = new List<double[]>();
+                }
+            }
+
+            if (rsp.Settings.IsMultiDamping)
+            {
+                double h;
+                for (int j = 0; j < rsp.Settings.MultiDampingRatios.Length; ++j)
+                {
+                    foreach (string key in keys)
+                    {
+                        rec.DataList[key].Add(new double[len]);
+                    }
+                }
+
+                {
+                    int ch = rsp.Settings.MultiDampingChannel;
+                    for (int j = 0; j < rsp.Settings.MultiDampingRatios.Length; ++j)
+                    {
+                        h = rsp.Settings.MultiDampingRatios[j];
+
+                        if (respec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
+                            rec.DataList["Sd"][j], rec.DataList["Sv"][j], rec.DataList["Sa"][j]) == 0)
+                        {
+                            throw new Exception("CalcRespSpectrum: Error in respec@analyzer.dll.");
+                        }
+
+                        for (int k = 0; k < len; ++k)
+                        {
+                            // pSv = Sa / omega, with omega = 2*pi/T. Example: at T = 1 s omega is
+                            // 6.283, so Sa 628.3 gives pSv 100.
+                            double f = 2 * Math.PI / rsp.Periods[k];
+                            rec.DataList["pSv"][j][k] = rec.DataList["Sa"][j][k] / f;
+                        }
+
+                        if (enspec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
+                            rec.DataList["Ve"][j]) == 0)
+                        {
+                            throw new Exception("CalcRespSpectrum: Error in enspec@analyzer.dll.");
+                        }
+
+                        for (int k = 0; k < len; ++k)
+                        {
+                            // The ratio of energy-equivalent velocity to pseudo velocity.
+                            rec.DataList["VepSv"][j][k] = rec.DataList["Ve"][j][k] / rec.DataList["pSv"][j][k];
+                        }
+                    }
+                }
+            }
+            else
+            {
+                for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+                {
+                    foreach (string key in keys)
+                    {
+                        rec.DataList[key].Add(new double[len]);
+                    }
+                }
+
+                double fv, hv;
+                {
+                    fv = rsp.Settings.RespDampingRatio;
+                    for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+                    {
+                        // Response uses RespDampingRatio, while the energy spectrum below uses
+                        // VeDampingRatio, so the two damping ratios may differ.
+                        if (respec(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][ch],
+                            rec.DataList["Sd"][ch], rec.DataList["Sv"][ch], rec.DataList["Sa"][ch]) == 0)
+                        {
+                            throw new Exception("CalcRespSpectrum: Error in respec@analyzer.dll.");
+                        }
+                    }
+
+                    for (int j = 0; j < len; ++j)
+                    {
+                        double f = 2 * Math.PI / rsp.Periods[j];
+                        for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+                        {
+                            rec.DataList["pSv"][ch][j] = rec.DataList["Sa"][ch][j] / f;
+                        }
+                    }
+
+                    hv = rsp.Settings.VeDampingRatio;
+                    for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+                    {
+                        if (enspec(ref num, ref len, ref dt, ref hv, rsp.Periods, rec.DataList["Acc"][ch],
+                        rec.DataList["Ve"][ch]) == 0)
+                        {
+                            throw new Exception("CalcRespSpectrum: Error in enspec@analyzer.dll.");
+                        }
+                    }
+
+                    for (int ch = startCh; ch < rec.ChannelCount; ++ch)
+                    {
+                        for (int j = 0; j < len; ++j)
+                        {
+                            rec.DataList["VepSv"][ch][j] = rec.DataList["Ve"][ch][j] / rec.DataList["pSv"][ch][j];
+                        }
+                    }
+                }
+            }
+
+            // Response quantities are non-negative, so the peaks are maxima rather than extremes
+            // by absolute value.
+            foreach (string key in keys)
+            {
+                rec.PeakList[key] = Analyzer.MaxInList(rec.DataList[key]);
+                rec.PeakValue[key] = Analyzer.MaxInList(rec.PeakList[key]);
+            }
+        }
+
+        /// <summary>
+        /// Two-direction response for each channel pair {X, Y}. The lists are always recreated. In
+        /// multi-damping mode only the first pair is used, and list index j means the damping
+        /// ratio.
+        /// </summary>
+        public static void CalcRespSpectrum2D(Record rec, ResponseSpectrum rsp,
+            List<int[]> chanPairs)
+        {
+            if (chanPairs == null || chanPairs.Count < 1) return;
+
+            int num = rec.StepCount;
+            int len = rsp.Settings.PeriodCount;
+            double dt = rec.TimeInterval;
+            List<string> keys = new List<string> { "Sa2D", "Sv2D", "Sd2D", "pSv2D" };
+
+            foreach (string key in keys)
+            {
+                rec.DataList[key] = new List<double[]>();
+            }
+
+            if (rsp.Settings.IsMultiDamping)
+            {
+                double h;
+                for (int j = 0; j < rsp.Settings.MultiDampingRatios.Length; ++j)
+                {
+                    foreach (string key in keys)
+                    {
+                        rec.DataList[key].Add(new double[len]);
+                    }
+                }
+
+                {
+                    int chX = chanPairs[0][0];
+                    int chY = chanPairs[0][1];
+                    for (int j = 0; j < rsp.Settings.MultiDampingRatios.Length; ++j)
+                    {
+                        h = rsp.Settings.MultiDampingRatios[j];
+
+                        if (respec2d(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
+                            rec.DataList["Acc"][chY], rec.DataList["Sd2D"][j], rec.DataList["Sv2D"][j],
+                            rec.DataList["Sa2D"][j]) == 0)
+                        {
+                            throw new Exception("CalcRespSpectrum2D: Error in respec2d@analyzer.dll.");
+                        }
+
+                        for (int k = 0; k < len; ++k)
+                        {
+                            double f = 2 * Math.PI / rsp.Periods[k];
+                            rec.DataList["pSv2D"][j][k] = rec.DataList["Sa2D"][j][k] / f;
+                        }
+
+                    }
+                }
+            }
+            else
+            {
+                for (int ch = 0; ch < chanPairs.Count; ++ch)
+                {
+                    foreach (string key in keys)
+                    {
+                        rec.DataList[key].Add(new double[len]);
+                    }
+                }
+
+                double fv;
+                {
+                    fv = rsp.Settings.RespDampingRatio;
+                    for (int ch = 0; ch < chanPairs.Count; ++ch)
+                    {
+                        int chX = chanPairs[ch][0];
+                        int chY = chanPairs[ch][1];
+                        if (respec2d(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][chX],
+                            rec.DataList["Acc"][chY], rec.DataList["Sd2D"][ch], rec.DataList["Sv2D"][ch],
+                            rec.DataList["Sa2D"][ch]) == 0)
+                        {
+                            throw new Exception("CalcRespSpectrum2D: Error in respec2d@analyzer.dll.");
+                        }
+                    }
+
+                    for (int j = 0; j < len; ++j)
+                    {
+                        double f = 2 * Math.PI / rsp.Periods[j];
+                        for (int ch = 0; ch < chanPairs.Count; ++ch)
+                        {
+                            rec.DataList["pSv2D"][ch][j] = rec.DataList["Sa2D"][ch][j] / f;
+                        }
+                    }
+
+                }
+            }
+
+            foreach (string key in keys)
+            {
+                rec.PeakList[key] = Analyzer.MaxInList(rec.DataList[key]);
+            }
+
+            foreach (string key in keys)
+            {
+                rec.PeakValue[key] = Analyzer.MaxInList(rec.PeakList[key]);
+            }
+        }
+
+        /// <summary>
+        /// Runs only when the Fourier spectra exist. Pair i writes to index i of each output list.
+        /// Each pair's channels refer to the indices in FspReal and FspImag.
+        /// </summary>
+        public static void CalcRelation(Record rec, FourierSpectrum fsp, List<int[]> chanPairs)
+        {
+            if (chanPairs == null) return;
+            int num = chanPairs.Count;
+
+            if (fsp != null && rec.DataList.ContainsKey("FspReal"))
+            {
+                List<string> keys = new List<string> { "FspRatioAmp", "FspRatioPhase", "FspRatioReal",
+                    "FspRatioImag", "Cross", "Coherence", "CrossCor", "GroupDelay" };
+                int nf = fsp.Frequencies.Length;
+                double df = fsp.FrequencyInterval;
+                double parz = fsp.Settings.ParzenWidth;
+                double pi;
+
+                foreach (string key in keys)
+                {
+                    rec.DataList[key] = new List<double[]>();
+                }
+
+                for (int i = 0; i < num; ++i)
+                {
+                    foreach (string key in keys)
+                    {
+                        rec.DataList[key].Add(new double[nf]);
+                    }
+                }
+
+                for (int i = 0; i < num; ++i)
+                {
+                    int chX = chanPairs[i][0];
+                    int chY = chanPairs[i][1];
+
+                    if (relation(ref nf, ref df, ref parz, 
+                        ref rec.DataList["FspReal"][chX][0], ref rec.DataList["FspImag"][chX][0],
+                        ref rec.DataList["FspReal"][chY][0], ref rec.DataList["FspImag"][chY][0],
+                        ref rec.DataList["FspRatioAmp"][i][0], ref rec.DataList["FspRatioPhase"][i][0],
+                        ref rec.DataList["Cross"][i][0], ref rec.DataList["Coherence"][i][0],
+                        ref rec.DataList["CrossCor"][i][0]
+                        ) == 0)
+                    {
+                        throw new Exception("CalcRelation: Error in relation@analyzer.dll.");
+                    }
+                }
+
+                // The ratio phase is in degrees, so it is converted to radians before the real and
+                // imaginary parts are rebuilt.
+                pi = Math.PI / 180.0;
+
+                for (int j = 0; j < num; ++j)
+                {
+                    for (int i = 0; i < nf; ++i)
+                    {
+                        rec.DataList["FspRatioReal"][j][i] = rec.DataList["FspRatioAmp"][j][i] *
+                            Math.Cos(rec.DataList["FspRatioPhase"][j][i] * pi);
+                        rec.DataList["FspRatioImag"][j][i] = rec.DataList["FspRatioAmp"][j][i] *
+                            Math.Sin(rec.DataList["FspRatioPhase"][j][i] * pi);
+                    }
+                }
+
+                // Group delay is the phase step divided by 360*df. Example: a step of -18 degrees
+                // with df 0.05 Hz gives -18/18 = -1 s.
+                pi = 1.0 / (360 * fsp.FrequencyInterval);
+                for (int j = 0; j < num; ++j)
+                {
+                    // There is no earlier bin to difference against, so the first bin is set to 0.
+                    rec.DataList["GroupDelay"][j][0] = 0.0;
+                    for (int i = 1; i < nf; ++i)
+                    {
+                        double temp = rec.DataList["FspRatioPhase"][j][i] - rec.DataList["FspRatioPhase"][j][i - 1];
+
+                        // Wraps the phase step into the range -180 to 180 so that a phase jump at
+                        // +/-180 does not show up as a large spurious delay.
+                        if (temp > 180.0) temp -= 360.0;
+                        if (temp < -180.0) temp += 360.0;
+                        rec.DataList["GroupDelay"][j][i] = temp * pi;
+                    }
+                }
+
+                keys.Remove("FspRatioPhase");
+                keys.Remove("Coherence");
+
+                foreach (string key in keys)
+                {
+                    rec.PeakList[key] = Analyzer.PeakInList(rec.DataList[key]);
+                }
+
+                foreach (string key in keys)
+                {
+                    rec.PeakValue[key] = Analyzer.PeakInList(rec.PeakList[key]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The ratio Sa(Y)/Sa(X) for each pair. It is only kept for single damping, because in
+        /// multi-damping mode the list index is not a channel, and any stale ratio is removed.
+        /// </summary>
+        public static void CalcRespRatio(Record rec, ResponseSpectrum rsp,
+            List<int[]> chanPairs)
+        {
+            if (chanPairs == null) return;
+            int num = chanPairs.Count;
+
+            if (rec.DataList.ContainsKey("Sa"))
+            {
+                if (rsp.Settings.IsMultiDamping)
+                {
+                    if (rec.DataList.ContainsKey("RespRatio"))
+                    {
+                        rec.DataList.Remove("RespRatio");
+                    }
+                }
+                else
+                {
+                    int len = rsp.Periods.Length;
+
+                    rec.DataList["RespRatio"] = new List<double[]>();
+                    for (int i = 0; i < num; ++i)
+                    {
+                        rec.DataList["RespRatio"].Add(new double[len]);
+                        int chX = chanPairs[i][0];
+                        int chY = chanPairs[i][1];
+
+                        for (int k = 0; k < len; ++k)
+                        {
+                            rec.DataList["RespRatio"][i][k] = rec.DataList["Sa"][chY][k] / rec.DataList["Sa"][chX][k];
+                        }
+                    }
+
+                    rec.PeakList["RespRatio"] = Analyzer.MaxInList(rec.DataList["RespRatio"]);
+                    rec.PeakValue["RespRatio"] = Analyzer.MaxInList(rec.PeakList["RespRatio"]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The range is inclusive and clamped to the array bounds. The result is the signed value
+        /// with the largest magnitude. On a tie the first occurrence is kept.
+        /// </summary>
+        public static Peak FindPeakInRange(double[] arr, int start, int end)
+        {
+            if (start < 0) start = 0;
+            if (end >= arr.Length) end = arr.Length - 1;
+            int pos = start;
+            double val = arr[start];
+
+            for (int i = start + 1; i <= end; ++i)
+            {
+                if (Math.Abs(arr[i]) > Math.Abs(val))
+                {
+                    val = arr[i];
+                    pos = i;
+                }
+            }
+            return new Peak(val, pos);
+        }
+
+        /// <summary>
+        /// Peak of the vector magnitude sqrt(x^2+y^2), with the X and Y components at that sample.
+        /// Example: X 3 and Y 4 give 5. On a tie the first sample is kept.
+        /// </summary>
+        public static Peak2d FindPeakInRange2D(double[] arrX, double[] arrY, int start, int end)
+        {
+            if (start < 0) start = 0;
+            if (end >= arrX.Length) end = arrX.Length - 1;
+            int pos = start;
+            double resultant = Math.Sqrt(arrX[start] * arrX[start] + arrY[start] * arrY[start]);
+            double valX = arrX[start];
+            double valY = arrY[start];
+            double val = resultant;
+
+            for (int i = start + 1; i <= end; ++i)
+            {
+                resultant = Math.Sqrt(arrX[i] * arrX[i] + arrY[i] * arrY[i]);
+                if (resultant > val)
+                {
+                    val = resultant;
+                    valX = arrX[i];
+                    valY = arrY[i];
+                    pos = i;
+                }
+            }
+            return new Peak2d(val, valX, valY, pos);
+        }
+        /// <summary>
+        /// For each array the result is one Peak holding the value and its index. Every inner array
+        /// must be non-empty.
+        /// </summary>
+        public static List<Peak> MaxInList(List<double[]> arr)
+        {
+            List<Peak> list = new List<Peak>();
+
+            for (int i = 0; i < arr.Count; ++i)
+            {
+                list.Add(Analyzer.MaxInList(arr[i]));
+            }
+            return list;
+        }
+
+        public static Peak MaxInList(double[] arr)
+        {
+            int pos = 0;
+            double val = arr[0];
+
+            for (int i = 1; i < arr.Length; ++i)
+            {
+                if (arr[i] > val)
+                {
+                    val = arr[i];
+                    pos = i;
+                }
+            }
+            return new Peak(val, pos);
+        }
+
+        /// <summary>
+        /// The list must be non-empty.
+        /// </summary>
+        public static double MaxInList(List<Peak> arr)
+        {
+            double val = arr[0].Value;
+
+            for (int i = 1; i < arr.Count; ++i)
+            {
+                if (arr[i].Value > val)
+                {
+                    val = arr[i].Value;
+                }
+            }
+
+            return val;
+        }
+
+        public static List<Peak> MinInList(List<double[]> arr)
+        {
+            List<Peak> list = new List<Peak>();
+
+            for (int i = 0; i < arr.Count; ++i)
+            {
+                list.Add(Analyzer.MinInList(arr[i]));
+            }
+            return list;
+        }
+
+        public static Peak MinInList(double[] arr)
+        {
+            int pos = 0;
+            double val = arr[0];
+
+            for (int i = 1; i < arr.Length; ++i)
+            {
+                if (arr[i] < val)
+                {
+                    val = arr[i];
+                    pos = i;
+                }
+            }
+            return new Peak(val, pos);
+        }
+
+        public static double MinInList(List<Peak> arr)
+        {
+            double val = arr[0].Value;
+
+            for (int i = 1; i < arr.Count; ++i)
+            {
+                if (arr[i].Value < val)
+                {
+                    val = arr[i].Value;
+                }
+            }
+
+            return val;
+        }
+
+        /// <summary>
+        /// Signed extremes by absolute value. Example: for {2, -5, 4} the result is -5 at index 1.
+        /// </summary>
+        public static List<Peak> PeakInList(List<double[]> arr)
+        {
+            List<Peak> list = new List<Peak>();
+
+            for (int i = 0; i < arr.Count; ++i)
+            {
+                list.Add(Analyzer.PeakInList(arr[i]));
+            }
+            return list;
+        }
+
+        public static Peak PeakInList(double[] arr)
+        {
+            int pos = 0;
+            double val = arr[0];
+
+            for (int i = 1; i < arr.Length; ++i)
+            {
+                if (Math.Abs(arr[i]) > Math.Abs(val))
+                {
+                    val = arr[i];
+                    pos = i;
+                }
+            }
+            return new Peak(val, pos);
+        }
+
+        public static double PeakInList(List<Peak> arr)
+        {
+            double val = arr[0].Value;
+
+            for (int i = 1; i < arr.Count; ++i)
+            {
+                if (Math.Abs(arr[i].Value) > Math.Abs(val))
+                {
+                    val = arr[i].Value;
+                }
+            }
+
+            return val;
+        }
+
+        public static double EpicDist(Station st, Event ev)
+        {
+            return EpicDist(st.Latitude, st.Longitude, ev.Latitude, ev.Longitude);
+        }
+
+        /// <summary>
+        /// Great-circle distance in km by the spherical law of cosines, using colatitudes. pi/2 -
+        /// asin(x) equals acos(x). Example: 1 degree along a meridian gives 6371.2*0.017453, about
+        /// 111.2 km.
+        /// </summary>
+        public static double EpicDist(double slat, double slon, double elat, double elon)
+        {
+            // Identical points return 0 directly, because rounding could push temp slightly above
+            // 1 and make Asin return NaN.
+            if (slat == elat && slon == elon) return 0.0;
+
+            double pi = Math.PI / 180.0;
+            double phi1 = (90.0 - slat) * pi;
+            double phi2 = (90.0 - elat) * pi;
+            double theta = (elon - slon) * pi;
+            double temp = Math.Cos(phi1) * Math.Cos(phi2) + Math.Sin(phi1) * Math.Sin(phi2) * Math.Cos(theta);
+
+            return (Math.PI / 2.0 - Math.Asin(temp)) * Analyzer.EARTH_RADIUS;
+        }
+    }
+
+    public class FourierSpectrum
+    {
+        public FourSettings Settings = new FourSettings();
+        public FourierSpectrum() { }
+
+        /// <summary>
+        /// Builds a separate settings object from fset instead of keeping the caller's reference.
+        /// </summary>
+        public FourierSpectrum(FourSettings fset)
+        {
+            Settings = new FourSettings(fset);
+        }
+        public double FrequencyInterval { get; set; }
+        public int FrequencyCount { get; set; }
+        public double[] Frequencies { get; set; }
+    }
+
+    public class ResponseSpectrum
+    {
+        public RespSettings Settings { get; set; } = new RespSettings();
+
+        public ResponseSpectrum()
+        {
+            GeneratePeriod();
+        }
+
+        /// <summary>
+        /// Periods are regenerated from the new settings. After changing Settings later,
+        /// GeneratePeriod must be called again.
+        /// </summary>
+        public ResponseSpectrum(RespSettings rset)
+        {
+            Settings = new RespSettings(rset);
+            GeneratePeriod();
+        }
+        public double[] Periods { get; set; }
+        /// <summary>
+        /// PeriodCount must be at least 2, because both spacings divide by PeriodCount - 1.
+        /// </summary>
+        public void GeneratePeriod()
+        {
+            Periods = new double[Settings.PeriodCount];
+            double ratio;
+            int i;
+
+            if (Settings.DividesPeriodInGeo)
+            {
+                // Geometric spacing with a constant ratio. Example: 0.02 s to 5 s over 3 points
+                // gives a ratio of about 15.81 and periods 0.02, 0.316 and 5. Repeated
+                // multiplication can leave the last value differing slightly from UpperPeriod.
+                ratio = Math.Pow(10.0, Math.Log10(Settings.UpperPeriod / Settings.LowerPeriod) / (Settings.PeriodCount - 1));
+                Periods[0] = Settings.LowerPeriod;
+                for (i = 1; i < Settings.PeriodCount; ++i)
+                {
+                    Periods[i] = Periods[i - 1] * ratio;
+                }
+            }
+            else
+            {
+                double diff = (Settings.UpperPeriod - Settings.LowerPeriod) / (Settings.PeriodCount - 1);
+                for (i = 0; i < Settings.PeriodCount; ++i)
+                {
+                    Periods[i] = Settings.LowerPeriod + diff * i;
+                }
+            }
+        }
+
+    }
+}
