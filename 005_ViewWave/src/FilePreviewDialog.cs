@@ -6,7 +6,7 @@ using System.IO;
 using System.Reflection;
 
 using StrongMotion;
-using StrongMotion.Record;
+using static StrongMotion.Record;
 using ViewWave.Properties;
 using Utility;
 
@@ -286,7 +286,7 @@ namespace ViewWave
 			double val;
 			if(Double.TryParse(textBoxFreq.Text, out val))
 			{
-				if(val==0)
+				if(val<=0)
 				{
 					WarnTextBoxInput(sender, e, Resources.OptWarnZeroNegative);
 					return;
