@@ -71,16 +71,18 @@ namespace ViewWave
             this.ButtonOK.Text = "OK";
             this.ButtonOK.UseVisualStyleBackColor = true;
             base.AcceptButton = this.ButtonOK;
+            base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.CancelButton = this.ButtonOK;
+            // A caption set after ClientSize would take its height from the client area on Mono
+            base.Text = "About";
             base.ClientSize = new Size(302, 125);
+            base.ControlBox = false;
             base.Controls.Add(this.ButtonOK);
             base.Controls.Add(this.LabelVersion);
             base.Controls.Add(this.LabelProduct);
             base.Controls.Add(this.PictureBoxIcon);
-            base.FormBorderStyle = FormBorderStyle.FixedDialog;
-            base.MaximizeBox = false;
-            base.MinimizeBox = false;
+            base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             base.Name = "AboutBox";
             base.ShowInTaskbar = false;
             ((ISupportInitialize)this.PictureBoxIcon).EndInit();

@@ -71,7 +71,6 @@ namespace ViewWave
             this.LabelChannel.Name = "LabelChannel";
             this.LabelChannel.Size = new Size(236, 17);
             this.LabelChannel.Text = "Channels to keep:";
-            this.CheckedListBoxChannel.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
             this.CheckedListBoxChannel.CheckOnClick = true;
             this.CheckedListBoxChannel.FormattingEnabled = true;
             this.CheckedListBoxChannel.IntegralHeight = false;
@@ -79,7 +78,6 @@ namespace ViewWave
             this.CheckedListBoxChannel.Name = "CheckedListBoxChannel";
             this.CheckedListBoxChannel.Size = new Size(236, 220);
             this.CheckedListBoxChannel.TabIndex = 0;
-            this.ButtonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.ButtonOK.DialogResult = DialogResult.OK;
             this.ButtonOK.Location = new Point(92, 260);
             this.ButtonOK.Name = "ButtonOK";
@@ -88,7 +86,6 @@ namespace ViewWave
             this.ButtonOK.Text = "OK";
             this.ButtonOK.UseVisualStyleBackColor = true;
             this.ButtonOK.Click += new EventHandler(this.ButtonOK_Click);
-            this.ButtonCancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             this.ButtonCancel.DialogResult = DialogResult.Cancel;
             this.ButtonCancel.Location = new Point(173, 260);
             this.ButtonCancel.Name = "ButtonCancel";
@@ -97,18 +94,20 @@ namespace ViewWave
             this.ButtonCancel.Text = "Cancel";
             this.ButtonCancel.UseVisualStyleBackColor = true;
             base.AcceptButton = this.ButtonOK;
+            base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.CancelButton = this.ButtonCancel;
+            // A caption set after ClientSize would take its height from the client area on Mono
+            base.Text = "Select channels";
             base.ClientSize = new Size(260, 297);
             base.ControlBox = false;
             base.Controls.Add(this.ButtonCancel);
             base.Controls.Add(this.ButtonOK);
             base.Controls.Add(this.CheckedListBoxChannel);
             base.Controls.Add(this.LabelChannel);
-            base.MinimumSize = new Size(200, 200);
+            base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             base.Name = "ChannelPickerDialog";
             base.ShowInTaskbar = false;
-            base.Text = "Select channels";
             base.ResumeLayout(false);
         }
     }

@@ -55,6 +55,7 @@ namespace ViewWave
             this.TextBoxText.ScrollBars = ScrollBars.Both;
             this.TextBoxText.TabIndex = 0;
             this.TextBoxText.WordWrap = false;
+            base.AutoScaleDimensions = new SizeF(6f, 13f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.ClientSize = new Size(480, 360);
             base.Controls.Add(this.TextBoxText);
