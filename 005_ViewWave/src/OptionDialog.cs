@@ -30,11 +30,11 @@ namespace ViewWave
             {
                 // Butterworth and Simple both use a low-cut frequency; only Butterworth also uses
                 // a filter order.
-                case StrongMotion.IntegMethods.ButterWorth: // Butterworth
-                case StrongMotion.IntegMethods.Simple: // use lowcut frequency 
+                case StrongMotion.IntegMethods.Fft: // Butterworth
+                case StrongMotion.IntegMethods.Latice: // use lowcut frequency 
                     labelCalcIntegLowcut.Enabled = true;
                     textBoxCalcIntegLowcut.Enabled = true;
-                    labelCalcIntegButOrder.Enabled = sets.Integ.IntegMethod == StrongMotion.IntegMethods.ButterWorth;
+                    labelCalcIntegButOrder.Enabled = sets.Integ.IntegMethod == StrongMotion.IntegMethods.Fft;
                     textBoxCalcIntegButOrder.Enabled = labelCalcIntegButOrder.Enabled;
                     labelCalcIntegVel.Enabled = false;
                     labelCalcIntegVelFreq.Enabled = false;
@@ -52,7 +52,7 @@ namespace ViewWave
                     labelCalcIntegBaselineOrder.Enabled = false;
                     TextBoxCalcIntegBaselineOrder.Enabled = false;
                     break;
-                case StrongMotion.IntegMethods.NigamJennings:
+                case StrongMotion.IntegMethods.Sdof:
                     labelCalcIntegLowcut.Enabled = false;
                     textBoxCalcIntegLowcut.Enabled = false;
                     labelCalcIntegButOrder.Enabled = false;
@@ -73,7 +73,7 @@ namespace ViewWave
                     labelCalcIntegBaselineOrder.Enabled = false;
                     TextBoxCalcIntegBaselineOrder.Enabled = false;
                     break;
-                case StrongMotion.IntegMethods.Poly:
+                case StrongMotion.IntegMethods.Trapezoid:
                     labelCalcIntegLowcut.Enabled = false;
                     textBoxCalcIntegLowcut.Enabled = false;
                     labelCalcIntegButOrder.Enabled = false;

@@ -547,7 +547,7 @@ namespace ViewWave {
 			#region StrLib parameters
 
 			Integ = new StrongMotion.IntegSettings();
-			Integ.IntegMethod = IntegMethods.SimpsonButter;
+			Integ.IntegMethod = IntegMethods.Fft;
 			Integ.LowCutFreq = 0.1;
 			Integ.ButOrder = 4;
 			Integ.VelFreq = 1.0;
