@@ -530,7 +530,7 @@ namespace ViewWave {
     }
 
     /// <summary>
-    /// Shows an error and returns if the file is missing. CSV files first go through a preview
+    /// Shows an error and returns if the file is missing. CSV and text files first go through a preview
     /// dialog, and cancelling it aborts the read without changing anything.
     /// </summary>
     public void ReadFile(string filename, bool append) {
@@ -540,7 +540,7 @@ namespace ViewWave {
         return;
       }
       Record.FileTypes type = Record.CheckFileType(filename);
-      if (type == Record.FileTypes.CsvV1 || type == Record.FileTypes.CsvV2) {
+      if (type == Record.FileTypes.Csv || type == Record.FileTypes.Text) {
         using (FilePreviewDialog dlg = new FilePreviewDialog()) {
           // The CSV file options are shared through a static. They are created on first use and
           // keep the user's last choices across reads.
