@@ -463,21 +463,24 @@ namespace StrongMotion
             for (int n = 1; n < MaxContFiles; n++)
             {
                 DateTime end = StartTime.AddSeconds(StepCount * TimeInterval);
-                string next = candidates.FirstOrDefault(f => Math.Abs((PeekStartTime(f, FileType) - end).TotalSeconds) < TimeInterval / 2);
-                if (next == null)
-                    return;
-                candidates.Remove(next);
-                var rec = new Record() { MaxContFiles = 1 };
-                try
+                Record rec = null;
+                foreach (string f in candidates.Where(f => Math.Abs((PeekStartTime(f, FileType) - end).TotalSeconds) < TimeInterval / 2).ToList())
                 {
-                    rec.ReadDataFile(next);
+                    candidates.Remove(f);
+                    rec = new Record() { MaxContFiles = 1 };
+                    try
+                    {
+                        rec.ReadDataFile(f);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    if (rec.HasData && rec.FileType == FileType && rec.Station.Code == Station.Code && rec.SampleFreq == SampleFreq
+                        && rec.Channels.Select(c => c.Label).SequenceEqual(Channels.Select(c => c.Label)))
+                        break;
+                    rec = null;
                 }
-                catch (Exception)
-                {
-                    return;
-                }
-                if (rec.FileType != FileType || rec.Station.Code != Station.Code || rec.SampleFreq != SampleFreq
-                    || !rec.Channels.Select(c => c.Label).SequenceEqual(Channels.Select(c => c.Label)))
+                if (rec == null)
                     return;
                 for (int ch = 0; ch < ChannelCount; ch++)
                     DataList["Acc"][ch] = DataList["Acc"][ch].Concat(rec.DataList["Acc"][ch]).ToArray();
