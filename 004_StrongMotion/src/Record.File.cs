@@ -91,6 +91,10 @@ namespace StrongMotion
         /// </summary>
         static readonly Regex acHeader = new Regex(@"^(\d{4}/\d\d/\d\d \d\d:\d\d:\d\d) +(\d+) +(\d+) +(\d+) ?(.*)$");
 
+        /// <summary>
+        /// The format, from the first lines of the file. Unknown for a binary file or one with no
+        /// line of numbers.
+        /// </summary>
         public static FileTypes CheckFileType(string filename)
         {
             var head = File.ReadLines(filename).Take(100).ToList();
