@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
+using Analysis;
 
 namespace StrongMotion
 {
     /// <summary>
-    /// Thin managed layer over the native routines in analyzer.dll, plus peak, spectrum and
+    /// Thin layer over the analysis routines of Analysis.Wave, plus peak, spectrum and
     /// distance helpers. Results go into Record.DataList under fixed string keys, with one double[]
     /// per channel or per channel pair, and the peaks go into PeakList and PeakValue.
     /// </summary>
@@ -21,67 +21,143 @@ namespace StrongMotion
         public const double GRAVITY = 980.665;	//[cm/s^2]
 
         /// <summary>
-        /// The entry points are module-qualified native symbols, so these names must match the
-        /// library exactly. Every scalar is passed by ref because the native side takes all
-        /// arguments by address. The callers here treat a return of 0 as failure.
+        /// The analysis routines, under the names of the native library they once called. Each one
+        /// hands the work to the matching Analysis.Wave routine and copies the results into the
+        /// caller's arrays, which must already hold at least nn or nf elements. Scalars stay ref
+        /// so the call sites keep their form. The callers here treat a return of 0 as failure,
+        /// which is what these return where Wave gives null.
         /// </summary>
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integfft", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int integfft(ref int nn, ref double dt, ref int nbut, ref double fcut, double[] acc, double[] vel, double[] dis);
+        public static int integfft(ref int nn, ref double dt, ref int nbut, ref double fcut, double[] acc, double[] vel, double[] dis)
+        {
+            return CopyResults(Wave.IntegrationFft(dt, nbut, fcut, acc), nn, vel, dis);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integsdf", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int integsdf(ref int nn, ref double dt, ref double fv, ref double hv, ref double fd, ref double hd, double[] acc, double[] vel, double[] dis);
+        public static int integsdf(ref int nn, ref double dt, ref double fv, ref double hv, ref double fd, ref double hd, double[] acc, double[] vel, double[] dis)
+        {
+            return CopyResults(Wave.IntegrationSdof(dt, acc, fv, hv, fd, hd), nn, vel, dis);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integlat", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int integlat(ref int nn, ref double dt, ref double f0, double[] acc, double[] vel, double[] dis);
-
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_integtra", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int integtra(ref int nn, ref double dt, ref int ibase, double[] acc, double[] vel, double[] dis);
-
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_husid", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int husid(ref int nn, ref double dt, double[] acc, double[] hsd);
-
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_differentiate", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int differentiate(ref int nn, ref double dt, double[] vel, double[] acc);
+        public static int integlat(ref int nn, ref double dt, ref double f0, double[] acc, double[] vel, double[] dis)
+        {
+            return CopyResults(Wave.IntegrationLatice(dt, acc, f0), nn, vel, dis);
+        }
 
         /// <summary>
-        /// Array arguments are passed as "ref x[0]", which hands over the address of the first
-        /// element. Each array must already hold at least nn or nf elements.
+        /// The baseline polynomial of the given order is fitted to the velocity (target 0) or to
+        /// the displacement (otherwise).
         /// </summary>
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_fourier", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int fourier(ref int nn, ref int nf, ref double dt, ref double parz, ref double a,
-            ref double fr, ref double fi, ref double amp, ref double phs, ref double pwr, ref double cor);
+        public static int integtra(ref int nn, ref double dt, ref int target, ref int order, double[] acc, double[] vel, double[] dis)
+        {
+            return CopyResults(Wave.IntegrationTrapezoid(dt, acc, target, order), nn, vel, dis);
+        }
 
         /// <summary>
-        /// Takes two complex spectra of nf points and writes the ratio amplitude, the ratio phase,
-        /// the cross spectrum, the coherence and the cross-correlation, each of nf points.
+        /// Normalised, so hsd rises from 0 to 1.
         /// </summary>
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_relation", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int relation(ref int nf, ref double df, ref double parz,
-            ref double xr, ref double xi, ref double yr, ref double yi,
-            ref double rat, ref double phs, ref double crs, ref double coh, ref double cor);
+        public static int husid(ref int nn, ref double dt, double[] acc, double[] hsd)
+        {
+            return CopyResults(new List<double[]> { Wave.HusidFunction(dt, acc) }, nn, hsd);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_respec", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int respec(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] acc,
-            double[] sd, double[] sv, double[] sa);
+        public static int differentiate(ref int nn, ref double dt, double[] vel, double[] acc)
+        {
+            return CopyResults(new List<double[]> { Wave.Differentiation(dt, vel) }, nn, acc);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_respec2d", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int respec2d(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] x, double[] y,
-            double[] sd, double[] sv, double[] sa);
+        /// <summary>
+        /// a holds nn samples (nn a power of two, already zero padded); each output holds nf = nn/2
+        /// points. Phase is in degrees and cor has lag 0 at index nf/2.
+        /// </summary>
+        public static int fourier(ref int nn, ref int nf, ref double dt, ref double parz, double[] a,
+            double[] fr, double[] fi, double[] amp, double[] phs, double[] pwr, double[] cor)
+        {
+            return CopyResults(Wave.FourierSpectrum(dt, parz, a), nf, fr, fi, amp, phs, pwr, cor);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_enspec", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int enspec(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] acc, double[] ve);
+        /// <summary>
+        /// Takes two complex spectra of nf points and writes the ratio amplitude, the ratio phase
+        /// (degrees), the cross spectrum, the coherence and the cross-correlation, each of nf
+        /// points. nf must be a power of two and at least 8.
+        /// </summary>
+        public static int relation(ref int nf, ref double df, ref double parz,
+            double[] xr, double[] xi, double[] yr, double[] yi,
+            double[] rat, double[] phs, double[] crs, double[] coh, double[] cor)
+        {
+            List<double[]> r = Wave.RelationSpectrum(df, parz, xr, xi, yr, yi);
+            // Wave's arrays 2 and 3 (the ratio split into cosine and sine parts) are not wanted.
+            return CopyResults(r == null ? null : new List<double[]> { r[0], r[1], r[4], r[5], r[6] }, nf, rat, phs, crs, coh, cor);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_sijma", CallingConvention = CallingConvention.Cdecl)]
-        public static extern double sijma(ref int nn, ref double dt, ref double x, ref double y, ref double z);
+        public static int respec(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] acc,
+            double[] sd, double[] sv, double[] sa)
+        {
+            return CopyResults(Wave.ResponseSpectrum(dt, h, prd, acc), np, sd, sv, sa);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_bandpassfilter", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int bandpassfilter(ref int nn, ref double dt, ref int nbut, ref double flc, ref double fhc, double[] x);
+        public static int respec2d(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] x, double[] y,
+            double[] sd, double[] sv, double[] sa)
+        {
+            return CopyResults(Wave.ResponseSpectrum2d(dt, h, prd, x, y), np, sd, sv, sa);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_turnwave", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void turnwave(ref int nn, ref double angle, double[] x, double[] y);
+        public static int enspec(ref int nn, ref int np, ref double dt, ref double h, double[] prd, double[] acc, double[] ve)
+        {
+            double[] r = Wave.EnergySpectrum(dt, h, prd, acc);
+            return CopyResults(r == null ? null : new List<double[]> { r }, np, ve);
+        }
 
-        [DllImport("analyzer.dll", EntryPoint = "__analyzer_MOD_resample", CallingConvention = CallingConvention.Cdecl)]
-        public static extern void resample(ref int nn_org, ref int nfrq_org, ref int nfrq_new, double[] x_org, double[] x_new);
+        /// <summary>
+        /// JMA seismic intensity of up to three components; y and z may be null for a sensor with
+        /// fewer channels.
+        /// </summary>
+        public static double sijma(ref int nn, ref double dt, double[] x, double[] y, double[] z)
+        {
+            List<double[]> acc = new List<double[]> { x };
+            if (y != null) acc.Add(y);
+            if (z != null) acc.Add(z);
+            return Wave.JMASeismicIntensity(dt, acc);
+        }
+
+        /// <summary>
+        /// flc is the low-cut (high-pass) corner and fhc the high-cut (low-pass) corner; a value of
+        /// 0 or less leaves that side open. x is filtered in place.
+        /// </summary>
+        public static int bandpassfilter(ref int nn, ref double dt, ref int nbut, ref double flc, ref double fhc, double[] x)
+        {
+            Wave.BandPassFilter(dt, nbut, flc, fhc, x);
+            return 1;
+        }
+
+        /// <summary>
+        /// Rotates by angle degrees in place; x is the 90 degree (EW) and y the 0 degree (NS) axis.
+        /// </summary>
+        public static void turnwave(ref int nn, ref double angle, double[] x, double[] y)
+        {
+            Wave.WaveRotation(angle, x, y);
+        }
+
+        /// <summary>
+        /// x_new must hold nn_org * nfrq_new / nfrq_org samples (integer Hz).
+        /// </summary>
+        public static int resample(ref int nn_org, ref int nfrq_org, ref int nfrq_new, double[] x_org, double[] x_new)
+        {
+            double[] r = Wave.ReSampling(nfrq_org, nfrq_new, x_org);
+            return CopyResults(r == null ? null : new List<double[]> { r }, x_new.Length, x_new);
+        }
+
+        /// <summary>
+        /// Copies n values of each result into the matching output array. Returns 0 when Wave gave
+        /// no result, 1 otherwise.
+        /// </summary>
+        private static int CopyResults(List<double[]> results, int n, params double[][] outputs)
+        {
+            if (results == null) return 0;
+            for (int i = 0; i < outputs.Length; ++i)
+            {
+                Array.Copy(results[i], outputs[i], Math.Min(n, results[i].Length));
+            }
+            return 1;
+        }
 
         /// <summary>
         /// An empty array gives 0/0, which is NaN.
@@ -168,12 +244,12 @@ namespace StrongMotion
                 {
                     a[j++] = 0.0;
                 }
-                if (fourier(ref num, ref nf, ref dt, ref parz, ref a[0],
-                    ref rec.DataList["FspReal"][ch][0], ref rec.DataList["FspImag"][ch][0],
-                    ref rec.DataList["FspAmp"][ch][0], ref rec.DataList["FspPhase"][ch][0],
-                    ref rec.DataList["Power"][ch][0], ref rec.DataList["AutoCor"][ch][0]) == 0)
+                if (fourier(ref num, ref nf, ref dt, ref parz, a,
+                    rec.DataList["FspReal"][ch], rec.DataList["FspImag"][ch],
+                    rec.DataList["FspAmp"][ch], rec.DataList["FspPhase"][ch],
+                    rec.DataList["Power"][ch], rec.DataList["AutoCor"][ch]) == 0)
                 {
-                    throw new Exception("CalcFourSpectrum: Error in fourier@analyzer.dll.");
+                    throw new Exception("CalcFourSpectrum: Error in fourier.");
                 }
             }
 
@@ -232,7 +308,7 @@ namespace StrongMotion
                         if (respec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][j], rec.DataList["Sv"][j], rec.DataList["Sa"][j]) == 0)
                         {
-                            throw new Exception("CalcRespSpectrum: Error in respec@analyzer.dll.");
+                            throw new Exception("CalcRespSpectrum: Error in respec.");
                         }
 
                         for (int k = 0; k < len; ++k)
@@ -246,7 +322,7 @@ namespace StrongMotion
                         if (enspec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Ve"][j]) == 0)
                         {
-                            throw new Exception("CalcRespSpectrum: Error in enspec@analyzer.dll.");
+                            throw new Exception("CalcRespSpectrum: Error in enspec.");
                         }
 
                         for (int k = 0; k < len; ++k)
@@ -277,7 +353,7 @@ namespace StrongMotion
                         if (respec(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][ch], rec.DataList["Sv"][ch], rec.DataList["Sa"][ch]) == 0)
                         {
-                            throw new Exception("CalcRespSpectrum: Error in respec@analyzer.dll.");
+                            throw new Exception("CalcRespSpectrum: Error in respec.");
                         }
                     }
 
@@ -296,7 +372,7 @@ namespace StrongMotion
                         if (enspec(ref num, ref len, ref dt, ref hv, rsp.Periods, rec.DataList["Acc"][ch],
                         rec.DataList["Ve"][ch]) == 0)
                         {
-                            throw new Exception("CalcRespSpectrum: Error in enspec@analyzer.dll.");
+                            throw new Exception("CalcRespSpectrum: Error in enspec.");
                         }
                     }
 
@@ -361,7 +437,7 @@ namespace StrongMotion
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][j], rec.DataList["Sv2D"][j],
                             rec.DataList["Sa2D"][j]) == 0)
                         {
-                            throw new Exception("CalcRespSpectrum2D: Error in respec2d@analyzer.dll.");
+                            throw new Exception("CalcRespSpectrum2D: Error in respec2d.");
                         }
 
                         for (int k = 0; k < len; ++k)
@@ -394,7 +470,7 @@ namespace StrongMotion
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][ch], rec.DataList["Sv2D"][ch],
                             rec.DataList["Sa2D"][ch]) == 0)
                         {
-                            throw new Exception("CalcRespSpectrum2D: Error in respec2d@analyzer.dll.");
+                            throw new Exception("CalcRespSpectrum2D: Error in respec2d.");
                         }
                     }
 
@@ -458,14 +534,14 @@ namespace StrongMotion
                     int chY = chanPairs[i][1];
 
                     if (relation(ref nf, ref df, ref parz, 
-                        ref rec.DataList["FspReal"][chX][0], ref rec.DataList["FspImag"][chX][0],
-                        ref rec.DataList["FspReal"][chY][0], ref rec.DataList["FspImag"][chY][0],
-                        ref rec.DataList["FspRatioAmp"][i][0], ref rec.DataList["FspRatioPhase"][i][0],
-                        ref rec.DataList["Cross"][i][0], ref rec.DataList["Coherence"][i][0],
-                        ref rec.DataList["CrossCor"][i][0]
+                        rec.DataList["FspReal"][chX], rec.DataList["FspImag"][chX],
+                        rec.DataList["FspReal"][chY], rec.DataList["FspImag"][chY],
+                        rec.DataList["FspRatioAmp"][i], rec.DataList["FspRatioPhase"][i],
+                        rec.DataList["Cross"][i], rec.DataList["Coherence"][i],
+                        rec.DataList["CrossCor"][i]
                         ) == 0)
                     {
-                        throw new Exception("CalcRelation: Error in relation@analyzer.dll.");
+                        throw new Exception("CalcRelation: Error in relation.");
                     }
                 }
 

@@ -16,5 +16,10 @@ namespace StrongMotion
         /// True when the channel holds velocity, which IntegrateAcc differentiates first.
         /// </summary>
         public bool IsVelocity { get; set; }
+        /// <summary>
+        /// True once IntegrateAcc has turned the velocity of this channel into acceleration in
+        /// DataList["Acc"], so it is not differentiated twice.
+        /// </summary>
+        internal bool IsDifferentiated { get; set; }
     }
 }
