@@ -476,8 +476,9 @@ namespace ViewWave {
 					// Correlation series take their length from the frequency count.
 					dataCount = rec.Frequencies.Length;
 					if (trim) {
-						t0 = (int)(sets.Axes["TimeLag"].Min * rec.SampleFreq);
-						tlast = (int)(sets.Axes["TimeLag"].Max * rec.SampleFreq);
+						// Lag 0 lies at index dataCount / 2.
+						t0 = (int)(sets.Axes["TimeLag"].Min * rec.SampleFreq) + dataCount / 2;
+						tlast = (int)(sets.Axes["TimeLag"].Max * rec.SampleFreq) + dataCount / 2;
 						if (tlast > dataCount) {
 							tlast = dataCount;
 						}

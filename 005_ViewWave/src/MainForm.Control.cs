@@ -630,9 +630,7 @@ namespace ViewWave
       // チャンネル名に"[V]"が含まれる場合
       for (int i = 0; i < targetRec.ChannelCount; i++)
       {
-        // IndexOf greater than 0 requires "[V]" to appear after the first character, so a label
-        // that starts with "[V]" is not marked.
-        if (targetRec.Channels[i].Label.IndexOf("[V]") > 0)
+        if (targetRec.Channels[i].Label.IndexOf("[V]") >= 0)
           targetRec.Channels[i].IsVelocity = true;
       }
 

@@ -735,10 +735,8 @@ namespace ViewWave
                     po.Value *= multiplier;
                     peakInfo += " " + view.DataLabels[0] + ": " +
                         Viewer.PeakAndUnit(po.Value, sets.Axes[gt].Unit);
-                    // The x and y parts are printed without the multiplier; only the combined
-                    // value is scaled.
-                    peakInfo += " (x:" + Viewer.PeakAndUnit(po.XValue, sets.Axes[gt].Unit);
-                    peakInfo += ", y:" + Viewer.PeakAndUnit(po.YValue, sets.Axes[gt].Unit);
+                    peakInfo += " (x:" + Viewer.PeakAndUnit(po.XValue * multiplier, sets.Axes[gt].Unit);
+                    peakInfo += ", y:" + Viewer.PeakAndUnit(po.YValue * multiplier, sets.Axes[gt].Unit);
                     peakInfo += ") at " + (po.At * rec.TimeInterval) +
                         sets.Axes["Time"].Unit +
                         Environment.NewLine;
