@@ -52,23 +52,23 @@ namespace ViewWave
     private void ChangeLegendPosition()
     {
       switch (this.sets.LegPosition) {
-        case GraphTool.Positions.UpperLeft:
-          this.ChangeLegendPosition(GraphTool.Positions.UpperRight);
+        case GraphTool.Positions.TopLeft:
+          this.ChangeLegendPosition(GraphTool.Positions.TopRight);
           break;
-        case GraphTool.Positions.UpperRight:
-          this.ChangeLegendPosition(GraphTool.Positions.LowerRight);
-          // The legend cycles clockwise from the upper left, then to Undefined (no legend), and
+        case GraphTool.Positions.TopRight:
+          this.ChangeLegendPosition(GraphTool.Positions.BottomRight);
+          // The legend cycles clockwise from the upper left, then to None (no legend), and
           // then back to the upper left. Any value outside the four corners restarts the cycle at
-          // UpperLeft.
+          // TopLeft.
           break;
-        case GraphTool.Positions.LowerRight:
-          this.ChangeLegendPosition(GraphTool.Positions.LowerLeft);
+        case GraphTool.Positions.BottomRight:
+          this.ChangeLegendPosition(GraphTool.Positions.BottomLeft);
           break;
-        case GraphTool.Positions.LowerLeft:
-          this.ChangeLegendPosition(GraphTool.Positions.Undefined);
+        case GraphTool.Positions.BottomLeft:
+          this.ChangeLegendPosition(GraphTool.Positions.None);
           break;
         default:
-          this.ChangeLegendPosition(GraphTool.Positions.UpperLeft);
+          this.ChangeLegendPosition(GraphTool.Positions.TopLeft);
           break;
       }
     }
@@ -885,22 +885,26 @@ namespace ViewWave
           case Graph.Types.GroupDelay:
           {
             // Orbit and 2D graphs share the axis settings of their base type, so "OrbitAcc" uses
-            // "Acc" and "Sa2D" uses "Sa".
-            var t = gt.ToString().Replace("Orbit", "").Replace("2D", "");
+            // "Acc" and "Sa2D" uses "Sa". The SaSd graph plots Sa against Sd, so it uses both.
+            var keys = gt == Graph.Types.SaSd ? new[] { "Sa", "Sd" }
+              : new[] { gt.ToString().Replace("Orbit", "").Replace("2D", "") };
 
-            if (this.sets.Axes[t].ScalesInLog)
+            foreach (var t in keys)
             {
-              this.reducibleAmpAxis = true;
-              // On a log axis, magnifying is allowed only while the range spans more than a factor
-              // of 9, which is roughly one decade. Reducing and shifting are always allowed.
-              if (this.sets.Axes[t].Max / this.sets.Axes[t].Min > 9)
+              if (this.sets.Axes[t].ScalesInLog)
+              {
+                this.reducibleAmpAxis = true;
+                // On a log axis, magnifying is allowed only while the range spans more than a factor
+                // of 9, which is roughly one decade. Reducing and shifting are always allowed.
+                if (this.sets.Axes[t].Max / this.sets.Axes[t].Min > 9)
+                  this.magnifiableAmpAxis = true;
+                this.shiftableAmpAxis = true;
+              }
+              else
+              {
+                this.reducibleAmpAxis = true;
                 this.magnifiableAmpAxis = true;
-              this.shiftableAmpAxis = true;
-            }
-            else
-            {
-              this.reducibleAmpAxis = true;
-              this.magnifiableAmpAxis = true;
+              }
             }
             break;
           }

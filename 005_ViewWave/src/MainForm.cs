@@ -412,9 +412,11 @@ namespace ViewWave {
         this.toolStripSplitButtonReport.DropDownItems.Clear();
 
         // Drops report items added on a previous rebuild. The first graphItemCount entries are the
-        // fixed graph items and are kept.
+        // fixed graph items and are kept. Each report item has its twin at the end of
+        // toolItemsGraph, so one item is dropped there too.
         for (int i = this.menuItemsGraph.Count - 1; i >= this.graphItemCount; i--) {
           this.menuItemsGraph.RemoveAt(i);
+          this.toolItemsGraph.RemoveAt(this.toolItemsGraph.Count - 1);
         }
 
         int targetIndex = 0;
@@ -443,7 +445,6 @@ namespace ViewWave {
           };
           reportMenu.Click += new EventHandler(SubMenuReport_Click);
           this.toolStripSplitButtonReport.DropDownItems.Add(reportMenu);
-          // toolItemsGraph is never trimmed here, so each rebuild appends more items to it.
           this.toolItemsGraph.Add(reportMenu);
 
           if (targetIsMultiSensor)

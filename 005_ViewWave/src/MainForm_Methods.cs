@@ -1039,7 +1039,7 @@ namespace ViewWave
             }
             else
             {
-                toolStripMenuItemMenu.Text = Resources.MenuMenuBarHide;
+                toolStripMenuItemMenu.Text = Resources.MenuMenuBarShow;
                 toolStripMenuItemMenu.Tag =  true;
             }
 

@@ -99,8 +99,8 @@ namespace ViewWave {
                 comboBoxRepGraph.Items.Add(Description.GraphDesc[stype]);
                 graphItem.Add(stype);
             }
-            // Orbit and relation graphs are offered only for Normal reports.
-            if (report.Type == Report.Types.Normal) {
+            // Orbit and relation graphs are offered only for Present reports.
+            if (report.Type == Report.Types.Present) {
                 foreach (string stype in Settings.GraphListOrbit) {
                     comboBoxRepGraph.Items.Add(Description.GraphDesc[stype]);
                     graphItem.Add(stype);
@@ -197,7 +197,7 @@ namespace ViewWave {
             using (SaveFileDialog sfd = new SaveFileDialog()) {
                 sfd.Title = Resources.OptSaveRepSetting;
                 sfd.Filter = Resources.FilterXmlFiles;
-                sfd.InitialDirectory = Settings.Default.SettingPath;
+                sfd.InitialDirectory = Properties.Settings.Default.SettingPath;
                 if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                     string savepath = sfd.FileName;
 
@@ -210,7 +210,7 @@ namespace ViewWave {
                     }
 
                     // 最後に開いたファイルのパスの記憶
-                    Settings.Default.SettingPath = Path.GetDirectoryName(savepath);
+                    Properties.Settings.Default.SettingPath = Path.GetDirectoryName(savepath);
                 }
             }
         }
@@ -220,13 +220,13 @@ namespace ViewWave {
             using (SaveFileDialog sfd = new SaveFileDialog()) {
                 sfd.Title = Resources.OptSaveSetting;
                 sfd.Filter = Resources.FilterXmlFiles;
-                sfd.InitialDirectory = Settings.Default.SettingPath;
+                sfd.InitialDirectory = Properties.Settings.Default.SettingPath;
                 if (sfd.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
                     string savepath = sfd.FileName;
                     Settings.SaveToXmlFile(sets, savepath);
 
                     // 最後に開いたファイルのパスの記憶
-                    Settings.Default.SettingPath = Path.GetDirectoryName(savepath);
+                    Properties.Settings.Default.SettingPath = Path.GetDirectoryName(savepath);
                 }
             }
         }
@@ -771,20 +771,20 @@ namespace ViewWave {
 
         // 配置値をインデックスへ
         private int PostionToIndex(Positions pos) {
-            // Any position not listed maps to 0; for example Top gives 1 and Left gives 4.
-            int i = 0;
+            // The corners map to the legend combo's order; None and any other position map to 0.
+            int i = (int)Legends.None;
             switch (pos) {
-                case Positions.Top:
-                    i = 1;
+                case Positions.TopLeft:
+                    i = (int)Legends.UpperLeft;
                     break;
-                case Positions.Bottom:
-                    i = 2;
+                case Positions.BottomLeft:
+                    i = (int)Legends.LowerLeft;
                     break;
-                case Positions.Right:
-                    i = 3;
+                case Positions.TopRight:
+                    i = (int)Legends.UpperRight;
                     break;
-                case Positions.Left:
-                    i = 4;
+                case Positions.BottomRight:
+                    i = (int)Legends.LowerRight;
                     break;
             }
             return i;

@@ -157,23 +157,23 @@ namespace ViewWave
             switch (comboBoxLegend.SelectedIndex)
             {
                 case (int)Legends.UpperLeft:
-                    sets.LegPosition = Positions.UpperLeft;
+                    sets.LegPosition = Positions.TopLeft;
                     break;
 
                 case (int)Legends.LowerLeft:
-                    sets.LegPosition = Positions.LowerLeft;
+                    sets.LegPosition = Positions.BottomLeft;
                     break;
 
                 case (int)Legends.UpperRight:
-                    sets.LegPosition = Positions.UpperRight;
+                    sets.LegPosition = Positions.TopRight;
                     break;
 
                 case (int)Legends.LowerRight:
-                    sets.LegPosition = Positions.LowerRight;
+                    sets.LegPosition = Positions.BottomRight;
                     break;
 
                 default: // None
-                    sets.LegPosition = Positions.Unknown;
+                    sets.LegPosition = Positions.None;
                     break;
             }
         }

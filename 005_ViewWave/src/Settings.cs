@@ -42,7 +42,7 @@ namespace ViewWave {
 		[DataMember]
 		public float LegLineLength { get; set; } = 8f;
 		[DataMember]
-		public Positions LegPosition { get; set; } = Positions.RightTop;
+		public Positions LegPosition { get; set; } = Positions.TopRight;
 		[DataMember]
 		public float LegSpace { get; set; } = 1f;
 		[DataMember]
@@ -382,7 +382,7 @@ namespace ViewWave {
 			Attributes["Axis"] = new Attribute(0.2f, DashStyle.Solid, Color.DimGray, Color.Transparent);
 			Attributes["Grid"] = new Attribute(0.2f, DashStyle.Solid, Color.LightGray, Color.Transparent);
 			Attributes["Legend"] = new Attribute(0.2f, DashStyle.Solid, Color.DimGray, Color.FromArgb(153, Color.White));
-			Attributes["PeakMark"] = new Attribute(0.1f, DashStyle.Solid, Color.DimGray, Color.Transparent, MarkTypes.None, 1);
+			Attributes["PeakMark"] = new Attribute(0.1f, DashStyle.Solid, Color.DimGray, Color.Transparent, MarkTypes.Circle, 1);
 
 			#endregion
 
