@@ -1037,7 +1037,7 @@ namespace ViewWave
             }
             else
             {
-                toolStripMenuItemMenu.Text = Resources.MenuMenuBarHide;
+                toolStripMenuItemMenu.Text = Resources.MenuMenuBarShow;
                 toolStripMenuItemMenu.Tag =  true;
             }
 
