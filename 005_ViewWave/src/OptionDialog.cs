@@ -11,7 +11,7 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
 using System.Xml;
-using Viewer;
+using static ViewWave.Viewer;
 using Utility;
 using ViewWave.Properties;
 

@@ -786,7 +786,6 @@ namespace ViewWave {
 				return AccUnitFactor * AccUnitFactor;
 			case Graph.Types.Vel:
 			case Graph.Types.Disp:
-			case Graph.Types.Husid:
 			case Graph.Types.Sv:
 			case Graph.Types.Sd:
 			case Graph.Types.pSv:
@@ -795,6 +794,7 @@ namespace ViewWave {
 			case Graph.Types.OrbitDisp:
 				return DispUnitFactor;
 			default:
+				// Husid is a 0-1 ratio and takes no unit factor.
 				return 1.0;
 			}
 		}
