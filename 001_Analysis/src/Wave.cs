@@ -94,8 +94,8 @@ namespace Analysis
             int n8 = nn / 8;
 
             double[] sintbl = new double[nn + n4];
-            double theta = Math.Sin(Math.PI / nn);
-            // theta is sin(π/nn) and wp is cos(π/nn). Each step rotates by π/nn.
+            double theta = Math.Sin(2.0 * Math.PI / nn);
+            // theta is sin(2π/nn) and wp is cos(2π/nn). Each step rotates by 2π/nn.
             double wp = Math.Sqrt(1.0 - theta * theta);
 
             double wr = 0.0;
@@ -1315,8 +1315,9 @@ namespace Analysis
             for (int i = 0; i < n; i++)
             {
                 double[] hs = HusidFunction(dt, acc[i], false);
-                for (int j = 0; j < nn; j++) dur[j] *= hs[j];
+                for (int j = 0; j < nn; j++) dur[j] += hs[j];
             }
+            for (int j = 0; j < nn; j++) dur[j] /= dur[nn - 1];
             int ix;
             for (ix = 0; ix < nn; ix++) if (dur[ix] > 0.05) break;
 
@@ -1520,7 +1521,7 @@ namespace Analysis
             c2 = c2 * (1.0 + c3);
 
             double dn = c1 * acc[0];
-            double dnn = c1 * acc[1] - c3 * dn;
+            double dnn = c1 * acc[1] - c2 * dn;
 
             double[] d = new double[n];
             d[0] = dn;
@@ -1627,7 +1628,7 @@ namespace Analysis
                         {
                             if (Math.Abs(acc[k]) > 5.0) break;
                         }
-                        i1 = k;
+                        i1 = n - 1 - k;
                     }
                     else
                     {
@@ -2100,7 +2101,7 @@ namespace Analysis
                 {
                     smx += i;
                     smy += vel[i];
-                    smxx += i * i;
+                    smxx += (double)i * i;
                     smxy += i * vel[i];
                 }
                 smx /= ntail;
@@ -2153,8 +2154,8 @@ namespace Analysis
             {
                 zyou = zyou + i;
                 in1 = in1 + vel[i];
-                zyou2 = zyou2 + i * i;
-                zyou3 = zyou3 + i * i * i;
+                zyou2 = zyou2 + (double)i * i;
+                zyou3 = zyou3 + (double)i * i * i;
                 zyou4 = zyou4 + i * vel[i];
             }
             zyou = zyou / n;

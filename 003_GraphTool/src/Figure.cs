@@ -533,12 +533,10 @@ namespace GraphTool
         public static void PlotMessage(Graphics g, RectangleF rect, string msg, Positions pos = Positions.TopLeft)
         {
             StringFormat sfrm = new StringFormat();
-            // The horizontal bits of Position are cast straight to StringAlignment, and the
-            // vertical bits are shifted down 4 to line up with the same values.
-            sfrm.Alignment = (StringAlignment)(pos & Positions.Right);
-            if (sfrm.Alignment < 0) sfrm.Alignment = StringAlignment.Near;
-            sfrm.LineAlignment = (StringAlignment)((int)(pos & Positions.Bottom) >> 4);
-            if (sfrm.LineAlignment < 0) sfrm.LineAlignment = StringAlignment.Near;
+            // The horizontal bits of Position less one give Near, Center or Far, and so do the
+            // vertical bits shifted down 4; None is clamped to Near.
+            sfrm.Alignment = (StringAlignment)Math.Max(0, (int)(pos & Positions.Right) - 1);
+            sfrm.LineAlignment = (StringAlignment)Math.Max(0, ((int)(pos & Positions.Bottom) >> 4) - 1);
             FontStyle fs = FontStyle.Regular;
             if (TitleFont.Bold)
                 fs |= FontStyle.Bold;
@@ -595,7 +593,7 @@ namespace GraphTool
                     PointF midp = new PointF();
                     // Linear interpolation of X where the wrapped segment meets Top. The unwrapped
                     // Y difference is the raw difference minus Height.
-                    midp.X = pnts[i - 1].X + (pnts[i].X - pnts[i - 1].X) / (pnts[i].Y - pnts[i - 1].Y - Height) * (pnts[i - 1].Y - Top);
+                    midp.X = pnts[i - 1].X + (pnts[i].X - pnts[i - 1].X) / (pnts[i].Y - pnts[i - 1].Y - Height) * (Top - pnts[i - 1].Y);
                     midp.Y = Top;
                     lst.Add(midp);
                     PolyLine(g, Attribute, lst.ToArray());
@@ -1174,7 +1172,7 @@ namespace GraphTool
                 else
                 {
                     ry = Height / (YAxis.Max - YAxis.Min);
-                    drawNum = (YAxis.Min < 0.0001 || YAxis.Max > 100000);
+                    drawNum = (YAxis.Max < 0.0001 || YAxis.Max > 100000);
                     double mJT = (YAxis.MajorTick > 0) ? YAxis.MajorTick : Plot.SliceValue(YAxis.Min, YAxis.Max);
                     double mNT = (YAxis.MinorTick > 0) ? YAxis.MinorTick : Plot.SliceValue(mJT);
                     int st = (int)(YAxis.Min / mNT);

@@ -748,18 +748,10 @@ namespace GraphTool
             // StringFormat を用意する
 
             StringFormat s = new StringFormat();
-            // Bit 0x02 of pos gives Far (2), otherwise Near (0). Bit 0x20 shifted right by 4 gives
-            // Far or Near the same way.
-            s.Alignment = (StringAlignment)((int)pos & 0x02);
-            if (s.Alignment == (StringAlignment)(-1))
-            {
-                s.Alignment = StringAlignment.Near;
-            }
-            s.LineAlignment = (StringAlignment)(((int)pos & 0x20) >> 4);
-            if (s.LineAlignment == (StringAlignment)(-1))
-            {
-                s.LineAlignment = StringAlignment.Near;
-            }
+            // The low nibble of pos less one gives Near (0), Center (1) or Far (2), and so does the
+            // high nibble shifted right by 4; None is clamped to Near.
+            s.Alignment = (StringAlignment)Math.Max(0, ((int)pos & 0x0F) - 1);
+            s.LineAlignment = (StringAlignment)Math.Max(0, (((int)pos & 0xF0) >> 4) - 1);
 
             // フォント加飾オプションを設定する
 
@@ -839,7 +831,7 @@ namespace GraphTool
                     p.X = points[i - 1].X
                         + (points[i].X - points[i - 1].X)
                         / (points[i].Y - points[i - 1].Y - Height)
-                        * (points[i - 1].Y - Top);
+                        * (Top - points[i - 1].Y);
                     p.Y = Top;
                     pts.Add(p);
                     PolyLine(g, Attribute, pts.ToArray());
