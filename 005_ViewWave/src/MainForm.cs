@@ -14,11 +14,19 @@ using StrongMotion;
 namespace ViewWave {
   public partial class MainForm : Form {
     private Report.Types currentReportType;
+    /// <summary>
+    /// Time-axis commands are allowed for the current graphs. Set by RefreshTimeControls and
+    /// checked by ShiftTimeAxis and ScaleTimeAxis.
+    /// </summary>
     private bool changeableTimeAxis = false;
     private bool reducibleAmpAxis;
     private bool magnifiableAmpAxis = false;
     private bool shiftableAmpAxis = false;
     private int graphItemCount;
+    /// <summary>
+    /// The graph types on the current page: one type, or every graph in a report. The axis
+    /// commands use it to decide which axes they touch.
+    /// </summary>
     private List<Graph.Types> graphsContained = new List<Graph.Types>();
     private bool refreshing = false;
     private bool resetsSettings = false;
@@ -219,7 +227,14 @@ namespace ViewWave {
     private readonly List<ToolStripMenuItem> menuItemsGrid = new List<ToolStripMenuItem>();
     private readonly List<ToolStripMenuItem> menuItemsLegend = new List<ToolStripMenuItem>();
     private readonly List<ToolStripMenuItem> menuItemsZoom = new List<ToolStripMenuItem>();
+    /// <summary>
+    /// Holds both ToolStripMenuItem and ToolStripButton entries, so it is typed as object and
+    /// each entry is checked by type.
+    /// </summary>
     private readonly List<object> toolItemsGraph = new List<object>();
+    /// <summary>
+    /// Indexed by zoom id in parallel with menuItemsZoom.
+    /// </summary>
     private readonly List<ToolStripMenuItem> toolItemsZoom = new List<ToolStripMenuItem>();
 
     private OptionDialog optdlg = new OptionDialog();

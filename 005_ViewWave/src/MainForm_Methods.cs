@@ -11,7 +11,6 @@ using ViewWave.Properties;
 using Color = System.Drawing.Color;
 using Image = System.Drawing.Image;
 using Size = System.Drawing.Size;
-using Graph = GraphTool.Graph;
 
 namespace ViewWave
 {
