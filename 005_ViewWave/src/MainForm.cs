@@ -14,11 +14,19 @@ using StrongMotion;
 namespace ViewWave {
   public partial class MainForm : Form {
     private Report.Types currentReportType;
+    /// <summary>
+    /// Time-axis commands are allowed for the current graphs. Set by RefreshTimeControls and
+    /// checked by ShiftTimeAxis and ScaleTimeAxis.
+    /// </summary>
     private bool changeableTimeAxis = false;
     private bool reducibleAmpAxis;
     private bool magnifiableAmpAxis = false;
     private bool shiftableAmpAxis = false;
     private int graphItemCount;
+    /// <summary>
+    /// The graph types on the current page: one type, or every graph in a report. The axis
+    /// commands use it to decide which axes they touch.
+    /// </summary>
     private List<Graph.Types> graphsContained = new List<Graph.Types>();
     private bool refreshing = false;
     private bool resetsSettings = false;
@@ -219,7 +227,14 @@ namespace ViewWave {
     private readonly List<ToolStripMenuItem> menuItemsGrid = new List<ToolStripMenuItem>();
     private readonly List<ToolStripMenuItem> menuItemsLegend = new List<ToolStripMenuItem>();
     private readonly List<ToolStripMenuItem> menuItemsZoom = new List<ToolStripMenuItem>();
+    /// <summary>
+    /// Holds both ToolStripMenuItem and ToolStripButton entries, so it is typed as object and
+    /// each entry is checked by type.
+    /// </summary>
     private readonly List<object> toolItemsGraph = new List<object>();
+    /// <summary>
+    /// Indexed by zoom id in parallel with menuItemsZoom.
+    /// </summary>
     private readonly List<ToolStripMenuItem> toolItemsZoom = new List<ToolStripMenuItem>();
 
     private OptionDialog optdlg = new OptionDialog();
@@ -531,7 +546,7 @@ namespace ViewWave {
     }
 
     /// <summary>
-    /// Shows an error and returns if the file is missing. CSV files first go through a preview
+    /// Shows an error and returns if the file is missing. CSV and text files first go through a preview
     /// dialog, and cancelling it aborts the read without changing anything.
     /// </summary>
     public void ReadFile(string filename, bool append) {
@@ -541,7 +556,7 @@ namespace ViewWave {
         return;
       }
       Record.FileTypes type = Record.CheckFileType(filename);
-      if (type == Record.FileTypes.CsvV1 || type == Record.FileTypes.CsvV2) {
+      if (type == Record.FileTypes.Csv || type == Record.FileTypes.Text) {
         using (FilePreviewDialog dlg = new FilePreviewDialog()) {
           // The CSV file options are shared through a static. They are created on first use and
           // keep the user's last choices across reads.
