@@ -101,7 +101,8 @@ namespace ViewWave
                     double t1 = Math.Min(t0 + Settings.OrbitTimeInterval,
                         Settings.OrbitTimeStart + Settings.OrbitTimeLength);
                     TimeSteps(t0, t1);
-                    List<Series> piece = list.ConvertAll(s => s.Part(StartStep, EndStep, t0 + "-" + t1 + "s"));
+                    List<Series> piece = t0 < Record.StepCount * Record.TimeInterval ?
+                        list.ConvertAll(s => s.Part(StartStep, EndStep, t0 + "-" + t1 + "s")) : new List<Series>();
                     RectangleF r = new RectangleF(ml + (i % cols) * (w + gs), mt + (i / cols) * (w + gs), w, w);
                     DrawPanel(g, gt, piece, xax, yax, r, i == 0 ? title : null, true, i + cols >= n, i % cols == 0);
                 }
@@ -582,9 +583,10 @@ namespace ViewWave
                 default:
                     // On a log axis f = 0 (or its infinite period) is never in range.
                     int s = -1, e = -1;
+                    double tol = (xax.Max - xax.Min) * 1e-9;
                     for (int i = 0; x != null && i < x.Length; i++)
                     {
-                        if (x[i] >= xax.Min && x[i] <= xax.Max)
+                        if (x[i] >= xax.Min - tol && x[i] <= xax.Max + tol)
                         {
                             if (s < 0)
                             {
