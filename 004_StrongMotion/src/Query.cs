@@ -31,7 +31,6 @@ namespace StrongMotion
             var db = new Database();
             foreach (var key in kind == "Station" ? StationItems : kind == "Event" ? EventItems : new string[0])
                 db.QueryItems[key] = key;
-            db.RefersDatabase = false;
             return db;
         }
 
