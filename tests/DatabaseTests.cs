@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.IO.Compression;
+using System.Reflection;
 using System.Text;
 using StrongMotion;
 using Utility;
+using ViewWave;
 using Xunit;
+using Form = System.Windows.Forms.Form;
+using WF = System.Windows.Forms;
 
 namespace Tests
 {
@@ -97,6 +102,58 @@ namespace Tests
             var db = Define("Event", "Events", "Time", "Place", "Lat", "Lon", "Dep", "Mag");
             Assert.Empty(Query.InquireEvents(db, new DateTime(2011, 3, 12)));
             Assert.Empty(Query.InquireEvents(Query.Define("Event"), new DateTime(2011, 3, 11, 14, 47, 0)));
+        }
+
+        [Fact]
+        public void DialogChoosesTableAndColumns()
+        {
+            var db = Query.Define("Station");
+            db.SourcePath = path;
+            using (var dd = new DatabaseDialog())
+            {
+                dd.Database = db;
+                Assert.Equal(WF.DialogResult.OK, Drive(dd, () =>
+                {
+                    var table = Ctl<WF.ComboBox>(dd, "comboBoxTable");
+                    Assert.Equal(new object[] { "Stations", "Events" }, table.Items.Cast<object>());
+                    table.SelectedItem = "Stations";
+                    var boxes = Ctl<List<WF.ComboBox>>(dd, "itemBoxes");
+                    Assert.Equal(new object[] { "StCode", "StName", "Lat", "Lon" }, boxes[0].Items.Cast<object>());
+                    string[] columns = { "StCode", "StName", "Lat", "Lon" };
+                    for (int i = 0; i < boxes.Count; i++) boxes[i].SelectedItem = columns[i];
+                    Ctl<WF.TextBox>(dd, "textBoxIdentifier").Text = "K-NET";
+                    Ctl<WF.CheckBox>(dd, "checkBoxRefers").Checked = true;
+                    Ctl<WF.Button>(dd, "buttonOK").PerformClick();
+                }));
+                var chosen = dd.Database;
+                Assert.Equal("Stations", chosen.Table);
+                Assert.Equal("K-NET", chosen.Identifier);
+                Assert.True(chosen.RefersDatabase);
+                Assert.Equal("Shinjuku", Query.InquireStations(chosen, CodeIs(chosen, "TKY001"))[0].Name);
+                // The caller's definition is untouched until it takes the dialog's.
+                Assert.Equal("", db.Table);
+                Assert.Equal("Code", db.QueryItems["Code"]);
+                Assert.False(db.RefersDatabase);
+            }
+        }
+
+        static T Ctl<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+
+        /// <summary>
+        /// Shows dlg modally and runs act once it is shown, as a user would; a failure in act closes the
+        /// dialog and is thrown here.
+        /// </summary>
+        static WF.DialogResult Drive(Form dlg, Action act)
+        {
+            Exception error = null;
+            dlg.Shown += (s, e) =>
+            {
+                try { act(); }
+                catch (Exception ex) { error = ex; dlg.DialogResult = WF.DialogResult.Abort; }
+            };
+            var result = dlg.ShowDialog();
+            if (error != null) throw new TargetInvocationException(error);
+            return result;
         }
 
         /// <summary>
