@@ -137,6 +137,29 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void StationEventDialogQueriesFindStationAndEvent()
+        {
+            using (var dlg = new StationEventDialog())
+            {
+                dlg.Station = new Station();
+                dlg.Event = new Event();
+                dlg.StationDatabase = Define("Station", "Stations", "StCode", "StName", "Lat", "Lon");
+                dlg.EventDatabase = Define("Event", "Events", "Time", "Place", "Lat", "Lon", "Dep", "Mag");
+                dlg.StartTime = new DateTime(2011, 3, 11, 14, 47, 0);
+                Assert.Equal(WF.DialogResult.OK, Drive(dlg, () =>
+                {
+                    Ctl<WF.TextBox>(dlg, "textBoxStationCode").Text = "TKY001";
+                    Ctl<WF.Button>(dlg, "buttonStationQuery").PerformClick();
+                    Ctl<WF.Button>(dlg, "buttonEventQuery").PerformClick();
+                    Ctl<WF.Button>(dlg, "buttonOK").PerformClick();
+                }));
+                Assert.Equal("Shinjuku", dlg.Station.Name);
+                Assert.Equal("Off Miyagi", dlg.Event.Epicenter);
+                Assert.Equal(9.0, dlg.Event.Magnitude);
+            }
+        }
+
         static T Ctl<T>(Form f, string name) => (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
 
         /// <summary>
