@@ -852,6 +852,7 @@ namespace ViewWave {
                 dlg.Labels = sets.ChanLabels;
                 if (dlg.ShowDialog() == DialogResult.OK) {
                     sets.ChanLabels = dlg.Labels;
+                    sets.RequiresUpdate |= Settings.UpdateTargets.Label;
                     // Rebuilds every channel list so the new labels appear.
                     RefreshChanControls();
                 }

@@ -19,7 +19,406 @@ namespace ViewWave
 {
     public partial class OptionDialog : Form
     {
+        /// <summary>凡例位置。comboBoxLegend の項目の並び順</summary>
+        private enum Legends
+        {
+            None,
+            UpperLeft,
+            LowerLeft,
+            UpperRight,
+            LowerRight
+        }
+
+        // 編集中の設定(呼び出し元の設定の複製)
+        private Settings sets;
+        // コードからコントロールを設定している間は 0 より大きい
+        private int ignoreUpdates;
+        // [外観]タブの対象(Attributes, Typefaces のキー)
+        private string appKey;
+        // [軸]タブの対象(Axes のキー)
+        private string axisKey;
+        // 各リストの項目に対応するキー
+        private readonly List<string> axisItem = new List<string>();
+        private readonly List<string> titleItem = new List<string>();
+        private readonly List<string> graphItem = new List<string>();
+        // インストールされているフォント名
+        private readonly List<string> fonts = new List<string>();
+        private int currentRepNo;
+        private int currentAxisIndex;
+        private int listViewChanRelWidth;
+
+        public OptionDialog()
+        {
+            InitializeComponent();
+            StartPosition = FormStartPosition.CenterParent;
+        }
+
+        /// <summary>
+        /// The settings being edited. The setter keeps a copy, so the caller's settings stay as
+        /// they were until it reads this back after OK.
+        /// </summary>
+        public Settings Settings
+        {
+            get { return sets; }
+            set { sets = CloneSettings(value); }
+        }
+
+        // A binary copy keeps the members that are not DataMembers (channels, pairs, update flags).
+        private static Settings CloneSettings(Settings source)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                formatter.Serialize(stream, source);
+                stream.Position = 0;
+                return (Settings)formatter.Deserialize(stream);
+            }
+        }
+
         #region イベント処理メソッド
+
+        private void AddRepToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // The menu item's Tag names the report type.
+            Report report = new Report();
+            report.Type = (Report.Types)Enum.Parse(typeof(Report.Types), (string)((ToolStripMenuItem)sender).Tag);
+            sets.Reports.Add(report);
+            currentRepNo = sets.Reports.Count - 1;
+            sets.RequiresUpdate |= Settings.UpdateTargets.Report;
+            RefreshRepControls();
+        }
+
+        private void ButtonAppBackColor_Click(object sender, EventArgs e)
+        {
+            colorDialog.Color = Color.FromArgb(255, sets.Attributes[appKey].FillColor);
+            if (colorDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                // The alpha stays the one shown in numericUpDownAppBackAlpha.
+                Color newBackColor = Color.FromArgb((int)numericUpDownAppBackAlpha.Value, colorDialog.Color);
+                sets.Attributes[appKey].FillColor = newBackColor;
+                buttonAppBackColor.BackColor = newBackColor;
+                if (sets.Typefaces.ContainsKey(appKey))
+                {
+                    RefreshAppSampleFont();
+                }
+            }
+        }
+
+        private void ButtonAppFontColor_Click(object sender, EventArgs e)
+        {
+            colorDialog.Color = sets.Typefaces[appKey].Color;
+            if (colorDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                sets.Typefaces[appKey].Color = colorDialog.Color;
+                RefreshAppSampleFont();
+            }
+        }
+
+        private void ButtonAppForeColor_Click(object sender, EventArgs e)
+        {
+            colorDialog.Color = sets.Attributes[appKey].LineColor;
+            if (colorDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                sets.Attributes[appKey].LineColor = colorDialog.Color;
+                buttonAppForeColor.BackColor = colorDialog.Color;
+            }
+        }
+
+        private void ButtonApply_Click(object sender, EventArgs e)
+        {
+            // The main window gets a copy, so later edits here and Cancel leave it as applied. It
+            // recalculates what the flags ask for, so they start again from none here.
+            ((MainForm)Owner).ApplySettings(CloneSettings(sets));
+            sets.RequiresUpdate = Settings.UpdateTargets.None;
+        }
+
+        private void ButtonChanRelAdd_Click(object sender, EventArgs e)
+        {
+            using (ChannelSelectorDialog channelSelectorDialog = new ChannelSelectorDialog())
+            {
+                channelSelectorDialog.Channels = new int[2];
+                if (channelSelectorDialog.ShowDialog(this, ChannelSelectorDialog.Modes.Relation, sets.ChanLabels)
+                    == DialogResult.OK)
+                {
+                    sets.RelChanPairs.Add(channelSelectorDialog.Channels);
+                    sets.RequiresUpdate |= Settings.UpdateTargets.Rel;
+                    RefreshChanControls();
+                    listViewChanRel.Items[listViewChanRel.Items.Count - 1].Selected = true;
+                }
+            }
+        }
+
+        private void ButtonChanRelEdit_Click(object sender, EventArgs e)
+        {
+            if (listViewChanRel.SelectedIndices.Count > 0)
+            {
+                EditChanRel();
+            }
+        }
+
+        private void ButtonChanRelRemove_Click(object sender, EventArgs e)
+        {
+            if (listViewChanRel.SelectedIndices.Count > 0)
+            {
+                sets.RelChanPairs.RemoveAt(listViewChanRel.SelectedIndices[0]);
+                sets.RequiresUpdate |= Settings.UpdateTargets.Rel;
+                // The refresh disables this button when one pair is left.
+                RefreshChanControls();
+            }
+        }
+
+        private void ButtonDeleteExtra_Click(object sender, EventArgs e)
+        {
+            // A root node is a file; a label node belongs to its parent's file.
+            TreeNode node = triStateTreeViewExtra.SelectedNode;
+            if (node != null)
+            {
+                sets.Extras.RemoveAt(node.Level == 0 ? node.Index : node.Parent.Index);
+                RefreshTreeView();
+            }
+        }
+
+        private void ButtonFile_Click(object sender, EventArgs e)
+        {
+            contextMenuStripFile.Show(buttonFile, 0, buttonFile.Height);
+        }
+
+        private void ButtonReadExtra_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog ofd = new OpenFileDialog())
+            {
+                ofd.Filter = Resources.FilterCsvFiles + "|" + Resources.FilterTextFiles + "|" + Resources.FilterAllFiles;
+                ofd.InitialDirectory = Properties.Settings.Default.ExtraPath;
+                ofd.Multiselect = true;
+                if (ofd.ShowDialog() == DialogResult.OK)
+                {
+                    foreach (string filename in ofd.FileNames)
+                    {
+                        ReadExtraFile(filename);
+                    }
+                }
+            }
+        }
+
+        private void ButtonRepAdd_Click(object sender, EventArgs e)
+        {
+            // The menu's items add a report of their type.
+            contextMenuStripAddRep.Show(buttonRepAdd, 0, buttonRepAdd.Height);
+        }
+
+        private void ButtonRepGraphAdd_Click(object sender, EventArgs e)
+        {
+            // The new panel copies the one shown and becomes the last one.
+            List<Graph> graphs = sets.Reports[currentRepNo].Graphs;
+            graphs.Add(new Graph(graphs[(int)numericUpDownRepGraphNo.Value - 1]));
+            numericUpDownRepGraphNo.Maximum = graphs.Count;
+            numericUpDownRepGraphNo.Value = graphs.Count;
+            sets.RequiresUpdate |= Settings.UpdateTargets.Report;
+            RefreshRepControls();
+        }
+
+        private void ButtonRepGraphRemove_Click(object sender, EventArgs e)
+        {
+            // RefreshRepControls brings the graph number back within the remaining panels.
+            sets.Reports[currentRepNo].Graphs.RemoveAt((int)numericUpDownRepGraphNo.Value - 1);
+            sets.RequiresUpdate |= Settings.UpdateTargets.Report;
+            RefreshRepControls();
+        }
+
+        private void ButtonRepLoad_Click(object sender, EventArgs e)
+        {
+            List<Report> oldReports = sets.Reports;
+            // The loaded list may be shorter, so its first report is shown.
+            currentRepNo = 0;
+            LoadReportSettings();
+            if (sets.Reports != oldReports)
+            {
+                if (sets.CurrentReportIndex >= sets.Reports.Count)
+                {
+                    sets.CurrentReportIndex = 0;
+                }
+                sets.RequiresUpdate |= Settings.UpdateTargets.Report;
+            }
+            else
+            {
+                RefreshRepControls();
+            }
+        }
+
+        private void ButtonRepRemove_Click(object sender, EventArgs e)
+        {
+            sets.Reports.RemoveAt(currentRepNo);
+            // The main window finds its report by CurrentReportIndex, which moves with the list.
+            if (currentRepNo < sets.CurrentReportIndex)
+            {
+                sets.CurrentReportIndex--;
+            }
+            // The number must be within the list before RefreshRepControls shows it.
+            if (currentRepNo >= sets.Reports.Count)
+            {
+                currentRepNo = sets.Reports.Count - 1;
+            }
+            sets.RequiresUpdate |= Settings.UpdateTargets.Report;
+            RefreshRepControls();
+        }
+
+        private void ButtonRepSave_Click(object sender, EventArgs e)
+        {
+            SaveReportSettings();
+        }
+
+        private void CheckBoxAppBackColor_CheckedChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates > 0)
+            {
+                return;
+            }
+
+            // A transparent fill means no background.
+            if (checkBoxAppBackColor.Checked)
+            {
+                Color newBackColor = Color.FromArgb((int)numericUpDownAppBackAlpha.Value, Color.White);
+                sets.Attributes[appKey].FillColor = newBackColor;
+                buttonAppBackColor.BackColor = newBackColor;
+            }
+            else
+            {
+                sets.Attributes[appKey].FillColor = Color.Transparent;
+            }
+
+            SwitchBackColorControlsVisible(checkBoxAppBackColor.Checked);
+            if (sets.Typefaces.ContainsKey(appKey))
+            {
+                RefreshAppSampleFont();
+            }
+        }
+
+        private void CheckBoxAppFontBold_CheckedChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates == 0)
+            {
+                sets.Typefaces[appKey].Bold = checkBoxAppFontBold.Checked;
+                RefreshAppSampleFont();
+            }
+        }
+
+        private void CheckBoxAppFontItalic_CheckedChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates == 0)
+            {
+                sets.Typefaces[appKey].Italic = checkBoxAppFontItalic.Checked;
+                RefreshAppSampleFont();
+            }
+        }
+
+        private void CheckBoxAxisFix_CheckedChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates == 0)
+            {
+                sets.Axes[axisKey].FixesScale = checkBoxAxisFix.Checked;
+                SwitchAxisControslStatus();
+            }
+        }
+
+        private void CheckBoxAxisLog_CheckedChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates == 0)
+            {
+                sets.Axes[axisKey].ScalesInLog = checkBoxAxisLog.Checked;
+                SwitchAxisControslStatus();
+            }
+        }
+
+        private void CheckBoxCalcRespMultiDamp_CheckedChanged(object sender, EventArgs e)
+        {
+            sets.Resp.IsMultiDamping = checkBoxCalcRespMultiDamp.Checked;
+            RefreshRespControls(sets.Resp.IsMultiDamping);
+            sets.RequiresUpdate |= Settings.UpdateTargets.Resp;
+        }
+
+        private void CheckBoxCalcRespPeriodLog_CheckedChanged(object sender, EventArgs e)
+        {
+            sets.Resp.DividesPeriodInGeo = checkBoxCalcRespPeriodLog.Checked;
+            sets.RequiresUpdate |= Settings.UpdateTargets.Resp;
+        }
+
+        private void CheckBoxChanWave_CheckStateChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates > 0)
+            {
+                return;
+            }
+
+            // Checked draws every channel; the other states, which a click reaches from Checked,
+            // draw none.
+            bool draws = checkBoxChanWave.CheckState == CheckState.Checked;
+            ignoreUpdates++;
+            for (int i = 0; i < listViewChanWave.Items.Count; i++)
+            {
+                listViewChanWave.Items[i].Checked = draws;
+                sets.DrawsChannels[i] = draws;
+            }
+            ignoreUpdates--;
+
+            UpdateCheckOfChanWave();
+            sets.RequiresUpdate |= Settings.UpdateTargets.Channel;
+        }
+
+        private void CheckBoxMisc_CheckedChanged(object sender, EventArgs e)
+        {
+            // The check box's Tag names a bool property of the settings.
+            CheckBox checkBox = (CheckBox)sender;
+            sets.GetType().GetProperty(checkBox.Tag.ToString()).SetValue(sets, checkBox.Checked);
+        }
+
+        private void CheckBoxRep_CheckedChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates > 0)
+            {
+                return;
+            }
+
+            // The check box's Tag names a bool property of the graph shown.
+            CheckBox checkBox = (CheckBox)sender;
+            Graph graph = sets.Reports[currentRepNo].Graphs[(int)numericUpDownRepGraphNo.Value - 1];
+            graph.GetType().GetProperty(checkBox.Tag.ToString()).SetValue(graph, checkBox.Checked);
+            sets.RequiresUpdate |= Settings.UpdateTargets.Report;
+        }
+
+        private void ComboBoxAccUnit_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            sets.AccUnit = (ViewWave.Settings.AccUnits)comboBoxAccUnit.SelectedIndex;
+            // The unit setter rewrites the axis units, the shown one among them.
+            textBoxAxisUnit.Text = sets.Axes[axisKey].Unit;
+        }
+
+        private void ComboBoxAppFont_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates == 0 && comboBoxAppFont.SelectedIndex >= 0)
+            {
+                sets.Typefaces[appKey].Name = (string)comboBoxAppFont.SelectedItem;
+                RefreshAppSampleFont();
+            }
+        }
+
+        private void ComboBoxAppStyle_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (ignoreUpdates == 0)
+            {
+                sets.Attributes[appKey].LineStyle = (System.Drawing.Drawing2D.DashStyle)comboBoxAppStyle.SelectedIndex;
+            }
+        }
+
+        private void ComboBoxCalcFourScope_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            sets.FourierTimeMode = (Settings.FourierTimeModes)comboBoxCalcFourScope.SelectedIndex;
+            // Only the fixed mode reads the start and length.
+            bool isFixed = sets.FourierTimeMode == Settings.FourierTimeModes.Fixed;
+            labelCalcFourTime.Enabled = isFixed;
+            textBoxCalcFourTimeStart.Enabled = isFixed;
+            textBoxCalcFourTimeLength.Enabled = isFixed;
+            sets.RequiresUpdate |= Settings.UpdateTargets.Four;
+        }
 
         private void ComboBoxCalcIntegMethod_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -757,7 +1156,8 @@ namespace ViewWave
 
         private void OptionDialog_Load(object sender, EventArgs e)
         {
-            // フォント設定のフォント候補を設定
+            // フォント設定のフォント候補を設定(Load は表示のたびに呼ばれるので作り直す)
+            fonts.Clear();
             InstalledFontCollection installedFonts = new InstalledFontCollection();
             foreach (FontFamily item in installedFonts.Families)
             {
