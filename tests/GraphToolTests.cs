@@ -77,13 +77,13 @@ namespace Tests
         public void PlotPhaseWrapsThroughTheTopBetweenTheTwoPoints()
         {
             // 1 px per degree; 170° to −170° is a rise of 20° through the top edge, half-way
-            // between the two points (x = 160).
+            // between the two points (x = 160); the line then goes on through −170° itself.
             Plot.Origin = Figure.Origin = new PointF(10, 10);
             Plot.Size = Figure.Size = new SizeF(300, 360);
             Plot.XAxis = Figure.XAxis = new Axis(0, 3, 0, 0, "f", "Hz", false, false, true, false);
             Plot.YAxis = Figure.YAxis = new Axis(-180, 180, 0, 0, "Phase", "deg", false, false, true, false);
             Plot.XData = Figure.XData = new double[] { 0, 1, 2, 3 };
-            Plot.YData = Figure.YData = new double[] { 150, 170, -170, -150 };
+            Plot.YData = Figure.YData = new double[] { 150, 170, -170, -100 };
             Plot.Steps = Figure.Steps = 4;
             foreach (Action<Graphics> phase in new Action<Graphics>[] { Plot.PlotPhase, Figure.PlotPhase })
             {

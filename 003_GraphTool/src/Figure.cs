@@ -600,6 +600,7 @@ namespace GraphTool
                     lst.Clear();
                     midp.Y = Top + Height;
                     lst.Add(midp);
+                    lst.Add(pnts[i]);
                 }
                 else if (pnts[i].Y - pnts[i - 1].Y < -Height / 2)
                 {
@@ -613,6 +614,7 @@ namespace GraphTool
                     lst.Clear();
                     midp.Y = Top;
                     lst.Add(midp);
+                    lst.Add(pnts[i]);
                 }
                 else
                     lst.Add(pnts[i]);

@@ -838,6 +838,7 @@ namespace GraphTool
                     pts.Clear();
                     p.Y = Top + Height;
                     pts.Add(p);
+                    pts.Add(points[i]);
                 }
                 else if (points[i].Y - points[i - 1].Y < -Height / 2)
                 {
@@ -852,6 +853,7 @@ namespace GraphTool
                     pts.Clear();
                     p.Y = Top;
                     pts.Add(p);
+                    pts.Add(points[i]);
                 }
                 else
                 {
