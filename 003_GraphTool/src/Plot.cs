@@ -295,10 +295,11 @@ namespace GraphTool
                                                 // Rotation is about the line's end point. With
                                                 // far/far alignment the text ends at that point and
                                                 // runs back along the line.
+                                                Matrix saved = g.Transform;
                                                 g.TranslateTransform(xlmax, ylmax);
                                                 g.RotateTransform(45.0f);
                                                 g.DrawString(num, fnt, textBrush, 0, 0, s);
-                                                g.ResetTransform();
+                                                g.Transform = saved;
                                                 fm = false;
                                             }
                                         }
@@ -416,10 +417,11 @@ namespace GraphTool
                                             // skipped.
                                             if (xlmax - cm > Left && ylmax + cm < Top + Height)
                                             {
+                                                Matrix saved = g.Transform;
                                                 g.TranslateTransform(xlmax, ylmax);
                                                 g.RotateTransform(-45.0f);
                                                 g.DrawString(num, fnt, textBrush, 0, 0, s);
-                                                g.ResetTransform();
+                                                g.Transform = saved;
                                                 fm = false;
                                             }
                                         }
@@ -1013,10 +1015,11 @@ namespace GraphTool
                             d = e / grad;
                         }
                         float angle = (float)(theta * 180 / Math.PI);
+                        Matrix saved = g.Transform;
                         g.TranslateTransform(points[steps].X + (float)d, points[steps].Y + (float)e);
                         g.RotateTransform(angle);
                         g.DrawString(num, fnt, brush, 0, 0, s);
-                        g.ResetTransform();
+                        g.Transform = saved;
                     }
                 }
             }
@@ -1624,10 +1627,11 @@ namespace GraphTool
                                 y = Top + Height / 2;
                                 s.Alignment = StringAlignment.Center;
                                 s.LineAlignment = StringAlignment.Far;
+                                Matrix saved = g.Transform;
                                 g.TranslateTransform(x, y);
                                 g.RotateTransform(270);
                                 g.DrawString(valueString, fnt, textBrush, 0, 0, s);
-                                g.ResetTransform();
+                                g.Transform = saved;
                             }
                         }
                     }

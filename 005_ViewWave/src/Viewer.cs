@@ -447,6 +447,11 @@ namespace ViewWave
             return chans;
         }
 
+        /// <summary>
+        /// The caller's PageScale at the last BeginDraw.
+        /// </summary>
+        private float zoom = 1;
+
         private string Title(Graph.Types gt, string text)
         {
             string title;
@@ -466,7 +471,23 @@ namespace ViewWave
         /// </summary>
         private SmoothingMode BeginDraw(Graphics g)
         {
-            g.PageUnit = GraphicsUnit.Millimeter;
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                // libgdiplus (Mono) applies no PageScale and puts text at pixel positions whatever
+                // PageUnit says, so there millimetres go through the world transform instead, and
+                // PageScale, which it does not apply, only scales the fonts Plot makes
+                // (Point * PageScale) back to their size. Zoom keeps the caller's PageScale.
+                zoom = g.PageUnit == GraphicsUnit.Pixel && !g.Transform.IsIdentity ? zoom : g.PageScale;
+                g.PageUnit = GraphicsUnit.Pixel;
+                g.ResetTransform();
+                g.ScaleTransform(g.DpiX / 25.4f * zoom, g.DpiY / 25.4f * zoom);
+                g.PageScale = 25.4f / g.DpiX;
+            }
+            else
+            {
+                g.PageUnit = GraphicsUnit.Millimeter;
+                zoom = g.PageScale;
+            }
             SmoothingMode sm = g.SmoothingMode;
             g.SmoothingMode = SmoothingMode.AntiAlias;
 
@@ -936,7 +957,7 @@ namespace ViewWave
             {
                 y[i] = Clamp(s.Y[s.First + i] * s.YMult + s.Shift, Plot.YAxis);
             }
-            double px = Plot.Width / 25.4 * g.DpiX * g.PageScale;
+            double px = Plot.Width / 25.4 * g.DpiX * zoom;
             Plot.Interval = Settings.FixesWaveInterval ? Math.Max(1, Settings.WaveInterval) : Math.Max(1, (int)(n / (2 * px)));
             Plot.YData = y;
             Plot.Steps = n;
