@@ -120,6 +120,9 @@ namespace ViewWave {
 				toolStripMenuItemStatusbar.Text = Properties.Resources.MenuStatusBarShow;
 				toolStripMenuItemStatusbar.Tag = true;
 			}
+			// Mono's ToolStripContainer does not always lay its panels out again when a strip is
+			// shown, which leaves the status bar below the window.
+			toolStripContainer1.PerformLayout();
 			CenterPicureBox();
 		}
 
@@ -133,6 +136,7 @@ namespace ViewWave {
 				toolStripMenuItemToolbar.Text = Properties.Resources.MenuToolBarShow;
 				toolStripMenuItemToolbar.Tag = true;
 			}
+			toolStripContainer1.PerformLayout();
 			CenterPicureBox();
 		}
 

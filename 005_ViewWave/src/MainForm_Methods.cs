@@ -1040,6 +1040,7 @@ namespace ViewWave
                 toolStripMenuItemMenu.Tag =  true;
             }
 
+            toolStripContainer1.PerformLayout();
             CenterPicureBox();
         }
 
