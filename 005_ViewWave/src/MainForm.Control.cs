@@ -681,10 +681,31 @@ namespace ViewWave
       if (this.rec.ChannelCount == 0)
         return;
 
+      // libgdiplus (Mono) misplaces text on a printer page, so there the page is drawn on a bitmap
+      // at 300 dpi as the window draws it, and the bitmap is printed at the page's size.
+      var onMono = Type.GetType("Mono.Runtime") != null;
+      var px = this.view.PageSizeInPixel(this.sets.CurrentGraphType);
+      var bmp = onMono ? new Bitmap(px.Width * 300 / 96, px.Height * 300 / 96) : null;
+      var g = onMono ? Graphics.FromImage(bmp) : e.Graphics;
+      if (onMono)
+      {
+        g.Clear(Color.White);
+        g.PageScale = 300 / 96f;
+      }
+
       if (this.sets.CurrentGraphType == Graph.Types.Report)
-        this.view.DrawReport(e.Graphics);
+        this.view.DrawReport(g);
       else
-        this.view.DrawGraph(e.Graphics);
+        this.view.DrawGraph(g);
+
+      if (onMono)
+      {
+        var mm = this.view.PageSizeInMm(this.sets.CurrentGraphType);
+        g.Dispose();
+        e.Graphics.PageUnit = GraphicsUnit.Millimeter;
+        e.Graphics.DrawImage(bmp, 0, 0, mm.Width, mm.Height);
+        bmp.Dispose();
+      }
 
       // Everything is drawn on one page.
       e.HasMorePages = false;
