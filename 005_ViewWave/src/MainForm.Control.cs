@@ -730,7 +730,8 @@ namespace ViewWave
               this.resetsSettings = true;
           }
           else
-            this.argFiles.Add(arg);
+            // Kept as a full path, so that the recent-files list still finds it from another folder.
+            this.argFiles.Add(Path.GetFullPath(arg));
         }
       }
     }
