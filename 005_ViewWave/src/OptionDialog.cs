@@ -1232,16 +1232,13 @@ namespace ViewWave
                 style |= FontStyle.Italic;
             }
 
-            // The Font is disposed when the block ends while the label still refers to it.
-            using (Font f = new Font(sets.Typefaces[appKey].Name, sets.Typefaces[appKey].Point, style))
-            {
-                labelAppFont.Font = f;
-                labelAppFont.ForeColor = sets.Typefaces[appKey].Color;
-                // The sample shows the target's fill colour, so the font preview looks as it will
-                // on the graph.
-                labelAppFont.BackColor = sets.Attributes[appKey].FillColor;
-                buttonAppFontColor.BackColor = sets.Typefaces[appKey].Color;
-            }
+            // The label keeps drawing with the font, so it is not disposed here.
+            labelAppFont.Font = new Font(sets.Typefaces[appKey].Name, sets.Typefaces[appKey].Point, style);
+            labelAppFont.ForeColor = sets.Typefaces[appKey].Color;
+            // The sample shows the target's fill colour, so the font preview looks as it will
+            // on the graph.
+            labelAppFont.BackColor = sets.Attributes[appKey].FillColor;
+            buttonAppFontColor.BackColor = sets.Typefaces[appKey].Color;
         }
 
         #endregion イベント処理メソッド
