@@ -17,7 +17,6 @@ namespace Tests
     /// controls and handlers, OK, Settings out. A timer answers the message boxes and dialogs the
     /// edits open (Mono's MessageBoxForm, file dialog form, ChannelSelectorDialog), so nothing blocks.
     /// </summary>
-    [Collection("WinForms")]
     public class OptionDialogTests
     {
         private const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -54,43 +53,84 @@ namespace Tests
         private static void Select(OptionDialog dlg, string tabPage) =>
             Get<TabControl>(dlg, "TabControlOpt").SelectedTab = Get<TabPage>(dlg, tabPage);
 
-        // Shows dlg with settings, runs edit once it is up, then presses OK; returns what MainForm reads.
-        private Settings Edit(Settings sets, Action<OptionDialog> edit)
+        // Shows the dialog with settings, runs edit once it is up, then presses OK; returns what
+        // MainForm reads. A dialog given is shown again, as MainForm reuses its one.
+        private Settings Edit(Settings sets, Action<OptionDialog> edit, OptionDialog shownBefore = null)
         {
             Exception error = null;
-            using (var dlg = new OptionDialog())
-            using (var start = new Timer { Interval = 100 })
-            using (var watch = new Timer { Interval = 100 })
+            OptionDialog dlg = shownBefore ?? new OptionDialog();
+            var start = new Timer { Interval = 100 };
+            var watch = new Timer { Interval = 100 };
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            start.Tick += (s, e) =>
+            {
+                start.Stop();
+                try { edit(dlg); Get<Button>(dlg, "buttonOK").PerformClick(); }
+                catch (Exception ex) { error = ex; dlg.Close(); }
+            };
+            watch.Tick += (s, e) =>
+            {
+                try
+                {
+                    if (clock.Elapsed.TotalSeconds > 30) throw new TimeoutException();
+                    Answer(dlg);
+                }
+                catch (Exception ex)
+                {
+                    // Nothing may stay up: close every form, the dialog last.
+                    error = error ?? ex;
+                    watch.Stop();
+                    foreach (Form f in new ArrayList(Application.OpenForms)) if (f != dlg) f.Close();
+                    dlg.Close();
+                }
+            };
+            EventHandler shown = (s, e) => { start.Start(); watch.Start(); };
+            dlg.Shown += shown;
+            try
             {
                 dlg.Settings = sets;
-                start.Tick += (s, e) =>
-                {
-                    start.Stop();
-                    try { edit(dlg); Get<Button>(dlg, "buttonOK").PerformClick(); }
-                    catch (Exception ex) { error = ex; dlg.Close(); }
-                };
-                var clock = System.Diagnostics.Stopwatch.StartNew();
-                watch.Tick += (s, e) =>
-                {
-                    try
-                    {
-                        if (clock.Elapsed.TotalSeconds > 30) throw new TimeoutException();
-                        Answer(dlg);
-                    }
-                    catch (Exception ex)
-                    {
-                        // Nothing may stay up: close every form, the dialog last.
-                        error = error ?? ex;
-                        watch.Stop();
-                        foreach (Form f in new ArrayList(Application.OpenForms)) if (f != dlg) f.Close();
-                        dlg.Close();
-                    }
-                };
-                dlg.Shown += (s, e) => { start.Start(); watch.Start(); };
                 DialogResult result = dlg.ShowDialog();
                 if (error != null) throw new Exception("while the dialog was up", error);
                 Assert.Equal(DialogResult.OK, result);
                 return dlg.Settings;
+            }
+            finally
+            {
+                dlg.Shown -= shown;
+                start.Dispose();
+                watch.Dispose();
+                if (shownBefore == null) dlg.Dispose();
+            }
+        }
+
+        [Fact]
+        public void ConvertedLabelsAreFlagged()
+        {
+            Settings result = Edit(ThreeChannels(), dlg =>
+            {
+                Select(dlg, "tabPageChan");
+                answers.Enqueue(f =>
+                {
+                    Get<DataGridView>(f, "DataGridViewLabel").Rows[0].Cells[2].Value = "X";
+                    Get<Button>(f, "ButtonOK").PerformClick();
+                });
+                Get<Button>(dlg, "buttonEditLabel").PerformClick();
+                Assert.Equal("X", Get<ListView>(dlg, "listViewChanWave").Items[0].Text);
+            });
+
+            Assert.Equal(new[] { "X", "EW", "UD" }, result.ChanLabels);
+            Assert.True(result.RequiresUpdate.HasFlag(Settings.UpdateTargets.Label));
+        }
+
+        [Fact]
+        public void FontsListedOnceWhenShownAgain()
+        {
+            using (var dlg = new OptionDialog())
+            {
+                Edit(ThreeChannels(), d => { }, dlg);
+                int count = Get<ComboBox>(dlg, "comboBoxAppFont").Items.Count;
+                Edit(ThreeChannels(), d => { }, dlg);
+                Assert.Equal(count, Get<ComboBox>(dlg, "comboBoxAppFont").Items.Count);
             }
         }
 
