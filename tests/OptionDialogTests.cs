@@ -253,6 +253,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ResponsePairAddedWithItsName()
+        {
+            Settings result = Edit(ThreeChannels(), dlg =>
+            {
+                Select(dlg, "tabPageChan");
+                answers.Enqueue(f =>
+                {
+                    Get<ComboBox>(f, "ComboBoxY").SelectedIndex = 2;
+                    Assert.Equal("NS&UD", Get<TextBox>(f, "TextBoxName").Text);
+                    Get<Button>(f, "ButtonAdd").PerformClick();
+                    Get<Button>(f, "ButtonOK").PerformClick();
+                });
+                Get<Button>(dlg, "buttonChan3d").PerformClick();
+            });
+
+            Assert.Equal(new[] { 0, 2 }, result.Resp2dChanPairs.Single());
+            Assert.Equal("NS&UD", result.Resp2dChanLabels.Single());
+            Assert.True(result.RequiresUpdate.HasFlag(Settings.UpdateTargets.Resp2d));
+        }
+
+        [Fact]
         public void SettingsSavedAndLoadedBack()
         {
             // The file dialogs open in a folder of their own (Mono's file view makes thumbnails of

@@ -258,6 +258,8 @@ namespace ViewWave
             this.ButtonCancel.UseVisualStyleBackColor = true;
             base.AcceptButton = this.ButtonOK;
             base.CancelButton = this.ButtonCancel;
+            // A caption set after ClientSize would take its height from the client area on Mono
+            base.Text = "Channel pairs for 2-D response";
             base.ClientSize = new Size(358, 293);
             base.Controls.Add(this.ListViewPairs);
             base.Controls.Add(this.LabelX);
@@ -271,12 +273,10 @@ namespace ViewWave
             base.Controls.Add(this.ButtonRemove);
             base.Controls.Add(this.ButtonOK);
             base.Controls.Add(this.ButtonCancel);
-            base.FormBorderStyle = FormBorderStyle.FixedDialog;
-            base.MaximizeBox = false;
-            base.MinimizeBox = false;
+            base.ControlBox = false;
+            base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             base.Name = "Channel2dDialog";
             base.ShowInTaskbar = false;
-            base.Text = "Channel pairs for 2-D response";
             base.Shown += new EventHandler(this.Channel2dDialog_Shown);
             base.ResumeLayout(false);
             base.PerformLayout();

@@ -82,6 +82,7 @@ namespace ViewWave
             this.TextBoxFactor2.Text = this.factors[1].ToString();
             this.TextBoxLabel.Text = this.Label;
 
+            // The caption goes before ClientSize, which would otherwise lose the caption's height on Mono
             this.Text = adds ? "Add a channel" : "Channel pair";
             this.LabelChannel1.Text = adds ? "Channel 1:" : "X (reference):";
             this.LabelChannel2.Text = adds ? "Channel 2:" : "Y:";
@@ -211,9 +212,8 @@ namespace ViewWave
             base.Controls.Add(this.TextBoxLabel);
             base.Controls.Add(this.ButtonOK);
             base.Controls.Add(this.ButtonCancel);
-            base.FormBorderStyle = FormBorderStyle.FixedDialog;
-            base.MaximizeBox = false;
-            base.MinimizeBox = false;
+            base.ControlBox = false;
+            base.FormBorderStyle = FormBorderStyle.FixedToolWindow;
             base.Name = "ChannelSelectorDialog";
             base.ShowInTaskbar = false;
             base.ResumeLayout(false);
