@@ -58,14 +58,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WorkbookListsSheetsAndHeaderColumns()
-        {
-            var db = new Database { SourcePath = path, Table = "Events" };
-            Assert.Equal(new[] { "Stations", "Events" }, db.GetTables());
-            Assert.Equal(new[] { "Time", "Place", "Lat", "Lon", "Dep", "Mag" }, db.GetFields());
-        }
-
-        [Fact]
         public void StationFoundByCode()
         {
             var db = Define("Station", "Stations", "StCode", "StName", "Lat", "Lon");

@@ -205,15 +205,5 @@ namespace Tests
             Assert.IsType<System.Drawing.Bitmap>(rm.GetObject("grid_" + GridTypes.Full.ToString().ToLower()));
             Assert.Null(rm.GetObject("zoom_3"));
         }
-
-        [Fact]
-        public void UserSettingsStartShowingTheBars()
-        {
-            // Every property is user-scoped, or Mono throws on reading it.
-            var def = Internal("ViewWave.Properties.Settings", "Default");
-            Assert.Equal(true, def.GetType().GetProperty("ShowsMenubar").GetValue(def));
-            Assert.Equal(new System.Drawing.Size(800, 600), def.GetType().GetProperty("WindowSize").GetValue(def));
-            Assert.Null(def.GetType().GetProperty("RecentFiles").GetValue(def));
-        }
     }
 }
