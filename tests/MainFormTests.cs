@@ -82,27 +82,32 @@ namespace Tests
         double[] Time => new[] { Sets.Axes["Time"].Min, Sets.Axes["Time"].Max };
 
         /// <summary>
-        /// Clicks item; each dialog it opens (Mono's file dialogs are forms too) is handed to answer.
+        /// Runs act; every 50 ms the topmost other form shown (Mono's message boxes and file dialogs
+        /// are forms too) is handed to answer.
+        /// </summary>
+        void Answering(Action act, Action<Form> answer)
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f != form && f.Visible);
+                if (top != null) answer(top);
+            };
+            timer.Start();
+            act();
+            timer.Dispose();
+        }
+
+        /// <summary>
+        /// Clicks item; each dialog it opens is handed to answer once.
         /// </summary>
         void ClickAnswering(string item, Action<Form> answer)
         {
             var seen = new HashSet<Form>();
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms)
-                {
-                    if (f != form && f.Visible && seen.Add(f))
-                    {
-                        answer(f);
-                        break;
-                    }
-                }
-            };
-            timer.Start();
-            Click(item);
-            timer.Dispose();
+            Answering(() => Click(item), f => { if (seen.Add(f)) answer(f); });
         }
+
+        static bool IsMessageBox(Form f) => f.GetType().Name == "MessageBoxForm";
 
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
 
@@ -195,6 +200,95 @@ namespace Tests
             Assert.Equal("0.3700", row[0]);
             for (int ch = 0; ch < 3; ch++)
                 Assert.InRange(double.Parse(row[ch + 1], CultureInfo.InvariantCulture) - Rec.DataList["Acc"][ch][37], -1e-3, 1e-3);
+        }
+
+        [Fact]
+        public void ExportOfAShorterListFallsBackToTheFirstTarget()
+        {
+            form.ReadFile(ac, false);
+            ClickAnswering("toolStripMenuItemExport", f =>
+            {
+                if (!(f is ExportDialog))
+                {
+                    OkOrSaveAs(Path.Combine(dir, "sasd.csv"))(f);
+                    return;
+                }
+                var target = All(f).OfType<ComboBox>().First(c => c.Name == "ComboBoxTarget");
+                target.SelectedIndex = target.Items.Count - 1;
+                Press(f, "OK");
+            });
+            // A one-channel record has no relation data, so the remembered index is past its list.
+            string one = Path.Combine(dir, "one.ac");
+            string[] lines = AcFile(400).Take(52).ToArray();
+            lines[0] = lines[0].Replace("   3 100", "   1 100");
+            File.WriteAllLines(one, lines);
+            form.ReadFile(one, false);
+            string csv = Path.Combine(dir, "one.csv");
+            int shown = -1;
+            ClickAnswering("toolStripMenuItemExport", f =>
+            {
+                if (f is ExportDialog) shown = All(f).OfType<ComboBox>().First(c => c.Name == "ComboBoxTarget").SelectedIndex;
+                OkOrSaveAs(csv)(f);
+            });
+            Assert.Equal(0, shown);
+            Assert.Equal(new[] { "Acc,one.ac,2021/02/13 23:08:05 ABC01: Test Site", "1,400" }, File.ReadAllLines(csv).Take(2));
+        }
+
+        [Fact]
+        public void ExportAfterAFailedOpenGoesOn()
+        {
+            form.ReadFile(ac, false);
+            string bad = Path.Combine(dir, "bad.ac");
+            File.WriteAllText(bad, "not a record");
+            int messages = 0;
+            Answering(() => form.ReadFile(bad, false), f => { if (IsMessageBox(f)) { messages++; f.Close(); } });
+            Assert.Equal(1, messages);
+            Assert.False(Rec.HasData);
+            string csv = Path.Combine(dir, "empty.csv");
+            Answering(() => ClickAnswering("toolStripMenuItemExport", OkOrSaveAs(csv)), f => { if (IsMessageBox(f)) f.Close(); });
+            Assert.Equal(3, File.ReadAllLines(csv).Length);
+            Assert.True(form.Visible);
+        }
+
+        [Fact]
+        public void AppendWithNoRecordReadsANewRecord()
+        {
+            form.ReadFile(ac, true);
+            Assert.Equal(400, Rec.StepCount);
+            Assert.Equal("rec.ac - ViewWave", form.Text);
+        }
+
+        [Fact]
+        public void AddChannelDialogStaysOpenForACorrection()
+        {
+            form.ReadFile(ac, false);
+            int warnings = 0, oks = 0;
+            Answering(() => Click("toolStripMenuItemAddNewChannel"), f =>
+            {
+                if (IsMessageBox(f))
+                {
+                    warnings++;
+                    f.Close();
+                    return;
+                }
+                var boxes = All(f).OfType<TextBox>().ToDictionary(b => b.Name);
+                boxes["TextBoxFactor1"].Text = oks == 0 ? "x" : "2";
+                boxes["TextBoxLabel"].Text = "Sum";
+                oks++;
+                // Pressed after this tick, so that the timer answers the warning it may bring.
+                f.BeginInvoke((Action)(() => Press(f, "OK")));
+            });
+            Assert.Equal(new[] { 1, 2 }, new[] { warnings, oks });
+            Assert.Equal(4, Rec.ChannelCount);
+            Assert.Equal("Sum", Rec.Channels[3].Label);
+        }
+
+        [Fact]
+        public void RelationMenuMnemonicsDiffer()
+        {
+            var letters = F<ToolStripMenuItem>("toolStripMenuItemRel").DropDownItems.OfType<ToolStripMenuItem>()
+                .Select(i => char.ToLower(i.Text[i.Text.IndexOf('&') + 1])).ToList();
+            Assert.Equal(letters.Count, letters.Distinct().Count());
         }
 
         [Fact]

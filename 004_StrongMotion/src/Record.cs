@@ -54,9 +54,9 @@ namespace StrongMotion
         public Station Station { get; set; } = new Station();
         public Event Event { get; set; } = new Event();
 
-        public double[] Frequencies { get; set; }
+        public double[] Frequencies { get; set; } = new double[0];
         public double FrequencyInterval { get; set; }
-        public double[] Periods { get; set; }
+        public double[] Periods { get; set; } = new double[0];
         public IntegSettings Integ { get; set; } = new IntegSettings();
         /// <summary>
         /// JMA seismic intensity of each sensor, set by CalcIntensity.

@@ -105,19 +105,18 @@ namespace ViewWave
                 if (!double.TryParse(this.TextBoxFactor1.Text, out f1) || !double.TryParse(this.TextBoxFactor2.Text, out f2))
                 {
                     MessageBox.Show(Resources.OptWarnNotNumeric, Resources.MsgBoxTitleWarn, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-                    this.DialogResult = DialogResult.None;
                     return;
                 }
                 if (this.TextBoxLabel.Text.Length == 0)
                 {
                     MessageBox.Show(Resources.OptWarnLabelEmpty, Resources.MsgBoxTitleWarn, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    this.DialogResult = DialogResult.None;
                     return;
                 }
                 this.Label = this.TextBoxLabel.Text;
             }
             this.channels = new int[] { this.ComboBoxChannel1.SelectedIndex, this.ComboBoxChannel2.SelectedIndex };
             this.factors = new double[] { f1, f2 };
+            this.DialogResult = DialogResult.OK;
         }
 
         protected override void Dispose(bool disposing)
@@ -183,7 +182,6 @@ namespace ViewWave
             this.TextBoxLabel.Name = "TextBoxLabel";
             this.TextBoxLabel.Size = new Size(138, 20);
             this.ButtonOK.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.ButtonOK.DialogResult = DialogResult.OK;
             this.ButtonOK.Location = new Point(92, 94);
             this.ButtonOK.Name = "ButtonOK";
             this.ButtonOK.Size = new Size(75, 23);

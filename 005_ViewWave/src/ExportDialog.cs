@@ -99,9 +99,9 @@ namespace ViewWave
             {
                 this.ComboBoxTarget.Items.Add(Description.GraphDesc[this.ExportableData[i]]);
             }
-            // Assumes ExportableData has more entries than the remembered index. The handler then
+            // An index remembered from a longer list falls back to the first entry. The handler then
             // sets TargetData to the raw entry, not the shown text.
-            this.ComboBoxTarget.SelectedIndex = selectedTarget;
+            this.ComboBoxTarget.SelectedIndex = selectedTarget < ExportableData.Count ? selectedTarget : 0;
 
             checkBoxTrim.Checked = trimsRange;
 

@@ -576,7 +576,8 @@ namespace ViewWave {
       }
       this.Cursor = Cursors.WaitCursor;
       ShowStatus(string.Format(ViewWave.Properties.Resources.StatusReadingData, filename));
-      if (append) {
+      // An append runs only onto a record that has data; otherwise the file is read as a new record.
+      if (append && this.rec != null && this.rec.HasData) {
         ReadAppendingFile(filename);
       }
       else {
@@ -588,7 +589,6 @@ namespace ViewWave {
       // append or initial read took place.
       Properties.Settings.Default.DataPath = Path.GetDirectoryName(filename);
       AddToRecentFileList(filename);
-      // Assumes this.rec is set once ReadAppendingFile or ReadInitialFile returns.
       this.Text = this.rec.DisplayName + " - ViewWave";
     }
 
