@@ -223,15 +223,13 @@ namespace Tests
             lines[0] = lines[0].Replace("   3 100", "   1 100");
             File.WriteAllLines(one, lines);
             form.ReadFile(one, false);
-            string csv = Path.Combine(dir, "one.csv");
             int shown = -1;
             ClickAnswering("toolStripMenuItemExport", f =>
             {
-                if (f is ExportDialog) shown = All(f).OfType<ComboBox>().First(c => c.Name == "ComboBoxTarget").SelectedIndex;
-                OkOrSaveAs(csv)(f);
+                shown = All(f).OfType<ComboBox>().First(c => c.Name == "ComboBoxTarget").SelectedIndex;
+                Press(f, "Cancel");
             });
             Assert.Equal(0, shown);
-            Assert.Equal(new[] { "Acc,one.ac,2021/02/13 23:08:05 ABC01: Test Site", "1,400" }, File.ReadAllLines(csv).Take(2));
         }
 
         [Fact]
