@@ -63,6 +63,12 @@ namespace Tests
             Assert.True(Ink(th, 49, 60, 51, 60, Inked));
             Assert.True(Ink(th, 0, 10, 48, 110, Inked));
             Assert.True(Ink(th, 50, 112, 250, 159, Inked));
+            // From Offset on, samples 50 to 99 stay in place in the right half.
+            Plot.Offset = 50;
+            Bitmap off = Draw(300, 160, g => Plot.PlotTimeHistory(g, 0.1));
+            Plot.Offset = 0;
+            Assert.True(Ink(off, 155, 34, 240, 36, Red));
+            Assert.False(Ink(off, 60, 34, 145, 36, Red));
 
             Plot.XData = new double[] { 0, 10 };
             Plot.YData = new double[] { -1, 1 };

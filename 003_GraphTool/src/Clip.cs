@@ -116,15 +116,17 @@ namespace GraphTool
             if (hEmf != IntPtr.Zero)
             {
                 // Clipboard data can only be set while the clipboard is open and has been emptied
-                // by this owner.
-                if (OpenClipboard(hWnd) && EmptyClipboard())
+                // by this owner. Once opened, the clipboard is closed again whatever happens.
+                bool owned = false;
+                if (OpenClipboard(hWnd))
                 {
-                    // The clipboard is closed only when SetClipboardData returns the same handle.
-                    if (SetClipboardData(CF_ENHMETAFILE, hEmf) == hEmf)
-                        CloseClipboard();
+                    if (EmptyClipboard())
+                        owned = SetClipboardData(CF_ENHMETAFILE, hEmf) == hEmf;
+                    CloseClipboard();
                 }
-                // The local handle is deleted in all cases once the clipboard call has been made.
-                DeleteEnhMetaFile(hEmf);
+                // The clipboard owns the handle once SetClipboardData has taken it; otherwise the
+                // local handle is deleted here.
+                if (!owned) DeleteEnhMetaFile(hEmf);
             }
         }
 
@@ -172,11 +174,14 @@ namespace GraphTool
             IntPtr hEmf = meta.GetHenhmetafile();
             if (hEmf != IntPtr.Zero)
             {
-                if (OpenClipboard(hWnd) && EmptyClipboard())
+                bool owned = false;
+                if (OpenClipboard(hWnd))
                 {
-                    if (SetClipboardData(CF_ENHMETAFILE, hEmf) == hEmf)
-                        CloseClipboard();
+                    if (EmptyClipboard())
+                        owned = SetClipboardData(CF_ENHMETAFILE, hEmf) == hEmf;
+                    CloseClipboard();
                 }
+                if (!owned) DeleteEnhMetaFile(hEmf);
                 meta.Dispose();
             }
         }

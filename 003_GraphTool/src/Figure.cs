@@ -112,7 +112,7 @@ namespace GraphTool
                 fs |= FontStyle.Italic;
             // Clip to the exact plot rectangle so diagonal lines that run past the corners are cut
             // at the frame.
-            g.Clip = new Region(new RectangleF(Left, Top, Width, Height));
+            g.SetClip(new RectangleF(Left, Top, Width, Height));
             // Font size is scaled by PageScale so the point size stays the same on the page
             // whatever the page unit and scale.
             Font font = new Font(DiagFont.Name, DiagFont.Point * g.PageScale, fs);
@@ -1029,7 +1029,7 @@ namespace GraphTool
                     // Ticks are whole multiples of the minor step. The major ones are those whose
                     // index divides by mjp, so the major step must be a whole multiple of the
                     // minor step.
-                    int st = (int)(XAxis.Min / mNT);
+                    int st = (int)Math.Ceiling(XAxis.Min / mNT - 0.001);
                     int ed = (int)(XAxis.Max / mNT);
                     int mjp = (int)(mJT / mNT);
                     sley = Top + Height;
@@ -1177,7 +1177,7 @@ namespace GraphTool
                     drawNum = (YAxis.Max < 0.0001 || YAxis.Max > 100000);
                     double mJT = (YAxis.MajorTick > 0) ? YAxis.MajorTick : Plot.SliceValue(YAxis.Min, YAxis.Max);
                     double mNT = (YAxis.MinorTick > 0) ? YAxis.MinorTick : Plot.SliceValue(mJT);
-                    int st = (int)(YAxis.Min / mNT);
+                    int st = (int)Math.Ceiling(YAxis.Min / mNT - 0.001);
                     int ed = (int)(YAxis.Max / mNT);
                     int mjp = (int)(mJT / mNT);
                     for (p = st; p <= ed; p++)
@@ -1436,8 +1436,8 @@ namespace GraphTool
         private static void ClipOn(Graphics g)
         {
             if (ClipsGraph)
-                g.Clip = new Region(new RectangleF(Left - clipMargin, Top - clipMargin,
-                                                    Width + clipMargin * 2, Height + clipMargin * 2));
+                g.SetClip(new RectangleF(Left - clipMargin, Top - clipMargin,
+                                         Width + clipMargin * 2, Height + clipMargin * 2));
         }
 
         private static void ClipOff(Graphics g)

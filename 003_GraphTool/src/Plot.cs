@@ -167,7 +167,7 @@ namespace GraphTool
 
             // クリッピング領域を設定する
 
-            g.Clip = new Region(new RectangleF(Left, Top, Width, Height));
+            g.SetClip(new RectangleF(Left, Top, Width, Height));
 
             // フォントを用意する
 
@@ -1039,7 +1039,7 @@ namespace GraphTool
             double dypu = Height / (YAxis.Max - YAxis.Min);
 
             // 描くデータ数
-            n = Math.Min((int)(XAxis.Max / dt), Steps);
+            n = Math.Min((int)(XAxis.Max / dt), Steps) - Offset;
             n /= Interval;
 
             // 座標の配列
@@ -1382,7 +1382,7 @@ namespace GraphTool
                                 // so the major step must be a whole multiple of the minor step at
                                 // least 1, or the modulo fails. For example, major 1 and minor 0.2
                                 // give jj = 5.
-                                int jb = (int)(XAxis.Min / dValue);
+                                int jb = (int)Math.Ceiling(XAxis.Min / dValue - 0.001);
                                 int je = (int)(XAxis.Max / dValue);
                                 int jj = (int)(scaleValue / dValue);
                                 y = Top + Height;
@@ -1574,7 +1574,7 @@ namespace GraphTool
                                     YAxis.MinorTick > 0 ?
                                     YAxis.MinorTick :
                                     SliceValue(scaleValue);
-                                int jb = (int)(YAxis.Min / dValue);
+                                int jb = (int)Math.Ceiling(YAxis.Min / dValue - 0.001);
                                 int je = (int)(YAxis.Max / dValue);
                                 int jj = (int)(scaleValue / dValue);
                                 for (int j = jb; j <= je; j++)
@@ -1728,10 +1728,11 @@ namespace GraphTool
                             for (int n = nb; n <= ne; n++)
                             {
                                 double v1 = n * (dValue > 1 ? 1 : dValue);
-                                // Adds StartTime's seconds, so ticks fall on clock multiples and
-                                // not on elapsed time. With a start at :45 and 60 s majors, the
-                                // first major is 15 s in.
-                                double v2 = (double)StartTime.Second + v1;
+                                // Adds StartTime's minutes and seconds, so ticks fall on clock
+                                // multiples and not on elapsed time. With a start at :45 and 60 s
+                                // majors, the first major is 15 s in; 600 s majors fall on the
+                                // ten-minute marks.
+                                double v2 = StartTime.Minute * 60 + StartTime.Second + v1;
                                 x = Left + (float)((v1 - XAxis.Min) * dxpu);
                                 // Exact floating-point remainders: this holds for whole-second
                                 // values, but fractional minor steps may miss.
@@ -1985,7 +1986,7 @@ namespace GraphTool
         {
             if (ClipsGraph)
             {
-                g.Clip = new Region(new RectangleF(
+                g.SetClip(new RectangleF(
                     Left - clipMargin,
                     Top - clipMargin,
                     Width + clipMargin * 2,
