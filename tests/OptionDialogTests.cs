@@ -176,6 +176,8 @@ namespace Tests
                 Get<CheckBox>(dlg, "checkBoxAxisFix").Checked = true;
                 Select(dlg, "tabPageApp");
                 Get<ComboBox>(dlg, "comboBoxAppStyle").SelectedIndex = (int)DashStyle.Dot;
+                // The font sample is drawn again with the Frame font.
+                Get<Label>(dlg, "labelAppFont").Refresh();
                 Select(dlg, "tabPageSize");
                 Validate(dlg, "textBoxSizeWaveWidth", "150", "TextBoxSizeNum_Validating");
                 Select(dlg, "tabPageCalc");
@@ -280,6 +282,7 @@ namespace Tests
             // the pictures it finds).
             string dir = Path.Combine(Path.GetTempPath(), "optiondialog-" + Guid.NewGuid().ToString("N"));
             string path = Path.Combine(dir, "settings.xml");
+            string reports = Path.Combine(dir, "reports.xml");
             Directory.CreateDirectory(dir);
             object userSettings = typeof(OptionDialog).Assembly.GetType("ViewWave.Properties.Settings")
                 .GetProperty("Default", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
@@ -297,9 +300,20 @@ namespace Tests
                     Get<ToolStripMenuItem>(dlg, "toolStripMenuItemLoad").PerformClick();
                     // The loaded settings are shown again.
                     Assert.Equal("144", Get<TextBox>(dlg, "textBoxSizeWaveWidth").Text);
+                    // Reports come back from a file that another program has open for reading.
+                    Select(dlg, "tabPageReport");
+                    answers.Enqueue(FileName(reports));
+                    Get<Button>(dlg, "buttonRepSave").PerformClick();
+                    Get<Button>(dlg, "buttonRepRemove").PerformClick();
+                    using (new FileStream(reports, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        answers.Enqueue(FileName(reports));
+                        Get<Button>(dlg, "buttonRepLoad").PerformClick();
+                    }
                 });
 
                 Assert.Equal(144f, result.WaveWidth);
+                Assert.Equal(new Settings().Reports.Count, result.Reports.Count);
                 // The channel data of the open record stay.
                 Assert.Equal(new[] { "NS", "EW", "UD" }, result.ChanLabels);
                 Assert.Equal(2, result.RelChanPairs.Count);
@@ -309,6 +323,25 @@ namespace Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void ExtraLabelKeptWhenItsEditEndsUnchanged()
+        {
+            Settings sets = ThreeChannels();
+            var ext = new ExtraData { DataType = "FspAmp", Filename = "amp.txt" };
+            ext.Label.AddRange(new[] { "A", "B" });
+            ext.Enables.AddRange(new[] { true, true });
+            sets.Extras.Add(ext);
+            Settings result = Edit(sets, dlg =>
+            {
+                Select(dlg, "tabPageExtra");
+                TreeNode node = Get<TreeView>(dlg, "triStateTreeViewExtra").Nodes[0].Nodes[1];
+                node.BeginEdit();
+                node.EndEdit(false);
+            });
+
+            Assert.Equal(new[] { "A", "B" }, result.Extras[0].Label);
         }
 
         [Fact]

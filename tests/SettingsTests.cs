@@ -58,6 +58,9 @@ namespace Tests
             sets.AccUnit = Settings.AccUnits.g;
             Assert.Equal("g*g*s", sets.Axes["Power"].Unit);
             Assert.Equal(0.0010197162129779282 * 0.0010197162129779282, sets.Multiplier(Graph.Types.Power));
+            // Husid is a 0-1 ratio, drawn as it is whatever the displacement unit.
+            sets.DispUnit = Settings.DispUnits.Mm;
+            Assert.Equal(1.0, sets.Multiplier(Graph.Types.Husid));
         }
 
         [Theory]

@@ -255,6 +255,8 @@ namespace ViewWave
 							WarnTextBoxInput(sender, e, Resources.OptWarnZeroNegative);
 						break;
 				}
+				// A refused value is not stored.
+				if(e.Cancel) return;
 
 				PropertyInfo pi=fileOption.GetType().GetProperty(propName);
 				pi.SetValue(fileOption, val);

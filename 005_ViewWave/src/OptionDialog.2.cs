@@ -702,8 +702,8 @@ namespace ViewWave {
         // ラベルを編集したら記録
         private void TriStateTreeViewExtra_AfterLabelEdit(object sender, NodeLabelEditEventArgs e) {
             // Same index mapping as in the check handler: parent index is the file, node index the
-            // label.
-            if (e.Node.Level > 0) {
+            // label. A cancelled or unchanged edit has no label and keeps the stored one.
+            if (e.Node.Level > 0 && e.Label != null) {
                 int iFile = e.Node.Parent.Index;
                 int iLabel = e.Node.Index;
                 sets.Extras[iFile].Label[iLabel] = e.Label;

@@ -493,8 +493,6 @@ namespace ViewWave
                     labelCalcIntegBaselineOrder.Enabled = true;
                     TextBoxCalcIntegBaselineOrder.Enabled = true;
                     break;
-                // The baseline controls are not touched here and keep their previous enabled
-                // state.
                 default: // None
                     labelCalcIntegLowcut.Enabled = false;
                     textBoxCalcIntegLowcut.Enabled = false;
@@ -510,6 +508,11 @@ namespace ViewWave
                     textBoxCalcIntegDispFreq.Enabled = false;
                     labelCalcIntegDispDamp.Enabled = false;
                     textBoxCalcIntegDispDamp.Enabled = false;
+                    labelCalcIntegBaseline.Enabled = false;
+                    labelCalcIntegBaselineTarget.Enabled = false;
+                    ComboBoxCalcIntegBaselineTarget.Enabled = false;
+                    labelCalcIntegBaselineOrder.Enabled = false;
+                    TextBoxCalcIntegBaselineOrder.Enabled = false;
                     break;
             }
 
@@ -1045,7 +1048,7 @@ namespace ViewWave
                     List<Report> newReports;
 
                     // The file is opened for reading and stays locked until the using block ends.
-                    using (FileStream readXml = new FileStream(filename, FileMode.Open))
+                    using (FileStream readXml = new FileStream(filename, FileMode.Open, FileAccess.Read))
                     {
                         XmlDictionaryReader reader =
                         XmlDictionaryReader.CreateTextReader(readXml, new XmlDictionaryReaderQuotas());

@@ -287,7 +287,7 @@ namespace ViewWave
                     ((TextBox) sender).SelectAll();
                 }
             }
-            prep.Multiplier = val;
+            if (!e.Cancel) prep.Multiplier = val;
         }
 
         private void ButtonFile_Click(object sender, EventArgs e)
@@ -324,7 +324,7 @@ namespace ViewWave
                     ((TextBox) sender).SelectAll();
                 }
             }
-            prep.VelocityChannels = val;
+            if (!e.Cancel) prep.VelocityChannels = val;
         }
 
         #endregion
