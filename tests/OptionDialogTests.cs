@@ -296,11 +296,15 @@ namespace Tests
                     Assert.True(File.Exists(path));
                     Select(dlg, "tabPageSize");
                     Validate(dlg, "textBoxSizeWaveWidth", "150", "TextBoxSizeNum_Validating");
-                    answers.Enqueue(FileName(path));
-                    Get<ToolStripMenuItem>(dlg, "toolStripMenuItemLoad").PerformClick();
+                    // Settings and reports come back from files that another program has open
+                    // for reading.
+                    using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        answers.Enqueue(FileName(path));
+                        Get<ToolStripMenuItem>(dlg, "toolStripMenuItemLoad").PerformClick();
+                    }
                     // The loaded settings are shown again.
                     Assert.Equal("144", Get<TextBox>(dlg, "textBoxSizeWaveWidth").Text);
-                    // Reports come back from a file that another program has open for reading.
                     Select(dlg, "tabPageReport");
                     answers.Enqueue(FileName(reports));
                     Get<Button>(dlg, "buttonRepSave").PerformClick();

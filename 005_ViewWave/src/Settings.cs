@@ -730,7 +730,7 @@ namespace ViewWave {
 			}
 
 			Settings sets;
-			using(FileStream stream = new FileStream(filename, FileMode.Open)) {
+			using(FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read)) {
 				DataContractSerializer ser = new DataContractSerializer(typeof(Settings));
 				try {
 					sets = (Settings) ser.ReadObject(stream);
