@@ -1063,41 +1063,41 @@ namespace Analysis
                 for (int i = 0; i < n; i++) aii[i] += x[i] * x[i];
             }
 
-            double ah = 0.0;
             double al = 0.0;
+            double ah = 0.0;
             double ax = 0.0;
             for (int i = 0; i < n; i++)
             {
                 aii[i] = Math.Sqrt(aii[i]);
-                al = al > aii[i] ? al : aii[i];
+                ah = ah > aii[i] ? ah : aii[i];
             }
 
             // Bisection for the level a at which the total time with magnitude ≥ a is 0.3 s. The
             // lower bound starts at 0 and the upper bound at the peak magnitude.
             for (int i = 1; i < 100; i++)
             {
-                ax = ah + (al - ah) / 2;                 // 上限と下限のほぼ中央をとる
-                if (Math.Abs(ax - ah) < 0.0001) break;   // 非常に近くなったら終了する
+                ax = al + (ah - al) / 2;                 // 上限と下限のほぼ中央をとる
+                if (Math.Abs(ax - al) < 0.0001) break;   // 非常に近くなったら終了する
 
                 double p = 0.0;
                 // Time above the level is accumulated per sample. Where a crossing falls inside a
                 // step, only the linearly interpolated part of dt is counted.
-                bool f = aii[0] >= ax;
+                bool above = aii[0] >= ax;
 
                 for (int j = 1; j < n; j++)
                 {
                     if (aii[j] >= ax)
                     {
-                        p += (f ? dt : (aii[j] - ax) / (aii[j] - aii[j - 1]) * dt);
-                        f = true;
+                        p += (above ? dt : (aii[j] - ax) / (aii[j] - aii[j - 1]) * dt);
+                        above = true;
                     }
                     else
                     {
-                        if (f)
+                        if (above)
                         {
                             p += (aii[j - 1] - ax) / (aii[j - 1] - aii[j]) * dt;
                         }
-                        f = false;
+                        above = false;
                     }
                 }
 
@@ -1106,8 +1106,8 @@ namespace Analysis
 
                 // More than 0.3 s above the level means the level is too low, so raise the lower
                 // bound.
-                if (p > 0.3) ah = ax;
-                else al = ax;
+                if (p > 0.3) al = ax;
+                else ah = ax;
 
             }
 
