@@ -1151,8 +1151,7 @@ namespace Analysis
             {
                 List<double[]> b = new List<double[]>();
 
-                int max_2cm = a_len;
-                for (int i2 = 0; i2 < max_2cm; i2++)
+                for (int i2 = 0; i2 < a_len; i2++)
                 {
                     double[] x = new double[nn];
                     // The window starts nx samples before its 30 s block. Indices outside the
