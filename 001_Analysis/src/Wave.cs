@@ -622,7 +622,7 @@ namespace Analysis
 
             if (omg <= 0 || n <= 0 || dt <= 0.0) return null;
 
-            double dur = 2.0 * h * omg;
+            double d2h = 2.0 * h * omg;
             double wp = omg * omg;
             double wp3 = omg * wp;
             double hwd = Math.Exp(-h * omg * dt);
@@ -702,14 +702,14 @@ namespace Analysis
 
             for (int i = 1; i < n; i++)
             {
-                double ai = a11 * dp + a12 * vp + a21 * acc[i - 1] + a22 * acc[i];
-                double av = a31 * dp + a32 * vp + a41 * acc[i - 1] + a42 * acc[i];
-                d[i] = ai;
-                v[i] = av;
+                double di = a11 * dp + a12 * vp + a21 * acc[i - 1] + a22 * acc[i];
+                double vi = a31 * dp + a32 * vp + a41 * acc[i - 1] + a42 * acc[i];
+                d[i] = di;
+                v[i] = vi;
                 // This is absolute acceleration from the equation of motion: −ω²·d − 2hω·v.
-                a[i] = -wp * ai - dur * av;
-                dp = ai;
-                vp = av;
+                a[i] = -wp * di - d2h * vi;
+                dp = di;
+                vp = vi;
             }
 
             List<double[]> list = new List<double[]> { d, v, a };
