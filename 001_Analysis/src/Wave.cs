@@ -538,10 +538,10 @@ namespace Analysis
             }
 
             // Scales by 0.5 / sqrt(Σcx · Σcy), i.e. by the total powers of both records.
-            double hmax = 0.5 / Math.Sqrt(dx * dy);
+            double hscale = 0.5 / Math.Sqrt(dx * dy);
             for (int i = 0; i < n; i++)
             {
-                h[i] *= hmax;
+                h[i] *= hscale;
             }
 
             List<double[]> list = new List<double[]> { amp, phs1, coh1, coh2, cspec, cor, h };
@@ -1310,18 +1310,18 @@ namespace Analysis
             int nn = acc[0].Length;
             for (int i = 1; i < n; i++) if (nn > acc[i].Length) nn = acc[i].Length;
 
-            double[] dur = new double[nn];
+            double[] hsum = new double[nn];
             for (int i = 0; i < n; i++)
             {
                 double[] hs = HusidFunction(dt, acc[i], false);
-                for (int j = 0; j < nn; j++) dur[j] += hs[j];
+                for (int j = 0; j < nn; j++) hsum[j] += hs[j];
             }
-            for (int j = 0; j < nn; j++) dur[j] /= dur[nn - 1];
+            for (int j = 0; j < nn; j++) hsum[j] /= hsum[nn - 1];
             int ix;
-            for (ix = 0; ix < nn; ix++) if (dur[ix] > 0.05) break;
+            for (ix = 0; ix < nn; ix++) if (hsum[ix] > 0.05) break;
 
             int jx;
-            for (jx = nn - 1; jx >= 0; jx--) if (dur[jx] < 0.95) break;
+            for (jx = nn - 1; jx >= 0; jx--) if (hsum[jx] < 0.95) break;
 
             double du = (jx - ix) * dt;
             return du;
