@@ -417,8 +417,7 @@ namespace Analysis
 
             for (int i = 0; i < n2; i++) h[i] *= sp;  // h = 0.5に対する増幅率
 
-            List<double[]> list = new List<double[]> { spr, spi, amp, phs, spc, h };
-            return list;
+            return new List<double[]> { spr, spi, amp, phs, spc, h };
         }
 
         /// <summary>
@@ -544,8 +543,7 @@ namespace Analysis
                 h[i] *= hscale;
             }
 
-            List<double[]> list = new List<double[]> { amp, phs1, coh1, coh2, cspec, cor, h };
-            return list;
+            return new List<double[]> { amp, phs1, coh1, coh2, cspec, cor, h };
         }
 
         /// <summary>
@@ -712,8 +710,7 @@ namespace Analysis
                 vp = vi;
             }
 
-            List<double[]> list = new List<double[]> { d, v, a };
-            return list;
+            return new List<double[]> { d, v, a };
         }
 
         /// <summary>
@@ -769,8 +766,7 @@ namespace Analysis
                     sa[j] = amax;
                 }
             }
-            List<double[]> list = new List<double[]> { sd, sv, sa };
-            return list;
+            return new List<double[]> { sd, sv, sa };
         }
 
         /// <summary>
@@ -832,8 +828,7 @@ namespace Analysis
                     sa[j] = amax;
                 }
             }
-            List<double[]> list = new List<double[]> { sd, sv, sa };
-            return list;
+            return new List<double[]> { sd, sv, sa };
         }
 
         /// <summary>
@@ -1112,8 +1107,7 @@ namespace Analysis
             }
 
             // Intensity = 2·log10(a) + 0.94. A zero record leaves a at 0 and gives −∞.
-            double im = 2 * Math.Log10(ax) + 0.94;
-            return im;
+            return 2 * Math.Log10(ax) + 0.94;
         }
 
         /// <summary>
@@ -1294,8 +1288,7 @@ namespace Analysis
             int j;
             for (j = n - 1; j >= 0; j--) if (hs[j] < 0.95) break;
 
-            double dur = (j - i) * dt;
-            return dur;
+            return (j - i) * dt;
         }
 
         /// <summary>
@@ -1323,8 +1316,7 @@ namespace Analysis
             int jx;
             for (jx = nn - 1; jx >= 0; jx--) if (hsum[jx] < 0.95) break;
 
-            double du = (jx - ix) * dt;
-            return du;
+            return (jx - ix) * dt;
         }
 
         /// <summary>
@@ -1406,8 +1398,7 @@ namespace Analysis
                 d[i] = dr[i];
             }
 
-            List<double[]> vd = new List<double[]> { v, d };
-            return vd;
+            return new List<double[]> { v, d };
         }
 
         /// <summary>
@@ -1476,8 +1467,7 @@ namespace Analysis
                 d[i] = -wl[0][i];
             }
 
-            List<double[]> vd = new List<double[]> { v, d };
-            return vd;
+            return new List<double[]> { v, d };
         }
 
         /// <summary>
@@ -1493,8 +1483,7 @@ namespace Analysis
             double[] v = LatticeFilter(dt, acc, f0);
             double[] d = LatticeFilter(dt, v, f0);
 
-            List<double[]> vd = new List<double[]> { v, d };
-            return vd;
+            return new List<double[]> { v, d };
         }
 
         /// <summary>
@@ -1577,8 +1566,7 @@ namespace Analysis
                 vel = Differentiation(dt, dsp);
             }
 
-            List<double[]> vd = new List<double[]> { vel, dsp };
-            return vd;
+            return new List<double[]> { vel, dsp };
         }
 
         /// <summary>
@@ -1642,8 +1630,7 @@ namespace Analysis
 
             vel = Differentiation(dt, dsp);
 
-            List<double[]> vd = new List<double[]> { vel, dsp };
-            return vd;
+            return new List<double[]> { vel, dsp };
         }
 
         /// <summary>
