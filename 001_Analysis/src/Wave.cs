@@ -417,8 +417,7 @@ namespace Analysis
 
             for (int i = 0; i < n2; i++) h[i] *= sp;  // h = 0.5に対する増幅率
 
-            List<double[]> list = new List<double[]> { spr, spi, amp, phs, spc, h };
-            return list;
+            return new List<double[]> { spr, spi, amp, phs, spc, h };
         }
 
         /// <summary>
@@ -538,14 +537,13 @@ namespace Analysis
             }
 
             // Scales by 0.5 / sqrt(Σcx · Σcy), i.e. by the total powers of both records.
-            double hmax = 0.5 / Math.Sqrt(dx * dy);
+            double hscale = 0.5 / Math.Sqrt(dx * dy);
             for (int i = 0; i < n; i++)
             {
-                h[i] *= hmax;
+                h[i] *= hscale;
             }
 
-            List<double[]> list = new List<double[]> { amp, phs1, coh1, coh2, cspec, cor, h };
-            return list;
+            return new List<double[]> { amp, phs1, coh1, coh2, cspec, cor, h };
         }
 
         /// <summary>
@@ -622,7 +620,7 @@ namespace Analysis
 
             if (omg <= 0 || n <= 0 || dt <= 0.0) return null;
 
-            double dur = 2.0 * h * omg;
+            double d2h = 2.0 * h * omg;
             double wp = omg * omg;
             double wp3 = omg * wp;
             double hwd = Math.Exp(-h * omg * dt);
@@ -702,18 +700,17 @@ namespace Analysis
 
             for (int i = 1; i < n; i++)
             {
-                double ai = a11 * dp + a12 * vp + a21 * acc[i - 1] + a22 * acc[i];
-                double av = a31 * dp + a32 * vp + a41 * acc[i - 1] + a42 * acc[i];
-                d[i] = ai;
-                v[i] = av;
+                double di = a11 * dp + a12 * vp + a21 * acc[i - 1] + a22 * acc[i];
+                double vi = a31 * dp + a32 * vp + a41 * acc[i - 1] + a42 * acc[i];
+                d[i] = di;
+                v[i] = vi;
                 // This is absolute acceleration from the equation of motion: −ω²·d − 2hω·v.
-                a[i] = -wp * ai - dur * av;
-                dp = ai;
-                vp = av;
+                a[i] = -wp * di - d2h * vi;
+                dp = di;
+                vp = vi;
             }
 
-            List<double[]> list = new List<double[]> { d, v, a };
-            return list;
+            return new List<double[]> { d, v, a };
         }
 
         /// <summary>
@@ -769,8 +766,7 @@ namespace Analysis
                     sa[j] = amax;
                 }
             }
-            List<double[]> list = new List<double[]> { sd, sv, sa };
-            return list;
+            return new List<double[]> { sd, sv, sa };
         }
 
         /// <summary>
@@ -832,8 +828,7 @@ namespace Analysis
                     sa[j] = amax;
                 }
             }
-            List<double[]> list = new List<double[]> { sd, sv, sa };
-            return list;
+            return new List<double[]> { sd, sv, sa };
         }
 
         /// <summary>
@@ -1063,41 +1058,41 @@ namespace Analysis
                 for (int i = 0; i < n; i++) aii[i] += x[i] * x[i];
             }
 
-            double ah = 0.0;
             double al = 0.0;
+            double ah = 0.0;
             double ax = 0.0;
             for (int i = 0; i < n; i++)
             {
                 aii[i] = Math.Sqrt(aii[i]);
-                al = al > aii[i] ? al : aii[i];
+                ah = ah > aii[i] ? ah : aii[i];
             }
 
             // Bisection for the level a at which the total time with magnitude ≥ a is 0.3 s. The
             // lower bound starts at 0 and the upper bound at the peak magnitude.
             for (int i = 1; i < 100; i++)
             {
-                ax = ah + (al - ah) / 2;                 // 上限と下限のほぼ中央をとる
-                if (Math.Abs(ax - ah) < 0.0001) break;   // 非常に近くなったら終了する
+                ax = al + (ah - al) / 2;                 // 上限と下限のほぼ中央をとる
+                if (Math.Abs(ax - al) < 0.0001) break;   // 非常に近くなったら終了する
 
                 double p = 0.0;
                 // Time above the level is accumulated per sample. Where a crossing falls inside a
                 // step, only the linearly interpolated part of dt is counted.
-                bool f = aii[0] >= ax;
+                bool above = aii[0] >= ax;
 
                 for (int j = 1; j < n; j++)
                 {
                     if (aii[j] >= ax)
                     {
-                        p += (f ? dt : (aii[j] - ax) / (aii[j] - aii[j - 1]) * dt);
-                        f = true;
+                        p += (above ? dt : (aii[j] - ax) / (aii[j] - aii[j - 1]) * dt);
+                        above = true;
                     }
                     else
                     {
-                        if (f)
+                        if (above)
                         {
                             p += (aii[j - 1] - ax) / (aii[j - 1] - aii[j]) * dt;
                         }
-                        f = false;
+                        above = false;
                     }
                 }
 
@@ -1106,14 +1101,13 @@ namespace Analysis
 
                 // More than 0.3 s above the level means the level is too low, so raise the lower
                 // bound.
-                if (p > 0.3) ah = ax;
-                else al = ax;
+                if (p > 0.3) al = ax;
+                else ah = ax;
 
             }
 
             // Intensity = 2·log10(a) + 0.94. A zero record leaves a at 0 and gives −∞.
-            double im = 2 * Math.Log10(ax) + 0.94;
-            return im;
+            return 2 * Math.Log10(ax) + 0.94;
         }
 
         /// <summary>
@@ -1151,8 +1145,7 @@ namespace Analysis
             {
                 List<double[]> b = new List<double[]>();
 
-                int max_2cm = a_len;
-                for (int i2 = 0; i2 < max_2cm; i2++)
+                for (int i2 = 0; i2 < a_len; i2++)
                 {
                     double[] x = new double[nn];
                     // The window starts nx samples before its 30 s block. Indices outside the
@@ -1295,8 +1288,7 @@ namespace Analysis
             int j;
             for (j = n - 1; j >= 0; j--) if (hs[j] < 0.95) break;
 
-            double dur = (j - i) * dt;
-            return dur;
+            return (j - i) * dt;
         }
 
         /// <summary>
@@ -1311,21 +1303,20 @@ namespace Analysis
             int nn = acc[0].Length;
             for (int i = 1; i < n; i++) if (nn > acc[i].Length) nn = acc[i].Length;
 
-            double[] dur = new double[nn];
+            double[] hsum = new double[nn];
             for (int i = 0; i < n; i++)
             {
                 double[] hs = HusidFunction(dt, acc[i], false);
-                for (int j = 0; j < nn; j++) dur[j] += hs[j];
+                for (int j = 0; j < nn; j++) hsum[j] += hs[j];
             }
-            for (int j = 0; j < nn; j++) dur[j] /= dur[nn - 1];
+            for (int j = 0; j < nn; j++) hsum[j] /= hsum[nn - 1];
             int ix;
-            for (ix = 0; ix < nn; ix++) if (dur[ix] > 0.05) break;
+            for (ix = 0; ix < nn; ix++) if (hsum[ix] > 0.05) break;
 
             int jx;
-            for (jx = nn - 1; jx >= 0; jx--) if (dur[jx] < 0.95) break;
+            for (jx = nn - 1; jx >= 0; jx--) if (hsum[jx] < 0.95) break;
 
-            double du = (jx - ix) * dt;
-            return du;
+            return (jx - ix) * dt;
         }
 
         /// <summary>
@@ -1407,8 +1398,7 @@ namespace Analysis
                 d[i] = dr[i];
             }
 
-            List<double[]> vd = new List<double[]> { v, d };
-            return vd;
+            return new List<double[]> { v, d };
         }
 
         /// <summary>
@@ -1477,8 +1467,7 @@ namespace Analysis
                 d[i] = -wl[0][i];
             }
 
-            List<double[]> vd = new List<double[]> { v, d };
-            return vd;
+            return new List<double[]> { v, d };
         }
 
         /// <summary>
@@ -1494,8 +1483,7 @@ namespace Analysis
             double[] v = LatticeFilter(dt, acc, f0);
             double[] d = LatticeFilter(dt, v, f0);
 
-            List<double[]> vd = new List<double[]> { v, d };
-            return vd;
+            return new List<double[]> { v, d };
         }
 
         /// <summary>
@@ -1578,8 +1566,7 @@ namespace Analysis
                 vel = Differentiation(dt, dsp);
             }
 
-            List<double[]> vd = new List<double[]> { vel, dsp };
-            return vd;
+            return new List<double[]> { vel, dsp };
         }
 
         /// <summary>
@@ -1643,8 +1630,7 @@ namespace Analysis
 
             vel = Differentiation(dt, dsp);
 
-            List<double[]> vd = new List<double[]> { vel, dsp };
-            return vd;
+            return new List<double[]> { vel, dsp };
         }
 
         /// <summary>
