@@ -310,24 +310,24 @@ namespace GraphTool
                             // 右下がりの対角線
 
                             // 定数倍して単位を換算する
-                            double dt = DisplayUnits[2] == "m" ? 100.0 : 1.0;
+                            double acons = DisplayUnits[2] == "m" ? 100.0 : 1.0;
                             switch (DisplayUnits[0])
                             {
                                 case "g":
                                 case "G":
-                                    dt /= GRAVITY;
+                                    acons /= GRAVITY;
                                     break;
                                 case "m/s/s":
                                 case "m/s²":
-                                    dt /= 100.0;
+                                    acons /= 100.0;
                                     break;
                             }
 
                             // 絶対値の下限に相当する変位
-                            xv = YAxis.Min / XAxis.Max * PI2 * dt;
+                            xv = YAxis.Min / XAxis.Max * PI2 * acons;
 
                             // 絶対値の上限に相当する変位
-                            yv = YAxis.Max / XAxis.Min * PI2 * dt;
+                            yv = YAxis.Max / XAxis.Min * PI2 * acons;
 
                             // 変位の対数の丸めかた
                             jb = (int)Math.Floor(Math.Log10(xv));
@@ -344,7 +344,7 @@ namespace GraphTool
                                     if (lv > xv && lv < yv)
                                     {
                                         // 線を描く
-                                        yvmin = lv * XAxis.Min / PI2 / dt;
+                                        yvmin = lv * XAxis.Min / PI2 / acons;
                                         if (yvmin > YAxis.Min)
                                         {
                                             xvmin = XAxis.Min;
@@ -352,12 +352,12 @@ namespace GraphTool
                                         else
                                         {
                                             yvmin = YAxis.Min;
-                                            xvmin = yvmin / lv * PI2 * dt;
+                                            xvmin = yvmin / lv * PI2 * acons;
                                         }
                                         // Where the line meets the right edge. If that lies above
                                         // the top, it leaves through the top. xo is 1 then, and
                                         // the label moves left and down.
-                                        yvmax = lv * XAxis.Max / PI2 / dt;
+                                        yvmax = lv * XAxis.Max / PI2 / acons;
                                         if (yvmax < YAxis.Max)
                                         {
                                             xvmax = XAxis.Max;
@@ -366,7 +366,7 @@ namespace GraphTool
                                         else
                                         {
                                             yvmax = YAxis.Max;
-                                            xvmax = yvmax / lv * PI2 * dt;
+                                            xvmax = yvmax / lv * PI2 * acons;
                                             xo = 1;
                                         }
 
@@ -887,16 +887,16 @@ namespace GraphTool
             double[] xvals = new double[steps + 1];
 
             // 単位を換算する定数
-            double dt = DisplayUnits[2] == "m" ? 100.0 : 1.0;
+            double acons = DisplayUnits[2] == "m" ? 100.0 : 1.0;
             switch (DisplayUnits[0])
             {
                 case "g":
                 case "G":
-                    dt /= GRAVITY;
+                    acons /= GRAVITY;
                     break;
                 case "m/s/s":
                 case "m/s²":
-                    dt /= 100.0;
+                    acons /= 100.0;
                     break;
             }
 
@@ -910,9 +910,9 @@ namespace GraphTool
                 }
 
                 bool right = false;
-                // w becomes ω² * dt. For T = 1 s, ω = 6.283 and w = 39.48*dt.
+                // w becomes ω² * acons. For T = 1 s, ω = 6.283 and w = 39.48*acons.
                 double w = PI2 / prdsSaSd[k];
-                w *= dt * w;
+                w *= acons * w;
 
                 // 横軸の範囲
                 double xval1 = XAxis.Min;
