@@ -909,7 +909,7 @@ namespace GraphTool
                     continue;
                 }
 
-                bool right = false;
+                bool onTop = false;
                 // w becomes ω² * acons. For T = 1 s, ω = 6.283 and w = 39.48*acons.
                 double w = PI2 / prdsSaSd[k];
                 w *= acons * w;
@@ -924,7 +924,7 @@ namespace GraphTool
                 if (xval2 * w > YAxis.Max)
                 {
                     xval2 = YAxis.Max / w;
-                    right = true;
+                    onTop = true;
                 }
 
                 // X の座標と Y の座標
@@ -1006,7 +1006,7 @@ namespace GraphTool
                         double theta = Math.Atan(grad);
                         double d = 0;
                         double e = 0;
-                        if (right)
+                        if (onTop)
                         {
                             e = sz.Height * Math.Cos(theta);
                             // Moves the label down by one text height, measured across the line,
