@@ -1691,7 +1691,7 @@ namespace GraphTool
                             gridPen.DashStyle = GridAttribute.LineStyle;
 
                             // フォントの高さ
-                            float fontHight = fnt.GetHeight(g);
+                            float fontHeight = fnt.GetHeight(g);
 
                             double dxpu = Width / (XAxis.Max - XAxis.Min);
                             double scaleValue =
@@ -1746,7 +1746,7 @@ namespace GraphTool
                                     if (HasXLabel)
                                     {
                                         string num = StartTime.AddSeconds(v1).ToString("HH:mm:ss");
-                                        g.DrawString(num, fnt, textBrush, x, y + fontHight, s);
+                                        g.DrawString(num, fnt, textBrush, x, y + fontHeight, s);
                                     }
                                 }
                                 else if (v2 % dValue == 0)
