@@ -131,7 +131,7 @@ namespace GraphTool
             double dypu = Height / Math.Log10(YAxis.Max / YAxis.Min);
 
             // 大目盛りの番号変換のガイド番号を選択する
-            int g1 = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
+            int tickSet = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
 
             // 対数線の算定
             double l = Math.Sqrt(dxpu * dxpu + dypu * dypu);
@@ -256,7 +256,7 @@ namespace GraphTool
 
                                         // 補助線
                                         if ((GridType == GridTypes.Major && Array.IndexOf(
-                                            logTicks[g1], j) >= 0) || (GridType == GridTypes.Full))
+                                            logTicks[tickSet], j) >= 0) || (GridType == GridTypes.Full))
                                         {
                                             g.DrawLine(penGrid, xlmin, ylmin, xlmax, ylmax);
                                             g.DrawLine(penLine, xlmin, ylmin, xlmin + tm, ylmin + tm2);
@@ -383,7 +383,7 @@ namespace GraphTool
 
                                         // 補助線
                                         if ((GridType == GridTypes.Major && Array.IndexOf(
-                                            logTicks[g1], j) >= 0) || (GridType == GridTypes.Full))
+                                            logTicks[tickSet], j) >= 0) || (GridType == GridTypes.Full))
                                         {
                                             g.DrawLine(penGrid, xlmin, ylmin, xlmax, ylmax);
                                             g.DrawLine(penLine, xlmin, ylmin, xlmin + tm, ylmin - tm2);
@@ -1295,7 +1295,7 @@ namespace GraphTool
                                 // 軸を引く
 
                                 dxpu = Width / Math.Log10(XAxis.Max / XAxis.Min);
-                                int g1 = Math.Log10(2.0) * dxpu < LOGTICKTHRESH ? 0 : 1;
+                                int tickSet = Math.Log10(2.0) * dxpu < LOGTICKTHRESH ? 0 : 1;
                                 // Decade exponents one beyond the range on each side, so partial
                                 // decades at both ends are covered. dlt is the smallest decade,
                                 // and candidate tick values are ic*dlt with ic = digit*10^k.
@@ -1324,7 +1324,7 @@ namespace GraphTool
                                         {
                                             // 目盛線どリのガイドを行う
                                             x = Left + (float)(Math.Log10(Value / XAxis.Min) * dxpu);
-                                            if (Array.IndexOf(logTicks[g1], d) >= 0)
+                                            if (Array.IndexOf(logTicks[tickSet], d) >= 0)
                                             {
                                                 g.DrawLine(axisPen, x, y, x, y + MajorTickHeight);
                                                 if (GridType != default(GridTypes))
@@ -1500,7 +1500,7 @@ namespace GraphTool
                                 // 軸を引く
 
                                 dypu = Height / Math.Log10(YAxis.Max / YAxis.Min);
-                                int g1 = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
+                                int tickSet = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
                                 int n1 = (int)Math.Log10(YAxis.Min) - 1;
                                 int n2 = (int)Math.Log10(YAxis.Max) + 1;
                                 expr = n1 < -4 || n2 > 5;
@@ -1522,7 +1522,7 @@ namespace GraphTool
                                             // 目盛線どリのガイドを行う
                                             y = Top + Height - (float)(Math.Log10(Value / YAxis.Min) * dypu);
                                             x = Left;
-                                            if (Array.IndexOf(logTicks[g1], d) >= 0)
+                                            if (Array.IndexOf(logTicks[tickSet], d) >= 0)
                                             {
                                                 g.DrawLine(axisPen, x, y, x - MajorTickHeight, y);
                                                 if (GridType != default(GridTypes))
