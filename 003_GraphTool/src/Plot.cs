@@ -1727,16 +1727,16 @@ namespace GraphTool
                             }
                             for (int n = nb; n <= ne; n++)
                             {
-                                double v1 = n * (dValue > 1 ? 1 : dValue);
+                                double elapsed = n * (dValue > 1 ? 1 : dValue);
                                 // Adds StartTime's minutes and seconds, so ticks fall on clock
                                 // multiples and not on elapsed time. With a start at :45 and 60 s
                                 // majors, the first major is 15 s in; 600 s majors fall on the
                                 // ten-minute marks.
-                                double v2 = StartTime.Minute * 60 + StartTime.Second + v1;
-                                x = Left + (float)((v1 - XAxis.Min) * dxpu);
+                                double clock = StartTime.Minute * 60 + StartTime.Second + elapsed;
+                                x = Left + (float)((elapsed - XAxis.Min) * dxpu);
                                 // Exact floating-point remainders: this holds for whole-second
                                 // values, but fractional minor steps may miss.
-                                if (v2 % scaleValue == 0)
+                                if (clock % scaleValue == 0)
                                 {
                                     g.DrawLine(axisPen, x, y, x, y + MajorTickHeight);
                                     if (GridType != default(GridTypes))
@@ -1745,11 +1745,11 @@ namespace GraphTool
                                     }
                                     if (HasXLabel)
                                     {
-                                        string num = StartTime.AddSeconds(v1).ToString("HH:mm:ss");
+                                        string num = StartTime.AddSeconds(elapsed).ToString("HH:mm:ss");
                                         g.DrawString(num, fnt, textBrush, x, y + fontHeight, s);
                                     }
                                 }
-                                else if (v2 % dValue == 0)
+                                else if (clock % dValue == 0)
                                 {
                                     g.DrawLine(axisPen, x, y, x, y + MinorTickHeight);
                                     if (GridType == GridTypes.Full)
