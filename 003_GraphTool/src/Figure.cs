@@ -1377,16 +1377,16 @@ namespace GraphTool
 
                 case MarkTypes.Plus:
                 case MarkTypes.Cross:
-                    PointF[] pnt1 = new PointF[2];
+                    PointF[] segment = new PointF[2];
                     for (int i = 0; i < points.Length; i++)
                     {
                         for (int j = 0; j < pln; j += 2)
                         {
-                            pnt1[0].X = points[i].X + pat[j, 0] * mk.MarkSize;
-                            pnt1[0].Y = points[i].Y + pat[j, 1] * mk.MarkSize;
-                            pnt1[1].X = points[i].X + pat[j + 1, 0] * mk.MarkSize;
-                            pnt1[1].Y = points[i].Y + pat[j + 1, 1] * mk.MarkSize;
-                            cp.AddLine(pnt1[0], pnt1[1]);
+                            segment[0].X = points[i].X + pat[j, 0] * mk.MarkSize;
+                            segment[0].Y = points[i].Y + pat[j, 1] * mk.MarkSize;
+                            segment[1].X = points[i].X + pat[j + 1, 0] * mk.MarkSize;
+                            segment[1].Y = points[i].Y + pat[j + 1, 1] * mk.MarkSize;
+                            cp.AddLine(segment[0], segment[1]);
                         }
                     }
 

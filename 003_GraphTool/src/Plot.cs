@@ -1926,18 +1926,18 @@ namespace GraphTool
                         break;
                     case MarkTypes.Plus:
                     case MarkTypes.Cross:
-                        PointF[] points0 = new PointF[2];
+                        PointF[] segment = new PointF[2];
                         for (int i = 0; i < points.Length; i++)
                         {
                             // For Plus and Cross, consecutive rows are the two ends of each
                             // stroke.
                             for (int k = 0; k < np; k += 2)
                             {
-                                points0[0].X = points[i].X + pt[k, 0] * mk.MarkSize;
-                                points0[0].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
-                                points0[1].X = points[i].X + pt[k + 1, 0] * mk.MarkSize;
-                                points0[1].Y = points[i].Y + pt[k + 1, 1] * mk.MarkSize;
-                                path.AddLine(points0[0], points0[1]);
+                                segment[0].X = points[i].X + pt[k, 0] * mk.MarkSize;
+                                segment[0].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
+                                segment[1].X = points[i].X + pt[k + 1, 0] * mk.MarkSize;
+                                segment[1].Y = points[i].Y + pt[k + 1, 1] * mk.MarkSize;
+                                path.AddLine(segment[0], segment[1]);
                             }
                         }
                         using (Pen pen = new Pen(mk.LineColor, mk.LineWidth))
@@ -1946,7 +1946,7 @@ namespace GraphTool
                         }
                         break;
                     default:
-                        PointF[] points1 = new PointF[np];
+                        PointF[] polygon = new PointF[np];
                         // 点数だけ繰り返す
                         for (int i = 0; i < points.Length; i++)
                         {
@@ -1954,11 +1954,11 @@ namespace GraphTool
                             for (int k = 0; k < np; k++)
                             {
                                 // 配列に代入する
-                                points1[k].X = points[i].X + pt[k, 0] * mk.MarkSize;
-                                points1[k].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
+                                polygon[k].X = points[i].X + pt[k, 0] * mk.MarkSize;
+                                polygon[k].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
                             }
                             // 折れ線として振り加える
-                            path.AddPolygon(points1);
+                            path.AddPolygon(polygon);
                         }
                         // 塗り色に従って色を塗る
                         if (mk.FillColor != Color.Transparent)
