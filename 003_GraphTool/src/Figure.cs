@@ -973,7 +973,7 @@ namespace GraphTool
                     int p10 = 1;
                     sley = Top + Height;
                     int d10;
-                    bool evnd = false;
+                    bool major = false;
                     for (p = startp; p <= endp; p++)
                     {
                         for (d = 1; d <= 9; d++)
@@ -991,7 +991,7 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex, sley - Height);
                                     }
 
-                                    evnd = true;
+                                    major = true;
                                 }
                                 else
                                 {
@@ -1001,14 +1001,14 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex, sley - Height);
                                     }
 
-                                    evnd = false;
+                                    major = false;
                                 }
 
                                 if (HasXLabel)
                                 {
                                     // Major ticks are labelled, and so are both end ticks, so that
                                     // the range is always shown.
-                                    if (evnd || d10 == startd || d10 == endd)
+                                    if (major || d10 == startd || d10 == endd)
                                     {
                                         num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
                                         g.DrawString(num, font, fontBrush, slex, sley + fh, sfrm);
@@ -1121,7 +1121,7 @@ namespace GraphTool
                     int endd = (int)(YAxis.Max / vmin + 0.001);
                     int p10 = 1;
                     int d10;
-                    bool evnd = false;
+                    bool major = false;
                     for (p = startp; p <= endp; p++)
                     {
                         for (d = 1; d <= 9; d++)
@@ -1140,7 +1140,7 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex + Width, sley);
                                     }
 
-                                    evnd = true;
+                                    major = true;
                                 }
                                 else
                                 {
@@ -1150,12 +1150,12 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex + Width, sley);
                                     }
 
-                                    evnd = false;
+                                    major = false;
                                 }
 
                                 if (HasYLabel)
                                 {
-                                    if (evnd || d10 == startd || d10 == endd)
+                                    if (major || d10 == startd || d10 == endd)
                                     {
                                         num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
                                         g.DrawString(num, font, fontBrush, slex - MajorTickHeight, sley, sfrm);
