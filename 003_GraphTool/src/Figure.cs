@@ -935,7 +935,7 @@ namespace GraphTool
             float slex, sley;
             int p, d;
             string num;
-            bool drawNum = false;
+            bool exponential = false;
 
             StringFormat sfrm = new StringFormat();
             sfrm.Alignment = StringAlignment.Center;
@@ -964,7 +964,7 @@ namespace GraphTool
                     int startp = (int)Math.Log10(XAxis.Min) - 1;
                     int endp = (int)Math.Log10(XAxis.Max) + 1;
                     // Very small or large decades switch the labels to exponential notation.
-                    drawNum = (startp < -4 || endp > 5);
+                    exponential = (startp < -4 || endp > 5);
                     double vmin = Math.Pow(10, startp);
                     // Tick candidates are integers d10 in units of vmin. startd and endd are the
                     // first and last inside the axis range, with 0.001 slack for rounding.
@@ -1010,7 +1010,7 @@ namespace GraphTool
                                     // the range is always shown.
                                     if (major || d10 == startd || d10 == endd)
                                     {
-                                        num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                        num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                         g.DrawString(num, font, fontBrush, slex, sley + fh, sfrm);
                                     }
                                 }
@@ -1023,7 +1023,7 @@ namespace GraphTool
                 else
                 {
                     rx = Width / (XAxis.Max - XAxis.Min);
-                    drawNum = (XAxis.Max < 0.0001 || XAxis.Max > 100000);
+                    exponential = (XAxis.Max < 0.0001 || XAxis.Max > 100000);
                     double mJT = (XAxis.MajorTick > 0) ? XAxis.MajorTick : SliceValue(XAxis.Min, XAxis.Max);
                     double mNT = (XAxis.MinorTick > 0) ? XAxis.MinorTick : SliceValue(mJT);
                     // Ticks are whole multiples of the minor step. The major ones are those whose
@@ -1058,7 +1058,7 @@ namespace GraphTool
                         {
                             if (p % mjp == 0)
                             {
-                                num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                 g.DrawString(num, font, fontBrush, slex, sley + fh, sfrm);
                             }
                         }
@@ -1089,7 +1089,7 @@ namespace GraphTool
             float wn = 0;
             int p, d;
             string num;
-            bool drawNum = false;
+            bool exponential = false;
 
             StringFormat sfrm = new StringFormat();
             sfrm.Alignment = StringAlignment.Far;
@@ -1115,7 +1115,7 @@ namespace GraphTool
                     int type = (Math.Log10(2) * ry < LOGTICKTHRESH) ? 0 : 1;
                     int startp = (int)Math.Log10(YAxis.Min) - 1;
                     int endp = (int)Math.Log10(YAxis.Max) + 1;
-                    drawNum = (startp < -4 || endp > 5);
+                    exponential = (startp < -4 || endp > 5);
                     double vmin = Math.Pow(10, startp);
                     int startd = (int)(YAxis.Min / vmin - 0.001) + 1;
                     int endd = (int)(YAxis.Max / vmin + 0.001);
@@ -1157,7 +1157,7 @@ namespace GraphTool
                                 {
                                     if (major || d10 == startd || d10 == endd)
                                     {
-                                        num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                        num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                         g.DrawString(num, font, fontBrush, slex - MajorTickHeight, sley, sfrm);
                                         SizeF ms = g.MeasureString(num, font);
                                         // Track the widest tick label so the rotated axis title
@@ -1174,7 +1174,7 @@ namespace GraphTool
                 else
                 {
                     ry = Height / (YAxis.Max - YAxis.Min);
-                    drawNum = (YAxis.Max < 0.0001 || YAxis.Max > 100000);
+                    exponential = (YAxis.Max < 0.0001 || YAxis.Max > 100000);
                     double mJT = (YAxis.MajorTick > 0) ? YAxis.MajorTick : Plot.SliceValue(YAxis.Min, YAxis.Max);
                     double mNT = (YAxis.MinorTick > 0) ? YAxis.MinorTick : Plot.SliceValue(mJT);
                     int st = (int)Math.Ceiling(YAxis.Min / mNT - 0.001);
@@ -1206,7 +1206,7 @@ namespace GraphTool
                         {
                             if (p % mjp == 0)
                             {
-                                num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                 g.DrawString(num, font, fontBrush, slex - MajorTickHeight, sley, sfrm);
                                 wn = Math.Max(g.MeasureString(num, font).Width, wn);
                             }
