@@ -505,24 +505,24 @@ namespace GraphTool
             PointF[] pnt = new PointF[1];
             if (XAxis.ScalesInLog)
             {
-                double versor = Width / Math.Log10(XAxis.Max / XAxis.Min);
-                pnt[0].X = Left + (float)(Math.Log10(x / XAxis.Min) * versor);
+                double rx = Width / Math.Log10(XAxis.Max / XAxis.Min);
+                pnt[0].X = Left + (float)(Math.Log10(x / XAxis.Min) * rx);
             }
             else
             {
-                double versor = Width / (XAxis.Max - XAxis.Min);
-                pnt[0].X = Left + (float)((x - XAxis.Min) * versor);
+                double rx = Width / (XAxis.Max - XAxis.Min);
+                pnt[0].X = Left + (float)((x - XAxis.Min) * rx);
             }
 
             if (YAxis.ScalesInLog)
             {
-                double versor = Height / Math.Log10(YAxis.Max / YAxis.Min);
-                pnt[0].Y = Top + (float)(Math.Log10(YAxis.Max / y) * versor);
+                double ry = Height / Math.Log10(YAxis.Max / YAxis.Min);
+                pnt[0].Y = Top + (float)(Math.Log10(YAxis.Max / y) * ry);
             }
             else
             {
-                double versor = Height / (YAxis.Max - YAxis.Min);
-                pnt[0].Y = Top + (float)((YAxis.Max - y) * versor);
+                double ry = Height / (YAxis.Max - YAxis.Min);
+                pnt[0].Y = Top + (float)((YAxis.Max - y) * ry);
             }
 
             ClipOn(g);
@@ -766,7 +766,7 @@ namespace GraphTool
         /// </summary>
         public static void PlotTimeHistory(Graphics g, double dt)
         {
-            double versor = Width / (XAxis.Max - XAxis.Min) * dt;
+            double rx = Width / (XAxis.Max - XAxis.Min) * dt;
             double ry = Height / (YAxis.Max - YAxis.Min);
             int num = Math.Min((int)(XAxis.Max / dt), Steps) / Interval;
             PointF[] pnts = new PointF[num];
@@ -775,7 +775,7 @@ namespace GraphTool
             {
                 // X counts from Left without subtracting XAxis.Min, so time 0 is assumed to sit at
                 // the left edge.
-                pnts[i].X = Left + (float)(i0 * versor);
+                pnts[i].X = Left + (float)(i0 * rx);
                 pnts[i].Y = Top + (float)((YAxis.Max - YData[i0]) * ry);
                 i0 += Interval;
             }
