@@ -98,7 +98,7 @@ namespace GraphTool
             float ty = (float)(MinorTickHeight * vx);
             float mx = (float)(MajorTickHeight * vy);
             float my = (float)(MajorTickHeight * vx);
-            double xlo, ylo, yup, xld, xud, yld, yud;
+            double lv, ylo, yup, xld, xud, yld, yud;
             float slex, sley, slxu, slyu;
             int sgn;
             string num;
@@ -139,12 +139,12 @@ namespace GraphTool
                 {
                     for (int d = 1; d <= 9; d++)
                     {
-                        xlo = Math.Pow(10.0, p) * d;
-                        if (xlo > ylo && xlo < yup)
+                        lv = Math.Pow(10.0, p) * d;
+                        if (lv > ylo && lv < yup)
                         {
                             // The line enters on the left edge at T = XAxis.Min unless its Sv
                             // there is above the top, in which case it enters on the top edge.
-                            yld = (float)(xlo / XAxis.Min * PI2);
+                            yld = (float)(lv / XAxis.Min * PI2);
                             if (yld < YAxis.Max)
                             {
                                 xld = XAxis.Min;
@@ -152,12 +152,12 @@ namespace GraphTool
                             else
                             {
                                 yld = YAxis.Max;
-                                xld = xlo / yld * PI2;
+                                xld = lv / yld * PI2;
                             }
                             // Exit point: the right edge at T = XAxis.Max, or the bottom edge if
                             // Sv would fall below YAxis.Min. sgn records a right-edge exit so the
                             // label can be shifted there.
-                            yud = xlo / XAxis.Max * PI2;
+                            yud = lv / XAxis.Max * PI2;
                             if (yud > YAxis.Min)
                             {
                                 xud = XAxis.Max;
@@ -166,7 +166,7 @@ namespace GraphTool
                             else
                             {
                                 yud = YAxis.Min;
-                                xud = xlo / yud * PI2;
+                                xud = lv / yud * PI2;
                                 sgn = 0;
                             }
                             // Y is measured down from Top, so log(Max / y) gives the screen
@@ -193,7 +193,7 @@ namespace GraphTool
                             {
                                 slxu -= sgn * fh;
                                 slyu -= sgn * fh;
-                                num = xlo.ToString();
+                                num = lv.ToString();
                                 if (onlyOne)
                                 {
                                     num += "(" + DisplayUnits[2] + ")";
@@ -241,12 +241,12 @@ namespace GraphTool
                 {
                     for (int d = 1; d <= 9; d++)
                     {
-                        xlo = Math.Pow(10.0, p) * d;
-                        if (xlo > ylo && xlo < yup)
+                        lv = Math.Pow(10.0, p) * d;
+                        if (lv > ylo && lv < yup)
                         {
                             // Along a line of constant Sa, Sv = Sa * T / (2π * acons), which rises
                             // with T, so this family of lines slopes the other way.
-                            yld = xlo * XAxis.Min / PI2 / acons;
+                            yld = lv * XAxis.Min / PI2 / acons;
                             if (yld > YAxis.Min)
                             {
                                 xld = XAxis.Min;
@@ -254,9 +254,9 @@ namespace GraphTool
                             else
                             {
                                 yld = YAxis.Min;
-                                xld = yld / xlo * PI2 * acons;
+                                xld = yld / lv * PI2 * acons;
                             }
-                            yud = xlo * XAxis.Max / PI2 / acons;
+                            yud = lv * XAxis.Max / PI2 / acons;
                             if (yud < YAxis.Max)
                             {
                                 xud = XAxis.Max;
@@ -265,7 +265,7 @@ namespace GraphTool
                             else
                             {
                                 yud = YAxis.Max;
-                                xud = yud / xlo * PI2 * acons;
+                                xud = yud / lv * PI2 * acons;
                                 sgn = 1;
                             }
                             slex = Left + (float)(Math.Log10(xld / XAxis.Min) * rx);
@@ -292,7 +292,7 @@ namespace GraphTool
                                 // font height.
                                 slxu -= sgn * fh;
                                 slyu += sgn * fh;
-                                num = xlo.ToString();
+                                num = lv.ToString();
                                 if (onlyOne)
                                 {
                                     num += "(" + DisplayUnits[0] + ")";
