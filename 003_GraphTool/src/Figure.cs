@@ -98,7 +98,7 @@ namespace GraphTool
             float ty = (float)(MinorTickHeight * vx);
             float mx = (float)(MajorTickHeight * vy);
             float my = (float)(MajorTickHeight * vx);
-            double xlo, ylo, yup, xld, xud, yld, yud;
+            double lv, ylo, yup, xld, xud, yld, yud;
             float slex, sley, slxu, slyu;
             int sgn;
             string num;
@@ -139,12 +139,12 @@ namespace GraphTool
                 {
                     for (int d = 1; d <= 9; d++)
                     {
-                        xlo = Math.Pow(10.0, p) * d;
-                        if (xlo > ylo && xlo < yup)
+                        lv = Math.Pow(10.0, p) * d;
+                        if (lv > ylo && lv < yup)
                         {
                             // The line enters on the left edge at T = XAxis.Min unless its Sv
                             // there is above the top, in which case it enters on the top edge.
-                            yld = (float)(xlo / XAxis.Min * PI2);
+                            yld = (float)(lv / XAxis.Min * PI2);
                             if (yld < YAxis.Max)
                             {
                                 xld = XAxis.Min;
@@ -152,12 +152,12 @@ namespace GraphTool
                             else
                             {
                                 yld = YAxis.Max;
-                                xld = xlo / yld * PI2;
+                                xld = lv / yld * PI2;
                             }
                             // Exit point: the right edge at T = XAxis.Max, or the bottom edge if
                             // Sv would fall below YAxis.Min. sgn records a right-edge exit so the
                             // label can be shifted there.
-                            yud = xlo / XAxis.Max * PI2;
+                            yud = lv / XAxis.Max * PI2;
                             if (yud > YAxis.Min)
                             {
                                 xud = XAxis.Max;
@@ -166,7 +166,7 @@ namespace GraphTool
                             else
                             {
                                 yud = YAxis.Min;
-                                xud = xlo / yud * PI2;
+                                xud = lv / yud * PI2;
                                 sgn = 0;
                             }
                             // Y is measured down from Top, so log(Max / y) gives the screen
@@ -193,7 +193,7 @@ namespace GraphTool
                             {
                                 slxu -= sgn * fh;
                                 slyu -= sgn * fh;
-                                num = xlo.ToString();
+                                num = lv.ToString();
                                 if (onlyOne)
                                 {
                                     num += "(" + DisplayUnits[2] + ")";
@@ -241,12 +241,12 @@ namespace GraphTool
                 {
                     for (int d = 1; d <= 9; d++)
                     {
-                        xlo = Math.Pow(10.0, p) * d;
-                        if (xlo > ylo && xlo < yup)
+                        lv = Math.Pow(10.0, p) * d;
+                        if (lv > ylo && lv < yup)
                         {
                             // Along a line of constant Sa, Sv = Sa * T / (2π * acons), which rises
                             // with T, so this family of lines slopes the other way.
-                            yld = xlo * XAxis.Min / PI2 / acons;
+                            yld = lv * XAxis.Min / PI2 / acons;
                             if (yld > YAxis.Min)
                             {
                                 xld = XAxis.Min;
@@ -254,9 +254,9 @@ namespace GraphTool
                             else
                             {
                                 yld = YAxis.Min;
-                                xld = yld / xlo * PI2 * acons;
+                                xld = yld / lv * PI2 * acons;
                             }
-                            yud = xlo * XAxis.Max / PI2 / acons;
+                            yud = lv * XAxis.Max / PI2 / acons;
                             if (yud < YAxis.Max)
                             {
                                 xud = XAxis.Max;
@@ -265,7 +265,7 @@ namespace GraphTool
                             else
                             {
                                 yud = YAxis.Max;
-                                xud = yud / xlo * PI2 * acons;
+                                xud = yud / lv * PI2 * acons;
                                 sgn = 1;
                             }
                             slex = Left + (float)(Math.Log10(xld / XAxis.Min) * rx);
@@ -292,7 +292,7 @@ namespace GraphTool
                                 // font height.
                                 slxu -= sgn * fh;
                                 slyu += sgn * fh;
-                                num = xlo.ToString();
+                                num = lv.ToString();
                                 if (onlyOne)
                                 {
                                     num += "(" + DisplayUnits[0] + ")";
@@ -505,24 +505,24 @@ namespace GraphTool
             PointF[] pnt = new PointF[1];
             if (XAxis.ScalesInLog)
             {
-                double versor = Width / Math.Log10(XAxis.Max / XAxis.Min);
-                pnt[0].X = Left + (float)(Math.Log10(x / XAxis.Min) * versor);
+                double rx = Width / Math.Log10(XAxis.Max / XAxis.Min);
+                pnt[0].X = Left + (float)(Math.Log10(x / XAxis.Min) * rx);
             }
             else
             {
-                double versor = Width / (XAxis.Max - XAxis.Min);
-                pnt[0].X = Left + (float)((x - XAxis.Min) * versor);
+                double rx = Width / (XAxis.Max - XAxis.Min);
+                pnt[0].X = Left + (float)((x - XAxis.Min) * rx);
             }
 
             if (YAxis.ScalesInLog)
             {
-                double versor = Height / Math.Log10(YAxis.Max / YAxis.Min);
-                pnt[0].Y = Top + (float)(Math.Log10(YAxis.Max / y) * versor);
+                double ry = Height / Math.Log10(YAxis.Max / YAxis.Min);
+                pnt[0].Y = Top + (float)(Math.Log10(YAxis.Max / y) * ry);
             }
             else
             {
-                double versor = Height / (YAxis.Max - YAxis.Min);
-                pnt[0].Y = Top + (float)((YAxis.Max - y) * versor);
+                double ry = Height / (YAxis.Max - YAxis.Min);
+                pnt[0].Y = Top + (float)((YAxis.Max - y) * ry);
             }
 
             ClipOn(g);
@@ -766,7 +766,7 @@ namespace GraphTool
         /// </summary>
         public static void PlotTimeHistory(Graphics g, double dt)
         {
-            double versor = Width / (XAxis.Max - XAxis.Min) * dt;
+            double rx = Width / (XAxis.Max - XAxis.Min) * dt;
             double ry = Height / (YAxis.Max - YAxis.Min);
             int num = Math.Min((int)(XAxis.Max / dt), Steps) / Interval;
             PointF[] pnts = new PointF[num];
@@ -775,7 +775,7 @@ namespace GraphTool
             {
                 // X counts from Left without subtracting XAxis.Min, so time 0 is assumed to sit at
                 // the left edge.
-                pnts[i].X = Left + (float)(i0 * versor);
+                pnts[i].X = Left + (float)(i0 * rx);
                 pnts[i].Y = Top + (float)((YAxis.Max - YData[i0]) * ry);
                 i0 += Interval;
             }
@@ -935,7 +935,7 @@ namespace GraphTool
             float slex, sley;
             int p, d;
             string num;
-            bool drawNum = false;
+            bool exponential = false;
 
             StringFormat sfrm = new StringFormat();
             sfrm.Alignment = StringAlignment.Center;
@@ -964,7 +964,7 @@ namespace GraphTool
                     int startp = (int)Math.Log10(XAxis.Min) - 1;
                     int endp = (int)Math.Log10(XAxis.Max) + 1;
                     // Very small or large decades switch the labels to exponential notation.
-                    drawNum = (startp < -4 || endp > 5);
+                    exponential = (startp < -4 || endp > 5);
                     double vmin = Math.Pow(10, startp);
                     // Tick candidates are integers d10 in units of vmin. startd and endd are the
                     // first and last inside the axis range, with 0.001 slack for rounding.
@@ -973,7 +973,7 @@ namespace GraphTool
                     int p10 = 1;
                     sley = Top + Height;
                     int d10;
-                    bool evnd = false;
+                    bool major = false;
                     for (p = startp; p <= endp; p++)
                     {
                         for (d = 1; d <= 9; d++)
@@ -991,7 +991,7 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex, sley - Height);
                                     }
 
-                                    evnd = true;
+                                    major = true;
                                 }
                                 else
                                 {
@@ -1001,16 +1001,16 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex, sley - Height);
                                     }
 
-                                    evnd = false;
+                                    major = false;
                                 }
 
                                 if (HasXLabel)
                                 {
                                     // Major ticks are labelled, and so are both end ticks, so that
                                     // the range is always shown.
-                                    if (evnd || d10 == startd || d10 == endd)
+                                    if (major || d10 == startd || d10 == endd)
                                     {
-                                        num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                        num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                         g.DrawString(num, font, fontBrush, slex, sley + fh, sfrm);
                                     }
                                 }
@@ -1023,7 +1023,7 @@ namespace GraphTool
                 else
                 {
                     rx = Width / (XAxis.Max - XAxis.Min);
-                    drawNum = (XAxis.Max < 0.0001 || XAxis.Max > 100000);
+                    exponential = (XAxis.Max < 0.0001 || XAxis.Max > 100000);
                     double mJT = (XAxis.MajorTick > 0) ? XAxis.MajorTick : SliceValue(XAxis.Min, XAxis.Max);
                     double mNT = (XAxis.MinorTick > 0) ? XAxis.MinorTick : SliceValue(mJT);
                     // Ticks are whole multiples of the minor step. The major ones are those whose
@@ -1058,7 +1058,7 @@ namespace GraphTool
                         {
                             if (p % mjp == 0)
                             {
-                                num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                 g.DrawString(num, font, fontBrush, slex, sley + fh, sfrm);
                             }
                         }
@@ -1089,7 +1089,7 @@ namespace GraphTool
             float wn = 0;
             int p, d;
             string num;
-            bool drawNum = false;
+            bool exponential = false;
 
             StringFormat sfrm = new StringFormat();
             sfrm.Alignment = StringAlignment.Far;
@@ -1115,13 +1115,13 @@ namespace GraphTool
                     int type = (Math.Log10(2) * ry < LOGTICKTHRESH) ? 0 : 1;
                     int startp = (int)Math.Log10(YAxis.Min) - 1;
                     int endp = (int)Math.Log10(YAxis.Max) + 1;
-                    drawNum = (startp < -4 || endp > 5);
+                    exponential = (startp < -4 || endp > 5);
                     double vmin = Math.Pow(10, startp);
                     int startd = (int)(YAxis.Min / vmin - 0.001) + 1;
                     int endd = (int)(YAxis.Max / vmin + 0.001);
                     int p10 = 1;
                     int d10;
-                    bool evnd = false;
+                    bool major = false;
                     for (p = startp; p <= endp; p++)
                     {
                         for (d = 1; d <= 9; d++)
@@ -1140,7 +1140,7 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex + Width, sley);
                                     }
 
-                                    evnd = true;
+                                    major = true;
                                 }
                                 else
                                 {
@@ -1150,14 +1150,14 @@ namespace GraphTool
                                         g.DrawLine(gridAttributePen, slex, sley, slex + Width, sley);
                                     }
 
-                                    evnd = false;
+                                    major = false;
                                 }
 
                                 if (HasYLabel)
                                 {
-                                    if (evnd || d10 == startd || d10 == endd)
+                                    if (major || d10 == startd || d10 == endd)
                                     {
-                                        num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                        num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                         g.DrawString(num, font, fontBrush, slex - MajorTickHeight, sley, sfrm);
                                         SizeF ms = g.MeasureString(num, font);
                                         // Track the widest tick label so the rotated axis title
@@ -1174,7 +1174,7 @@ namespace GraphTool
                 else
                 {
                     ry = Height / (YAxis.Max - YAxis.Min);
-                    drawNum = (YAxis.Max < 0.0001 || YAxis.Max > 100000);
+                    exponential = (YAxis.Max < 0.0001 || YAxis.Max > 100000);
                     double mJT = (YAxis.MajorTick > 0) ? YAxis.MajorTick : Plot.SliceValue(YAxis.Min, YAxis.Max);
                     double mNT = (YAxis.MinorTick > 0) ? YAxis.MinorTick : Plot.SliceValue(mJT);
                     int st = (int)Math.Ceiling(YAxis.Min / mNT - 0.001);
@@ -1206,7 +1206,7 @@ namespace GraphTool
                         {
                             if (p % mjp == 0)
                             {
-                                num = (drawNum) ? vv.ToString("0.0e+0") : vv.ToString();
+                                num = (exponential) ? vv.ToString("0.0e+0") : vv.ToString();
                                 g.DrawString(num, font, fontBrush, slex - MajorTickHeight, sley, sfrm);
                                 wn = Math.Max(g.MeasureString(num, font).Width, wn);
                             }
@@ -1377,16 +1377,16 @@ namespace GraphTool
 
                 case MarkTypes.Plus:
                 case MarkTypes.Cross:
-                    PointF[] pnt1 = new PointF[2];
+                    PointF[] segment = new PointF[2];
                     for (int i = 0; i < points.Length; i++)
                     {
                         for (int j = 0; j < pln; j += 2)
                         {
-                            pnt1[0].X = points[i].X + pat[j, 0] * mk.MarkSize;
-                            pnt1[0].Y = points[i].Y + pat[j, 1] * mk.MarkSize;
-                            pnt1[1].X = points[i].X + pat[j + 1, 0] * mk.MarkSize;
-                            pnt1[1].Y = points[i].Y + pat[j + 1, 1] * mk.MarkSize;
-                            cp.AddLine(pnt1[0], pnt1[1]);
+                            segment[0].X = points[i].X + pat[j, 0] * mk.MarkSize;
+                            segment[0].Y = points[i].Y + pat[j, 1] * mk.MarkSize;
+                            segment[1].X = points[i].X + pat[j + 1, 0] * mk.MarkSize;
+                            segment[1].Y = points[i].Y + pat[j + 1, 1] * mk.MarkSize;
+                            cp.AddLine(segment[0], segment[1]);
                         }
                     }
 

@@ -131,7 +131,7 @@ namespace GraphTool
             double dypu = Height / Math.Log10(YAxis.Max / YAxis.Min);
 
             // 大目盛りの番号変換のガイド番号を選択する
-            int g1 = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
+            int tickSet = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
 
             // 対数線の算定
             double l = Math.Sqrt(dxpu * dxpu + dypu * dypu);
@@ -256,7 +256,7 @@ namespace GraphTool
 
                                         // 補助線
                                         if ((GridType == GridTypes.Major && Array.IndexOf(
-                                            logTicks[g1], j) >= 0) || (GridType == GridTypes.Full))
+                                            logTicks[tickSet], j) >= 0) || (GridType == GridTypes.Full))
                                         {
                                             g.DrawLine(penGrid, xlmin, ylmin, xlmax, ylmax);
                                             g.DrawLine(penLine, xlmin, ylmin, xlmin + tm, ylmin + tm2);
@@ -310,24 +310,24 @@ namespace GraphTool
                             // 右下がりの対角線
 
                             // 定数倍して単位を換算する
-                            double dt = DisplayUnits[2] == "m" ? 100.0 : 1.0;
+                            double acons = DisplayUnits[2] == "m" ? 100.0 : 1.0;
                             switch (DisplayUnits[0])
                             {
                                 case "g":
                                 case "G":
-                                    dt /= GRAVITY;
+                                    acons /= GRAVITY;
                                     break;
                                 case "m/s/s":
                                 case "m/s²":
-                                    dt /= 100.0;
+                                    acons /= 100.0;
                                     break;
                             }
 
                             // 絶対値の下限に相当する変位
-                            xv = YAxis.Min / XAxis.Max * PI2 * dt;
+                            xv = YAxis.Min / XAxis.Max * PI2 * acons;
 
                             // 絶対値の上限に相当する変位
-                            yv = YAxis.Max / XAxis.Min * PI2 * dt;
+                            yv = YAxis.Max / XAxis.Min * PI2 * acons;
 
                             // 変位の対数の丸めかた
                             jb = (int)Math.Floor(Math.Log10(xv));
@@ -344,7 +344,7 @@ namespace GraphTool
                                     if (lv > xv && lv < yv)
                                     {
                                         // 線を描く
-                                        yvmin = lv * XAxis.Min / PI2 / dt;
+                                        yvmin = lv * XAxis.Min / PI2 / acons;
                                         if (yvmin > YAxis.Min)
                                         {
                                             xvmin = XAxis.Min;
@@ -352,12 +352,12 @@ namespace GraphTool
                                         else
                                         {
                                             yvmin = YAxis.Min;
-                                            xvmin = yvmin / lv * PI2 * dt;
+                                            xvmin = yvmin / lv * PI2 * acons;
                                         }
                                         // Where the line meets the right edge. If that lies above
                                         // the top, it leaves through the top. xo is 1 then, and
                                         // the label moves left and down.
-                                        yvmax = lv * XAxis.Max / PI2 / dt;
+                                        yvmax = lv * XAxis.Max / PI2 / acons;
                                         if (yvmax < YAxis.Max)
                                         {
                                             xvmax = XAxis.Max;
@@ -366,7 +366,7 @@ namespace GraphTool
                                         else
                                         {
                                             yvmax = YAxis.Max;
-                                            xvmax = yvmax / lv * PI2 * dt;
+                                            xvmax = yvmax / lv * PI2 * acons;
                                             xo = 1;
                                         }
 
@@ -383,7 +383,7 @@ namespace GraphTool
 
                                         // 補助線
                                         if ((GridType == GridTypes.Major && Array.IndexOf(
-                                            logTicks[g1], j) >= 0) || (GridType == GridTypes.Full))
+                                            logTicks[tickSet], j) >= 0) || (GridType == GridTypes.Full))
                                         {
                                             g.DrawLine(penGrid, xlmin, ylmin, xlmax, ylmax);
                                             g.DrawLine(penLine, xlmin, ylmin, xlmin + tm, ylmin - tm2);
@@ -887,16 +887,16 @@ namespace GraphTool
             double[] xvals = new double[steps + 1];
 
             // 単位を換算する定数
-            double dt = DisplayUnits[2] == "m" ? 100.0 : 1.0;
+            double acons = DisplayUnits[2] == "m" ? 100.0 : 1.0;
             switch (DisplayUnits[0])
             {
                 case "g":
                 case "G":
-                    dt /= GRAVITY;
+                    acons /= GRAVITY;
                     break;
                 case "m/s/s":
                 case "m/s²":
-                    dt /= 100.0;
+                    acons /= 100.0;
                     break;
             }
 
@@ -909,10 +909,10 @@ namespace GraphTool
                     continue;
                 }
 
-                bool right = false;
-                // w becomes ω² * dt. For T = 1 s, ω = 6.283 and w = 39.48*dt.
+                bool onTop = false;
+                // w becomes ω² * acons. For T = 1 s, ω = 6.283 and w = 39.48*acons.
                 double w = PI2 / prdsSaSd[k];
-                w *= dt * w;
+                w *= acons * w;
 
                 // 横軸の範囲
                 double xval1 = XAxis.Min;
@@ -924,7 +924,7 @@ namespace GraphTool
                 if (xval2 * w > YAxis.Max)
                 {
                     xval2 = YAxis.Max / w;
-                    right = true;
+                    onTop = true;
                 }
 
                 // X の座標と Y の座標
@@ -1006,7 +1006,7 @@ namespace GraphTool
                         double theta = Math.Atan(grad);
                         double d = 0;
                         double e = 0;
-                        if (right)
+                        if (onTop)
                         {
                             e = sz.Height * Math.Cos(theta);
                             // Moves the label down by one text height, measured across the line,
@@ -1295,7 +1295,7 @@ namespace GraphTool
                                 // 軸を引く
 
                                 dxpu = Width / Math.Log10(XAxis.Max / XAxis.Min);
-                                int g1 = Math.Log10(2.0) * dxpu < LOGTICKTHRESH ? 0 : 1;
+                                int tickSet = Math.Log10(2.0) * dxpu < LOGTICKTHRESH ? 0 : 1;
                                 // Decade exponents one beyond the range on each side, so partial
                                 // decades at both ends are covered. dlt is the smallest decade,
                                 // and candidate tick values are ic*dlt with ic = digit*10^k.
@@ -1324,7 +1324,7 @@ namespace GraphTool
                                         {
                                             // 目盛線どリのガイドを行う
                                             x = Left + (float)(Math.Log10(Value / XAxis.Min) * dxpu);
-                                            if (Array.IndexOf(logTicks[g1], d) >= 0)
+                                            if (Array.IndexOf(logTicks[tickSet], d) >= 0)
                                             {
                                                 g.DrawLine(axisPen, x, y, x, y + MajorTickHeight);
                                                 if (GridType != default(GridTypes))
@@ -1500,7 +1500,7 @@ namespace GraphTool
                                 // 軸を引く
 
                                 dypu = Height / Math.Log10(YAxis.Max / YAxis.Min);
-                                int g1 = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
+                                int tickSet = Math.Log10(2.0) * dypu < LOGTICKTHRESH ? 0 : 1;
                                 int n1 = (int)Math.Log10(YAxis.Min) - 1;
                                 int n2 = (int)Math.Log10(YAxis.Max) + 1;
                                 expr = n1 < -4 || n2 > 5;
@@ -1522,7 +1522,7 @@ namespace GraphTool
                                             // 目盛線どリのガイドを行う
                                             y = Top + Height - (float)(Math.Log10(Value / YAxis.Min) * dypu);
                                             x = Left;
-                                            if (Array.IndexOf(logTicks[g1], d) >= 0)
+                                            if (Array.IndexOf(logTicks[tickSet], d) >= 0)
                                             {
                                                 g.DrawLine(axisPen, x, y, x - MajorTickHeight, y);
                                                 if (GridType != default(GridTypes))
@@ -1691,7 +1691,7 @@ namespace GraphTool
                             gridPen.DashStyle = GridAttribute.LineStyle;
 
                             // フォントの高さ
-                            float fontHight = fnt.GetHeight(g);
+                            float fontHeight = fnt.GetHeight(g);
 
                             double dxpu = Width / (XAxis.Max - XAxis.Min);
                             double scaleValue =
@@ -1727,16 +1727,16 @@ namespace GraphTool
                             }
                             for (int n = nb; n <= ne; n++)
                             {
-                                double v1 = n * (dValue > 1 ? 1 : dValue);
+                                double elapsed = n * (dValue > 1 ? 1 : dValue);
                                 // Adds StartTime's minutes and seconds, so ticks fall on clock
                                 // multiples and not on elapsed time. With a start at :45 and 60 s
                                 // majors, the first major is 15 s in; 600 s majors fall on the
                                 // ten-minute marks.
-                                double v2 = StartTime.Minute * 60 + StartTime.Second + v1;
-                                x = Left + (float)((v1 - XAxis.Min) * dxpu);
+                                double clock = StartTime.Minute * 60 + StartTime.Second + elapsed;
+                                x = Left + (float)((elapsed - XAxis.Min) * dxpu);
                                 // Exact floating-point remainders: this holds for whole-second
                                 // values, but fractional minor steps may miss.
-                                if (v2 % scaleValue == 0)
+                                if (clock % scaleValue == 0)
                                 {
                                     g.DrawLine(axisPen, x, y, x, y + MajorTickHeight);
                                     if (GridType != default(GridTypes))
@@ -1745,11 +1745,11 @@ namespace GraphTool
                                     }
                                     if (HasXLabel)
                                     {
-                                        string num = StartTime.AddSeconds(v1).ToString("HH:mm:ss");
-                                        g.DrawString(num, fnt, textBrush, x, y + fontHight, s);
+                                        string num = StartTime.AddSeconds(elapsed).ToString("HH:mm:ss");
+                                        g.DrawString(num, fnt, textBrush, x, y + fontHeight, s);
                                     }
                                 }
-                                else if (v2 % dValue == 0)
+                                else if (clock % dValue == 0)
                                 {
                                     g.DrawLine(axisPen, x, y, x, y + MinorTickHeight);
                                     if (GridType == GridTypes.Full)
@@ -1926,18 +1926,18 @@ namespace GraphTool
                         break;
                     case MarkTypes.Plus:
                     case MarkTypes.Cross:
-                        PointF[] points0 = new PointF[2];
+                        PointF[] segment = new PointF[2];
                         for (int i = 0; i < points.Length; i++)
                         {
                             // For Plus and Cross, consecutive rows are the two ends of each
                             // stroke.
                             for (int k = 0; k < np; k += 2)
                             {
-                                points0[0].X = points[i].X + pt[k, 0] * mk.MarkSize;
-                                points0[0].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
-                                points0[1].X = points[i].X + pt[k + 1, 0] * mk.MarkSize;
-                                points0[1].Y = points[i].Y + pt[k + 1, 1] * mk.MarkSize;
-                                path.AddLine(points0[0], points0[1]);
+                                segment[0].X = points[i].X + pt[k, 0] * mk.MarkSize;
+                                segment[0].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
+                                segment[1].X = points[i].X + pt[k + 1, 0] * mk.MarkSize;
+                                segment[1].Y = points[i].Y + pt[k + 1, 1] * mk.MarkSize;
+                                path.AddLine(segment[0], segment[1]);
                             }
                         }
                         using (Pen pen = new Pen(mk.LineColor, mk.LineWidth))
@@ -1946,7 +1946,7 @@ namespace GraphTool
                         }
                         break;
                     default:
-                        PointF[] points1 = new PointF[np];
+                        PointF[] polygon = new PointF[np];
                         // 点数だけ繰り返す
                         for (int i = 0; i < points.Length; i++)
                         {
@@ -1954,11 +1954,11 @@ namespace GraphTool
                             for (int k = 0; k < np; k++)
                             {
                                 // 配列に代入する
-                                points1[k].X = points[i].X + pt[k, 0] * mk.MarkSize;
-                                points1[k].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
+                                polygon[k].X = points[i].X + pt[k, 0] * mk.MarkSize;
+                                polygon[k].Y = points[i].Y + pt[k, 1] * mk.MarkSize;
                             }
                             // 折れ線として振り加える
-                            path.AddPolygon(points1);
+                            path.AddPolygon(polygon);
                         }
                         // 塗り色に従って色を塗る
                         if (mk.FillColor != Color.Transparent)
