@@ -190,19 +190,19 @@ namespace StrongMotion
             // The window is clipped to the record. Samples past the clip are filled with zeros.
             if (end > rec.StepCount) end = rec.StepCount;
             // The FFT length is the smallest power of two that is at least len, and never below 8.
-            // Example: len 3000 gives num 4096 and nf 2048. With dt 0.01 that is ef 40.96 s and fn
+            // Example: len 3000 gives nn 4096 and nf 2048. With dt 0.01 that is ef 40.96 s and df
             // about 0.0244 Hz.
-            int num = 8;
-            while (num < len)
+            int nn = 8;
+            while (nn < len)
             {
-                num *= 2;
+                nn *= 2;
             }
-            int nf = num / 2;
+            int nf = nn / 2;
             double dt = rec.TimeInterval;
-            double ef = num * rec.TimeInterval;
-            double fn = 1.0 / ef;
+            double ef = nn * rec.TimeInterval;
+            double df = 1.0 / ef;
             double parz = fsp.Settings.ParzenWidth;
-            fsp.FrequencyInterval = fn;
+            fsp.FrequencyInterval = df;
             fsp.FrequencyCount = nf;
 
             if (startCh == 0)
@@ -217,7 +217,7 @@ namespace StrongMotion
                 {
                     // The frequency axis starts at 0 Hz and is built only once, when the lists are
                     // first created.
-                    fsp.Frequencies[k] = k * fn;
+                    fsp.Frequencies[k] = k * df;
                 }
             }
 
@@ -229,7 +229,7 @@ namespace StrongMotion
                 }
             }
 
-            double[] a = new double[num];
+            double[] a = new double[nn];
 
             for (int ch = startCh; ch < rec.ChannelCount; ++ch)
             {
@@ -238,13 +238,13 @@ namespace StrongMotion
                 {
                     a[j++] = rec.DataList["Acc"][ch][i];
                 }
-                // Zero padding up to num. The buffer is reused across channels, so without this
+                // Zero padding up to nn. The buffer is reused across channels, so without this
                 // step stale samples from the previous channel would remain in the tail.
-                while (j < num)
+                while (j < nn)
                 {
                     a[j++] = 0.0;
                 }
-                if (fourier(ref num, ref nf, ref dt, ref parz, a,
+                if (fourier(ref nn, ref nf, ref dt, ref parz, a,
                     rec.DataList["FspReal"][ch], rec.DataList["FspImag"][ch],
                     rec.DataList["FspAmp"][ch], rec.DataList["FspPhase"][ch],
                     rec.DataList["Power"][ch], rec.DataList["AutoCor"][ch]) == 0)
