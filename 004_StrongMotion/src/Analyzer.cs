@@ -275,7 +275,7 @@ namespace StrongMotion
         /// </summary>
         public static void CalcRespSpectrum(Record rec, ResponseSpectrum rsp, int startCh = 0)
         {
-            int num = rec.StepCount;
+            int nn = rec.StepCount;
             int len = rsp.Settings.PeriodCount;
             double dt = rec.TimeInterval;
             List<string> keys = new List<string> { "Sa", "Sv", "Sd", "pSv", "Ve", "VepSv" };
@@ -305,7 +305,7 @@ namespace StrongMotion
                     {
                         h = rsp.Settings.MultiDampingRatios[j];
 
-                        if (respec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (respec(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][j], rec.DataList["Sv"][j], rec.DataList["Sa"][j]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in respec.");
@@ -319,7 +319,7 @@ namespace StrongMotion
                             rec.DataList["pSv"][j][k] = rec.DataList["Sa"][j][k] / f;
                         }
 
-                        if (enspec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (enspec(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Ve"][j]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in enspec.");
@@ -350,7 +350,7 @@ namespace StrongMotion
                     {
                         // Response uses RespDampingRatio, while the energy spectrum below uses
                         // VeDampingRatio, so the two damping ratios may differ.
-                        if (respec(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (respec(ref nn, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][ch], rec.DataList["Sv"][ch], rec.DataList["Sa"][ch]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in respec.");
@@ -369,7 +369,7 @@ namespace StrongMotion
                     hv = rsp.Settings.VeDampingRatio;
                     for (int ch = startCh; ch < rec.ChannelCount; ++ch)
                     {
-                        if (enspec(ref num, ref len, ref dt, ref hv, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (enspec(ref nn, ref len, ref dt, ref hv, rsp.Periods, rec.DataList["Acc"][ch],
                         rec.DataList["Ve"][ch]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in enspec.");
@@ -405,7 +405,7 @@ namespace StrongMotion
         {
             if (chanPairs == null || chanPairs.Count < 1) return;
 
-            int num = rec.StepCount;
+            int nn = rec.StepCount;
             int len = rsp.Settings.PeriodCount;
             double dt = rec.TimeInterval;
             List<string> keys = new List<string> { "Sa2D", "Sv2D", "Sd2D", "pSv2D" };
@@ -433,7 +433,7 @@ namespace StrongMotion
                     {
                         h = rsp.Settings.MultiDampingRatios[j];
 
-                        if (respec2d(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
+                        if (respec2d(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][j], rec.DataList["Sv2D"][j],
                             rec.DataList["Sa2D"][j]) == 0)
                         {
@@ -466,7 +466,7 @@ namespace StrongMotion
                     {
                         int chX = chanPairs[ch][0];
                         int chY = chanPairs[ch][1];
-                        if (respec2d(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][chX],
+                        if (respec2d(ref nn, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][chX],
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][ch], rec.DataList["Sv2D"][ch],
                             rec.DataList["Sa2D"][ch]) == 0)
                         {
@@ -504,7 +504,7 @@ namespace StrongMotion
         public static void CalcRelation(Record rec, FourierSpectrum fsp, List<int[]> chanPairs)
         {
             if (chanPairs == null) return;
-            int num = chanPairs.Count;
+            int pairCount = chanPairs.Count;
 
             if (fsp != null && rec.DataList.ContainsKey("FspReal"))
             {
@@ -520,7 +520,7 @@ namespace StrongMotion
                     rec.DataList[key] = new List<double[]>();
                 }
 
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < pairCount; ++i)
                 {
                     foreach (string key in keys)
                     {
@@ -528,7 +528,7 @@ namespace StrongMotion
                     }
                 }
 
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < pairCount; ++i)
                 {
                     int chX = chanPairs[i][0];
                     int chY = chanPairs[i][1];
@@ -549,7 +549,7 @@ namespace StrongMotion
                 // imaginary parts are rebuilt.
                 pi = Math.PI / 180.0;
 
-                for (int j = 0; j < num; ++j)
+                for (int j = 0; j < pairCount; ++j)
                 {
                     for (int i = 0; i < nf; ++i)
                     {
@@ -563,7 +563,7 @@ namespace StrongMotion
                 // Group delay is the phase step divided by 360*df. Example: a step of -18 degrees
                 // with df 0.05 Hz gives -18/18 = -1 s.
                 pi = 1.0 / (360 * fsp.FrequencyInterval);
-                for (int j = 0; j < num; ++j)
+                for (int j = 0; j < pairCount; ++j)
                 {
                     // There is no earlier bin to difference against, so the first bin is set to 0.
                     rec.DataList["GroupDelay"][j][0] = 0.0;
@@ -602,7 +602,7 @@ namespace StrongMotion
             List<int[]> chanPairs)
         {
             if (chanPairs == null) return;
-            int num = chanPairs.Count;
+            int pairCount = chanPairs.Count;
 
             if (rec.DataList.ContainsKey("Sa"))
             {
@@ -618,7 +618,7 @@ namespace StrongMotion
                     int len = rsp.Periods.Length;
 
                     rec.DataList["RespRatio"] = new List<double[]>();
-                    for (int i = 0; i < num; ++i)
+                    for (int i = 0; i < pairCount; ++i)
                     {
                         rec.DataList["RespRatio"].Add(new double[len]);
                         int chX = chanPairs[i][0];
