@@ -343,14 +343,14 @@ namespace StrongMotion
                     }
                 }
 
-                double fv, hv;
+                double h, hv;
                 {
-                    fv = rsp.Settings.RespDampingRatio;
+                    h = rsp.Settings.RespDampingRatio;
                     for (int ch = startCh; ch < rec.ChannelCount; ++ch)
                     {
                         // Response uses RespDampingRatio, while the energy spectrum below uses
                         // VeDampingRatio, so the two damping ratios may differ.
-                        if (respec(ref nn, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (respec(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][ch], rec.DataList["Sv"][ch], rec.DataList["Sa"][ch]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in respec.");
@@ -459,14 +459,14 @@ namespace StrongMotion
                     }
                 }
 
-                double fv;
+                double h;
                 {
-                    fv = rsp.Settings.RespDampingRatio;
+                    h = rsp.Settings.RespDampingRatio;
                     for (int ch = 0; ch < chanPairs.Count; ++ch)
                     {
                         int chX = chanPairs[ch][0];
                         int chY = chanPairs[ch][1];
-                        if (respec2d(ref nn, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][chX],
+                        if (respec2d(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][ch], rec.DataList["Sv2D"][ch],
                             rec.DataList["Sa2D"][ch]) == 0)
                         {
