@@ -513,7 +513,7 @@ namespace StrongMotion
                 int nf = fsp.Frequencies.Length;
                 double df = fsp.FrequencyInterval;
                 double parz = fsp.Settings.ParzenWidth;
-                double pi;
+                double factor;
 
                 foreach (string key in keys)
                 {
@@ -547,35 +547,35 @@ namespace StrongMotion
 
                 // The ratio phase is in degrees, so it is converted to radians before the real and
                 // imaginary parts are rebuilt.
-                pi = Math.PI / 180.0;
+                factor = Math.PI / 180.0;
 
                 for (int j = 0; j < pairCount; ++j)
                 {
                     for (int i = 0; i < nf; ++i)
                     {
                         rec.DataList["FspRatioReal"][j][i] = rec.DataList["FspRatioAmp"][j][i] *
-                            Math.Cos(rec.DataList["FspRatioPhase"][j][i] * pi);
+                            Math.Cos(rec.DataList["FspRatioPhase"][j][i] * factor);
                         rec.DataList["FspRatioImag"][j][i] = rec.DataList["FspRatioAmp"][j][i] *
-                            Math.Sin(rec.DataList["FspRatioPhase"][j][i] * pi);
+                            Math.Sin(rec.DataList["FspRatioPhase"][j][i] * factor);
                     }
                 }
 
                 // Group delay is the phase step divided by 360*df. Example: a step of -18 degrees
                 // with df 0.05 Hz gives -18/18 = -1 s.
-                pi = 1.0 / (360 * fsp.FrequencyInterval);
+                factor = 1.0 / (360 * fsp.FrequencyInterval);
                 for (int j = 0; j < pairCount; ++j)
                 {
                     // There is no earlier bin to difference against, so the first bin is set to 0.
                     rec.DataList["GroupDelay"][j][0] = 0.0;
                     for (int i = 1; i < nf; ++i)
                     {
-                        double temp = rec.DataList["FspRatioPhase"][j][i] - rec.DataList["FspRatioPhase"][j][i - 1];
+                        double step = rec.DataList["FspRatioPhase"][j][i] - rec.DataList["FspRatioPhase"][j][i - 1];
 
                         // Wraps the phase step into the range -180 to 180 so that a phase jump at
                         // +/-180 does not show up as a large spurious delay.
-                        if (temp > 180.0) temp -= 360.0;
-                        if (temp < -180.0) temp += 360.0;
-                        rec.DataList["GroupDelay"][j][i] = temp * pi;
+                        if (step > 180.0) step -= 360.0;
+                        if (step < -180.0) step += 360.0;
+                        rec.DataList["GroupDelay"][j][i] = step * factor;
                     }
                 }
 
