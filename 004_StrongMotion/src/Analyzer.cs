@@ -833,17 +833,17 @@ namespace StrongMotion
         /// </summary>
         public static double EpicDist(double slat, double slon, double elat, double elon)
         {
-            // Identical points return 0 directly, because rounding could push temp slightly above
+            // Identical points return 0 directly, because rounding could push cosAngle slightly above
             // 1 and make Asin return NaN.
             if (slat == elat && slon == elon) return 0.0;
 
-            double pi = Math.PI / 180.0;
-            double phi1 = (90.0 - slat) * pi;
-            double phi2 = (90.0 - elat) * pi;
-            double theta = (elon - slon) * pi;
-            double temp = Math.Cos(phi1) * Math.Cos(phi2) + Math.Sin(phi1) * Math.Sin(phi2) * Math.Cos(theta);
+            double rad = Math.PI / 180.0;
+            double phi1 = (90.0 - slat) * rad;
+            double phi2 = (90.0 - elat) * rad;
+            double theta = (elon - slon) * rad;
+            double cosAngle = Math.Cos(phi1) * Math.Cos(phi2) + Math.Sin(phi1) * Math.Sin(phi2) * Math.Cos(theta);
 
-            return (Math.PI / 2.0 - Math.Asin(temp)) * Analyzer.EARTH_RADIUS;
+            return (Math.PI / 2.0 - Math.Asin(cosAngle)) * Analyzer.EARTH_RADIUS;
         }
     }
 
