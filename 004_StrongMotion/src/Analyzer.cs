@@ -190,19 +190,19 @@ namespace StrongMotion
             // The window is clipped to the record. Samples past the clip are filled with zeros.
             if (end > rec.StepCount) end = rec.StepCount;
             // The FFT length is the smallest power of two that is at least len, and never below 8.
-            // Example: len 3000 gives num 4096 and nf 2048. With dt 0.01 that is ef 40.96 s and fn
+            // Example: len 3000 gives nn 4096 and nf 2048. With dt 0.01 that is ef 40.96 s and df
             // about 0.0244 Hz.
-            int num = 8;
-            while (num < len)
+            int nn = 8;
+            while (nn < len)
             {
-                num *= 2;
+                nn *= 2;
             }
-            int nf = num / 2;
+            int nf = nn / 2;
             double dt = rec.TimeInterval;
-            double ef = num * rec.TimeInterval;
-            double fn = 1.0 / ef;
+            double ef = nn * rec.TimeInterval;
+            double df = 1.0 / ef;
             double parz = fsp.Settings.ParzenWidth;
-            fsp.FrequencyInterval = fn;
+            fsp.FrequencyInterval = df;
             fsp.FrequencyCount = nf;
 
             if (startCh == 0)
@@ -217,7 +217,7 @@ namespace StrongMotion
                 {
                     // The frequency axis starts at 0 Hz and is built only once, when the lists are
                     // first created.
-                    fsp.Frequencies[k] = k * fn;
+                    fsp.Frequencies[k] = k * df;
                 }
             }
 
@@ -229,7 +229,7 @@ namespace StrongMotion
                 }
             }
 
-            double[] a = new double[num];
+            double[] a = new double[nn];
 
             for (int ch = startCh; ch < rec.ChannelCount; ++ch)
             {
@@ -238,13 +238,13 @@ namespace StrongMotion
                 {
                     a[j++] = rec.DataList["Acc"][ch][i];
                 }
-                // Zero padding up to num. The buffer is reused across channels, so without this
+                // Zero padding up to nn. The buffer is reused across channels, so without this
                 // step stale samples from the previous channel would remain in the tail.
-                while (j < num)
+                while (j < nn)
                 {
                     a[j++] = 0.0;
                 }
-                if (fourier(ref num, ref nf, ref dt, ref parz, a,
+                if (fourier(ref nn, ref nf, ref dt, ref parz, a,
                     rec.DataList["FspReal"][ch], rec.DataList["FspImag"][ch],
                     rec.DataList["FspAmp"][ch], rec.DataList["FspPhase"][ch],
                     rec.DataList["Power"][ch], rec.DataList["AutoCor"][ch]) == 0)
@@ -275,7 +275,7 @@ namespace StrongMotion
         /// </summary>
         public static void CalcRespSpectrum(Record rec, ResponseSpectrum rsp, int startCh = 0)
         {
-            int num = rec.StepCount;
+            int nn = rec.StepCount;
             int len = rsp.Settings.PeriodCount;
             double dt = rec.TimeInterval;
             List<string> keys = new List<string> { "Sa", "Sv", "Sd", "pSv", "Ve", "VepSv" };
@@ -305,7 +305,7 @@ namespace StrongMotion
                     {
                         h = rsp.Settings.MultiDampingRatios[j];
 
-                        if (respec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (respec(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][j], rec.DataList["Sv"][j], rec.DataList["Sa"][j]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in respec.");
@@ -319,7 +319,7 @@ namespace StrongMotion
                             rec.DataList["pSv"][j][k] = rec.DataList["Sa"][j][k] / f;
                         }
 
-                        if (enspec(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (enspec(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Ve"][j]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in enspec.");
@@ -343,14 +343,14 @@ namespace StrongMotion
                     }
                 }
 
-                double fv, hv;
+                double h, hv;
                 {
-                    fv = rsp.Settings.RespDampingRatio;
+                    h = rsp.Settings.RespDampingRatio;
                     for (int ch = startCh; ch < rec.ChannelCount; ++ch)
                     {
                         // Response uses RespDampingRatio, while the energy spectrum below uses
                         // VeDampingRatio, so the two damping ratios may differ.
-                        if (respec(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (respec(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][ch],
                             rec.DataList["Sd"][ch], rec.DataList["Sv"][ch], rec.DataList["Sa"][ch]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in respec.");
@@ -369,7 +369,7 @@ namespace StrongMotion
                     hv = rsp.Settings.VeDampingRatio;
                     for (int ch = startCh; ch < rec.ChannelCount; ++ch)
                     {
-                        if (enspec(ref num, ref len, ref dt, ref hv, rsp.Periods, rec.DataList["Acc"][ch],
+                        if (enspec(ref nn, ref len, ref dt, ref hv, rsp.Periods, rec.DataList["Acc"][ch],
                         rec.DataList["Ve"][ch]) == 0)
                         {
                             throw new Exception("CalcRespSpectrum: Error in enspec.");
@@ -405,7 +405,7 @@ namespace StrongMotion
         {
             if (chanPairs == null || chanPairs.Count < 1) return;
 
-            int num = rec.StepCount;
+            int nn = rec.StepCount;
             int len = rsp.Settings.PeriodCount;
             double dt = rec.TimeInterval;
             List<string> keys = new List<string> { "Sa2D", "Sv2D", "Sd2D", "pSv2D" };
@@ -433,7 +433,7 @@ namespace StrongMotion
                     {
                         h = rsp.Settings.MultiDampingRatios[j];
 
-                        if (respec2d(ref num, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
+                        if (respec2d(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][j], rec.DataList["Sv2D"][j],
                             rec.DataList["Sa2D"][j]) == 0)
                         {
@@ -459,14 +459,14 @@ namespace StrongMotion
                     }
                 }
 
-                double fv;
+                double h;
                 {
-                    fv = rsp.Settings.RespDampingRatio;
+                    h = rsp.Settings.RespDampingRatio;
                     for (int ch = 0; ch < chanPairs.Count; ++ch)
                     {
                         int chX = chanPairs[ch][0];
                         int chY = chanPairs[ch][1];
-                        if (respec2d(ref num, ref len, ref dt, ref fv, rsp.Periods, rec.DataList["Acc"][chX],
+                        if (respec2d(ref nn, ref len, ref dt, ref h, rsp.Periods, rec.DataList["Acc"][chX],
                             rec.DataList["Acc"][chY], rec.DataList["Sd2D"][ch], rec.DataList["Sv2D"][ch],
                             rec.DataList["Sa2D"][ch]) == 0)
                         {
@@ -504,7 +504,7 @@ namespace StrongMotion
         public static void CalcRelation(Record rec, FourierSpectrum fsp, List<int[]> chanPairs)
         {
             if (chanPairs == null) return;
-            int num = chanPairs.Count;
+            int pairCount = chanPairs.Count;
 
             if (fsp != null && rec.DataList.ContainsKey("FspReal"))
             {
@@ -513,14 +513,14 @@ namespace StrongMotion
                 int nf = fsp.Frequencies.Length;
                 double df = fsp.FrequencyInterval;
                 double parz = fsp.Settings.ParzenWidth;
-                double pi;
+                double factor;
 
                 foreach (string key in keys)
                 {
                     rec.DataList[key] = new List<double[]>();
                 }
 
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < pairCount; ++i)
                 {
                     foreach (string key in keys)
                     {
@@ -528,7 +528,7 @@ namespace StrongMotion
                     }
                 }
 
-                for (int i = 0; i < num; ++i)
+                for (int i = 0; i < pairCount; ++i)
                 {
                     int chX = chanPairs[i][0];
                     int chY = chanPairs[i][1];
@@ -547,35 +547,35 @@ namespace StrongMotion
 
                 // The ratio phase is in degrees, so it is converted to radians before the real and
                 // imaginary parts are rebuilt.
-                pi = Math.PI / 180.0;
+                factor = Math.PI / 180.0;
 
-                for (int j = 0; j < num; ++j)
+                for (int j = 0; j < pairCount; ++j)
                 {
                     for (int i = 0; i < nf; ++i)
                     {
                         rec.DataList["FspRatioReal"][j][i] = rec.DataList["FspRatioAmp"][j][i] *
-                            Math.Cos(rec.DataList["FspRatioPhase"][j][i] * pi);
+                            Math.Cos(rec.DataList["FspRatioPhase"][j][i] * factor);
                         rec.DataList["FspRatioImag"][j][i] = rec.DataList["FspRatioAmp"][j][i] *
-                            Math.Sin(rec.DataList["FspRatioPhase"][j][i] * pi);
+                            Math.Sin(rec.DataList["FspRatioPhase"][j][i] * factor);
                     }
                 }
 
                 // Group delay is the phase step divided by 360*df. Example: a step of -18 degrees
                 // with df 0.05 Hz gives -18/18 = -1 s.
-                pi = 1.0 / (360 * fsp.FrequencyInterval);
-                for (int j = 0; j < num; ++j)
+                factor = 1.0 / (360 * fsp.FrequencyInterval);
+                for (int j = 0; j < pairCount; ++j)
                 {
                     // There is no earlier bin to difference against, so the first bin is set to 0.
                     rec.DataList["GroupDelay"][j][0] = 0.0;
                     for (int i = 1; i < nf; ++i)
                     {
-                        double temp = rec.DataList["FspRatioPhase"][j][i] - rec.DataList["FspRatioPhase"][j][i - 1];
+                        double step = rec.DataList["FspRatioPhase"][j][i] - rec.DataList["FspRatioPhase"][j][i - 1];
 
                         // Wraps the phase step into the range -180 to 180 so that a phase jump at
                         // +/-180 does not show up as a large spurious delay.
-                        if (temp > 180.0) temp -= 360.0;
-                        if (temp < -180.0) temp += 360.0;
-                        rec.DataList["GroupDelay"][j][i] = temp * pi;
+                        if (step > 180.0) step -= 360.0;
+                        if (step < -180.0) step += 360.0;
+                        rec.DataList["GroupDelay"][j][i] = step * factor;
                     }
                 }
 
@@ -602,7 +602,7 @@ namespace StrongMotion
             List<int[]> chanPairs)
         {
             if (chanPairs == null) return;
-            int num = chanPairs.Count;
+            int pairCount = chanPairs.Count;
 
             if (rec.DataList.ContainsKey("Sa"))
             {
@@ -618,7 +618,7 @@ namespace StrongMotion
                     int len = rsp.Periods.Length;
 
                     rec.DataList["RespRatio"] = new List<double[]>();
-                    for (int i = 0; i < num; ++i)
+                    for (int i = 0; i < pairCount; ++i)
                     {
                         rec.DataList["RespRatio"].Add(new double[len]);
                         int chX = chanPairs[i][0];
@@ -833,17 +833,17 @@ namespace StrongMotion
         /// </summary>
         public static double EpicDist(double slat, double slon, double elat, double elon)
         {
-            // Identical points return 0 directly, because rounding could push temp slightly above
+            // Identical points return 0 directly, because rounding could push cosAngle slightly above
             // 1 and make Asin return NaN.
             if (slat == elat && slon == elon) return 0.0;
 
-            double pi = Math.PI / 180.0;
-            double phi1 = (90.0 - slat) * pi;
-            double phi2 = (90.0 - elat) * pi;
-            double theta = (elon - slon) * pi;
-            double temp = Math.Cos(phi1) * Math.Cos(phi2) + Math.Sin(phi1) * Math.Sin(phi2) * Math.Cos(theta);
+            double rad = Math.PI / 180.0;
+            double phi1 = (90.0 - slat) * rad;
+            double phi2 = (90.0 - elat) * rad;
+            double theta = (elon - slon) * rad;
+            double cosAngle = Math.Cos(phi1) * Math.Cos(phi2) + Math.Sin(phi1) * Math.Sin(phi2) * Math.Cos(theta);
 
-            return (Math.PI / 2.0 - Math.Asin(temp)) * Analyzer.EARTH_RADIUS;
+            return (Math.PI / 2.0 - Math.Asin(cosAngle)) * Analyzer.EARTH_RADIUS;
         }
     }
 
