@@ -8,7 +8,7 @@ namespace ViewWave
 {
   public partial class MainForm : Form
   {
-    private void CenterPicureBox()
+    private void CenterPictureBox()
     {
       // A minimized window has no usable client size, so the picture is not moved then.
       if (this.WindowState != FormWindowState.Minimized) {
@@ -384,7 +384,7 @@ namespace ViewWave
 
     private void MainForm_Resize(object sender, EventArgs e)
     {
-      this.CenterPicureBox();
+      this.CenterPictureBox();
     }
 
     private void MainForm_Shown(object sender, EventArgs e)
@@ -551,7 +551,7 @@ namespace ViewWave
 
     private void PictureBoxMain_SizeChanged(object sender, EventArgs e)
     {
-      this.CenterPicureBox();
+      this.CenterPictureBox();
     }
 
     private void PreprocessData(StrongMotion.Record targetRec)

@@ -593,7 +593,7 @@ namespace ViewWave
             SwitchGridMenuChecked(sets.GridType);
             SwitchLegendMenuChecked(sets.LegPosition);
 
-            CenterPicureBox();
+            CenterPictureBox();
             pictureBoxMain.Visible = true;
 
             SwitchMenuEnable(true);
@@ -1041,7 +1041,7 @@ namespace ViewWave
             }
 
             toolStripContainer1.PerformLayout();
-            CenterPicureBox();
+            CenterPictureBox();
         }
 
         private void Switch2dMenuEnable()

@@ -123,7 +123,7 @@ namespace ViewWave {
 			// Mono's ToolStripContainer does not always lay its panels out again when a strip is
 			// shown, which leaves the status bar below the window.
 			toolStripContainer1.PerformLayout();
-			CenterPicureBox();
+			CenterPictureBox();
 		}
 
 		private void SwitchToolbarStatus(bool visible) {
@@ -137,7 +137,7 @@ namespace ViewWave {
 				toolStripMenuItemToolbar.Tag = true;
 			}
 			toolStripContainer1.PerformLayout();
-			CenterPicureBox();
+			CenterPictureBox();
 		}
 
 		private void ToolStripButtonPeak_Click(object sender, EventArgs e) {
