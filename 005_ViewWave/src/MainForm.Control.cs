@@ -246,18 +246,18 @@ namespace ViewWave
 
     private void GetAddingChannel()
     {
-      using (var cfd = new ChannelSelectorDialog())
+      using (var csdlg = new ChannelSelectorDialog())
       {
-        cfd.Factors = this.addChFactors;
-        cfd.Label = this.addChLabel;
+        csdlg.Factors = this.addChFactors;
+        csdlg.Label = this.addChLabel;
 
-        cfd.Channels = new int[2];
+        csdlg.Channels = new int[2];
 
-        if (cfd.ShowDialog(this, ChannelSelectorDialog.Modes.AddChannel, this.sets.ChanLabels) == DialogResult.OK)
+        if (csdlg.ShowDialog(this, ChannelSelectorDialog.Modes.AddChannel, this.sets.ChanLabels) == DialogResult.OK)
         {
-          var chans = cfd.Channels;
-          this.addChFactors = cfd.Factors;
-          this.addChLabel = cfd.Label;
+          var chans = csdlg.Channels;
+          this.addChFactors = csdlg.Factors;
+          this.addChLabel = csdlg.Label;
 
           this.rec.AddChannelByOperation(chans, this.addChFactors, this.addChLabel);
 
@@ -565,12 +565,12 @@ namespace ViewWave
 
       if (this.prep.ShowsDialog)
       {
-        using (var fddlg = new PreprocessDialog())
+        using (var pd = new PreprocessDialog())
         {
-          fddlg.Preprocess = this.prep;
+          pd.Preprocess = this.prep;
 
-          if (fddlg.ShowDialog(this) == DialogResult.OK)
-            this.prep = fddlg.Preprocess;
+          if (pd.ShowDialog(this) == DialogResult.OK)
+            this.prep = pd.Preprocess;
         }
       }
 

@@ -439,13 +439,13 @@ namespace ViewWave {
         foreach (Report r in this.sets.Reports) {
           // A report can be used when more than one channel exists, or when it is a Channel
           // report.
-          bool targetIsMultiSensor = this.sets.NumChans > 1 || r.Type == Report.Types.Channel;
+          bool isUsable = this.sets.NumChans > 1 || r.Type == Report.Types.Channel;
           ToolStripMenuItem reportMenu = new ToolStripMenuItem() {
             Name = "subMenuReport1" + targetIndex.ToString(),
             Text = r.Name,
             Tag = "Report" + targetIndex.ToString(),
             ImageScaling = ToolStripItemImageScaling.None,
-            Enabled = targetIsMultiSensor
+            Enabled = isUsable
           };
           reportMenu.Click += new EventHandler(SubMenuReport_Click);
           this.toolStripMenuItemReport.DropDownItems.Add(reportMenu);
@@ -456,13 +456,13 @@ namespace ViewWave {
             Text = r.Name,
             Tag = "Report" + targetIndex.ToString(),
             ImageScaling = ToolStripItemImageScaling.None,
-            Enabled = targetIsMultiSensor
+            Enabled = isUsable
           };
           reportMenu.Click += new EventHandler(SubMenuReport_Click);
           this.toolStripSplitButtonReport.DropDownItems.Add(reportMenu);
           this.toolItemsGraph.Add(reportMenu);
 
-          if (targetIsMultiSensor)
+          if (isUsable)
             enableCount++;
 
           targetIndex++;
