@@ -314,13 +314,13 @@ namespace ViewWave {
 					break;
 			}
 			bool writesInterval = false;
-			string data, type;
+			string baseKey, abscissaLabel;
 			int chanCount;
 			string[] chanLabel;
-			// data is key with "2D" removed, so the 2D response spectra share the period abscissa
+			// baseKey is key with "2D" removed, so the 2D response spectra share the period abscissa
 			// of their 1D counterparts in the second switch. key still picks the labels and the
 			// DataList entry that is written.
-			data = key.Replace("2D", "");
+			baseKey = key.Replace("2D", "");
 			switch (key) {
 				case "Acc":
 				case "Vel":
@@ -406,7 +406,7 @@ namespace ViewWave {
 			}
 			int dataCount, t0, tlast;
 			double[] timeData;
-			switch (data) {
+			switch (baseKey) {
 				case "Acc":
 				case "Vel":
 				case "Disp":
@@ -429,7 +429,7 @@ namespace ViewWave {
 					for (int i = 0; i < dataCount; i++) {
 						timeData[i] = i * rec.TimeInterval;
 					}
-					type = "Time(s)";
+					abscissaLabel = "Time(s)";
 					writesInterval = true;
 					break;
 				case "FspAmp":
@@ -458,7 +458,7 @@ namespace ViewWave {
 						tlast = dataCount;
 					}
 					timeData = rec.Frequencies;
-					type = "Frequency(Hz)";
+					abscissaLabel = "Frequency(Hz)";
 					break;
 				case "Sa":
 				case "Sv":
@@ -473,7 +473,7 @@ namespace ViewWave {
 					t0 = 0;
 					tlast = dataCount;
 					timeData = rec.Periods;
-					type = "Period(s)";
+					abscissaLabel = "Period(s)";
 					break;
 				case "AutoCor":
 				case "CrossCor":
@@ -498,7 +498,7 @@ namespace ViewWave {
 					for (int i = 0; i < dataCount; i++) {
 						timeData[i] = i * rec.TimeInterval - tmax;
 					}
-					type = "Time lag(s)";
+					abscissaLabel = "Time lag(s)";
 					writesInterval = true;
 					break;
 				default:
@@ -581,11 +581,11 @@ namespace ViewWave {
 				try {
 					using (StreamWriter writer = new StreamWriter(savefile, false, Encoding.ASCII)) {
 						if (separator != null) {
-							string line = data + separator + rec.DisplayName + separator + header;
+							string line = baseKey + separator + rec.DisplayName + separator + header;
 							writer.WriteLine(line);
 							line = chanCount + separator + (tlast - t0);
 							writer.WriteLine(line);
-							line = type;
+							line = abscissaLabel;
 							for (int r = 0; r < chanCount; r++) {
 								line += (separator + chanLabel[r]);
 							}
@@ -615,7 +615,7 @@ namespace ViewWave {
 							int lineCount = (tlast - t0 - 1) / 6 + 1;
 							int index = t0;
 							if (!writesInterval) {
-								writer.WriteLine(type);
+								writer.WriteLine(abscissaLabel);
 								format = "{0,13:0.0000}";
 								for (int l = 0; l < lineCount; l++) {
 									line = "";
