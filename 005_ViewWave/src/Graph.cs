@@ -31,18 +31,18 @@ namespace ViewWave
         /// A property added to Graph must also be added here, or copies will silently keep its
         /// default.
         /// </summary>
-        public Graph(Graph rep)
+        public Graph(Graph src)
         {
-            Type = rep.Type;
-            Left = rep.Left;
-            Top = rep.Top;
-            Width = rep.Width;
-            Height = rep.Height;
-            Text = rep.Text;
-            DrawsTitle = rep.DrawsTitle;
-            DrawsLegend = rep.DrawsLegend;
-            DrawsXAxis = rep.DrawsXAxis;
-            DrawsYAxis = rep.DrawsYAxis;
+            Type = src.Type;
+            Left = src.Left;
+            Top = src.Top;
+            Width = src.Width;
+            Height = src.Height;
+            Text = src.Text;
+            DrawsTitle = src.DrawsTitle;
+            DrawsLegend = src.DrawsLegend;
+            DrawsXAxis = src.DrawsXAxis;
+            DrawsYAxis = src.DrawsYAxis;
         }
 
         /// <summary>
