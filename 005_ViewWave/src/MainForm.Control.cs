@@ -534,9 +534,8 @@ namespace ViewWave
         if (ofd.ShowDialog(this) == DialogResult.OK)
         {
           this.prevOpenFileFilterIndex = ofd.FilterIndex;
-          var filename = ofd.FileName;
 
-          this.ReadFile(filename, append);
+          this.ReadFile(ofd.FileName, append);
         }
       }
     }

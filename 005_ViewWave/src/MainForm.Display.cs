@@ -572,8 +572,7 @@ namespace ViewWave
             pictureBoxMain.Width = size.Width;
             pictureBoxMain.Height = size.Height;
             // A new bitmap is created on every redraw. The previous image is not disposed here.
-            var panelImage = new Bitmap(size.Width, size.Height);
-            pictureBoxMain.Image = panelImage;
+            pictureBoxMain.Image = new Bitmap(size.Width, size.Height);
 
             using (var mG = Graphics.FromImage(pictureBoxMain.Image))
             {
@@ -615,8 +614,7 @@ namespace ViewWave
         {
             // Shows "no data" when there is no record or the record holds no data; otherwise shows
             // the record's string form.
-            var param = rec == null || !rec.HasData ? "no data" : rec + "";
-            toolStripStatusLabelParam.Text = param;
+            toolStripStatusLabelParam.Text = rec == null || !rec.HasData ? "no data" : rec + "";
             // Lets the status label repaint immediately, even when the caller keeps the UI thread
             // busy.
             Application.DoEvents();

@@ -483,8 +483,7 @@ namespace ViewWave {
     /// </summary>
     private void AddToRecentFileList(string filename) {
       if (Properties.Settings.Default.RecentFiles == null) {
-        System.Collections.Specialized.StringCollection rfiles = new System.Collections.Specialized.StringCollection();
-        Properties.Settings.Default.RecentFiles = rfiles;
+        Properties.Settings.Default.RecentFiles = new System.Collections.Specialized.StringCollection();
       }
 
       int index = Properties.Settings.Default.RecentFiles.IndexOf(filename);
