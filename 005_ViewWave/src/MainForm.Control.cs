@@ -8,7 +8,7 @@ namespace ViewWave
 {
   public partial class MainForm : Form
   {
-    private void CenterPicureBox()
+    private void CenterPictureBox()
     {
       // A minimized window has no usable client size, so the picture is not moved then.
       if (this.WindowState != FormWindowState.Minimized) {
@@ -246,18 +246,18 @@ namespace ViewWave
 
     private void GetAddingChannel()
     {
-      using (var cfd = new ChannelSelectorDialog())
+      using (var csdlg = new ChannelSelectorDialog())
       {
-        cfd.Factors = this.addChFactors;
-        cfd.Label = this.addChLabel;
+        csdlg.Factors = this.addChFactors;
+        csdlg.Label = this.addChLabel;
 
-        cfd.Channels = new int[2];
+        csdlg.Channels = new int[2];
 
-        if (cfd.ShowDialog(this, ChannelSelectorDialog.Modes.AddChannel, this.sets.ChanLabels) == DialogResult.OK)
+        if (csdlg.ShowDialog(this, ChannelSelectorDialog.Modes.AddChannel, this.sets.ChanLabels) == DialogResult.OK)
         {
-          var chans = cfd.Channels;
-          this.addChFactors = cfd.Factors;
-          this.addChLabel = cfd.Label;
+          var chans = csdlg.Channels;
+          this.addChFactors = csdlg.Factors;
+          this.addChLabel = csdlg.Label;
 
           this.rec.AddChannelByOperation(chans, this.addChFactors, this.addChLabel);
 
@@ -384,7 +384,7 @@ namespace ViewWave
 
     private void MainForm_Resize(object sender, EventArgs e)
     {
-      this.CenterPicureBox();
+      this.CenterPictureBox();
     }
 
     private void MainForm_Shown(object sender, EventArgs e)
@@ -534,9 +534,8 @@ namespace ViewWave
         if (ofd.ShowDialog(this) == DialogResult.OK)
         {
           this.prevOpenFileFilterIndex = ofd.FilterIndex;
-          var filename = ofd.FileName;
 
-          this.ReadFile(filename, append);
+          this.ReadFile(ofd.FileName, append);
         }
       }
     }
@@ -551,7 +550,7 @@ namespace ViewWave
 
     private void PictureBoxMain_SizeChanged(object sender, EventArgs e)
     {
-      this.CenterPicureBox();
+      this.CenterPictureBox();
     }
 
     private void PreprocessData(StrongMotion.Record targetRec)
@@ -565,12 +564,12 @@ namespace ViewWave
 
       if (this.prep.ShowsDialog)
       {
-        using (var fddlg = new PreprocessDialog())
+        using (var pd = new PreprocessDialog())
         {
-          fddlg.Preprocess = this.prep;
+          pd.Preprocess = this.prep;
 
-          if (fddlg.ShowDialog(this) == DialogResult.OK)
-            this.prep = fddlg.Preprocess;
+          if (pd.ShowDialog(this) == DialogResult.OK)
+            this.prep = pd.Preprocess;
         }
       }
 
