@@ -232,7 +232,7 @@ namespace ViewWave {
         }
 
         // 軸ごとの設定データでコントロールのEnabledなどを制御する
-        private void SwitchAxisControslStatus() {
+        private void SwitchAxisControlsStatus() {
             // 対数表示
             checkBoxAxisLog.Visible = sets.Axes[axisKey].CanBeLog;
 
@@ -770,7 +770,7 @@ namespace ViewWave {
         }
 
         // 配置値をインデックスへ
-        private int PostionToIndex(Positions pos) {
+        private int PositionToIndex(Positions pos) {
             // The corners map to the legend combo's order; None and any other position map to 0.
             int i = (int)Legends.None;
             switch (pos) {

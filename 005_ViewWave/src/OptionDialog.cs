@@ -316,7 +316,7 @@ namespace ViewWave
             if (ignoreUpdates == 0)
             {
                 sets.Axes[axisKey].FixesScale = checkBoxAxisFix.Checked;
-                SwitchAxisControslStatus();
+                SwitchAxisControlsStatus();
             }
         }
 
@@ -325,7 +325,7 @@ namespace ViewWave
             if (ignoreUpdates == 0)
             {
                 sets.Axes[axisKey].ScalesInLog = checkBoxAxisLog.Checked;
-                SwitchAxisControslStatus();
+                SwitchAxisControlsStatus();
             }
         }
 
@@ -718,7 +718,7 @@ namespace ViewWave
             listBoxAxisTarget.SelectedIndex = 0; // =listBoxAxisTarget_SelectedIndexChangedイベントが呼ばれてSwitchAxisControsStatus(); 
             comboBoxAccUnit.SelectedIndex = (int)sets.AccUnit;
             comboBoxDispUnit.SelectedIndex = (int)sets.DispUnit;
-            comboBoxLegend.SelectedIndex = PostionToIndex(sets.LegPosition);
+            comboBoxLegend.SelectedIndex = PositionToIndex(sets.LegPosition);
             comboBoxGrid.SelectedIndex = (int)sets.GridType;
             textBoxPeriodsSaSd.Text = string.Join(",", sets.PeriodsSaSd);
 
@@ -966,7 +966,7 @@ namespace ViewWave
             textBoxAxisUnit.Text = sets.Axes[axisKey].Unit;
             ignoreUpdates--;
 
-            SwitchAxisControslStatus();
+            SwitchAxisControlsStatus();
         }
 
         private void ListViewChanRel_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e)
