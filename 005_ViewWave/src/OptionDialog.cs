@@ -778,8 +778,8 @@ namespace ViewWave
                     // Tags here name properties of the integration settings object, not of the
                     // main settings.
                     string propName = item.Tag.ToString();
-                    PropertyInfo sizeProp = sets.Integ.GetType().GetProperty(propName);
-                    ((TextBox)item).Text = sizeProp.GetValue(sets.Integ).ToString();
+                    PropertyInfo integProp = sets.Integ.GetType().GetProperty(propName);
+                    ((TextBox)item).Text = integProp.GetValue(sets.Integ).ToString();
                 }
             }
 
@@ -804,8 +804,8 @@ namespace ViewWave
                     // response-spectrum property and are skipped.
                     if (propName != "")
                     {
-                        PropertyInfo sizeProp = sets.Resp.GetType().GetProperty(propName);
-                        ((TextBox)item).Text = sizeProp.GetValue(sets.Resp).ToString();
+                        PropertyInfo respProp = sets.Resp.GetType().GetProperty(propName);
+                        ((TextBox)item).Text = respProp.GetValue(sets.Resp).ToString();
                     }
                 }
             }
