@@ -905,7 +905,7 @@ namespace ViewWave
                         checkBoxAppBackColor.Checked = true;
                         checkBoxAppBackColor.Visible = true;
                         buttonAppBackColor.BackColor = sets.Attributes[appKey].FillColor;
-                        numericUpDownAppBackAlpha.Value = (decimal)sets.Attributes[appKey].FillColor.A;
+                        numericUpDownAppBackAlpha.Value = sets.Attributes[appKey].FillColor.A;
                         SwitchBackColorControlsVisible(true);
                     }
 
@@ -1122,7 +1122,7 @@ namespace ViewWave
         {
             // The alpha is applied to the existing fill colour, keeping its RGB; the cast to byte
             // wraps values above 255, so the control's range should stay within 0 to 255.
-            Color newBackColor = Color.FromArgb((int)(byte)numericUpDownAppBackAlpha.Value, sets.Attributes[appKey].FillColor);
+            Color newBackColor = Color.FromArgb((byte)numericUpDownAppBackAlpha.Value, sets.Attributes[appKey].FillColor);
             sets.Attributes[appKey].FillColor = newBackColor;
             buttonAppBackColor.BackColor = newBackColor;
         }
