@@ -316,7 +316,7 @@ namespace ViewWave
             if (ignoreUpdates == 0)
             {
                 sets.Axes[axisKey].FixesScale = checkBoxAxisFix.Checked;
-                SwitchAxisControslStatus();
+                SwitchAxisControlsStatus();
             }
         }
 
@@ -325,7 +325,7 @@ namespace ViewWave
             if (ignoreUpdates == 0)
             {
                 sets.Axes[axisKey].ScalesInLog = checkBoxAxisLog.Checked;
-                SwitchAxisControslStatus();
+                SwitchAxisControlsStatus();
             }
         }
 
@@ -718,7 +718,7 @@ namespace ViewWave
             listBoxAxisTarget.SelectedIndex = 0; // =listBoxAxisTarget_SelectedIndexChangedイベントが呼ばれてSwitchAxisControsStatus(); 
             comboBoxAccUnit.SelectedIndex = (int)sets.AccUnit;
             comboBoxDispUnit.SelectedIndex = (int)sets.DispUnit;
-            comboBoxLegend.SelectedIndex = PostionToIndex(sets.LegPosition);
+            comboBoxLegend.SelectedIndex = PositionToIndex(sets.LegPosition);
             comboBoxGrid.SelectedIndex = (int)sets.GridType;
             textBoxPeriodsSaSd.Text = string.Join(",", sets.PeriodsSaSd);
 
@@ -778,8 +778,8 @@ namespace ViewWave
                     // Tags here name properties of the integration settings object, not of the
                     // main settings.
                     string propName = item.Tag.ToString();
-                    PropertyInfo sizeProp = sets.Integ.GetType().GetProperty(propName);
-                    ((TextBox)item).Text = sizeProp.GetValue(sets.Integ).ToString();
+                    PropertyInfo integProp = sets.Integ.GetType().GetProperty(propName);
+                    ((TextBox)item).Text = integProp.GetValue(sets.Integ).ToString();
                 }
             }
 
@@ -804,8 +804,8 @@ namespace ViewWave
                     // response-spectrum property and are skipped.
                     if (propName != "")
                     {
-                        PropertyInfo sizeProp = sets.Resp.GetType().GetProperty(propName);
-                        ((TextBox)item).Text = sizeProp.GetValue(sets.Resp).ToString();
+                        PropertyInfo respProp = sets.Resp.GetType().GetProperty(propName);
+                        ((TextBox)item).Text = respProp.GetValue(sets.Resp).ToString();
                     }
                 }
             }
@@ -905,7 +905,7 @@ namespace ViewWave
                         checkBoxAppBackColor.Checked = true;
                         checkBoxAppBackColor.Visible = true;
                         buttonAppBackColor.BackColor = sets.Attributes[appKey].FillColor;
-                        numericUpDownAppBackAlpha.Value = (decimal)sets.Attributes[appKey].FillColor.A;
+                        numericUpDownAppBackAlpha.Value = sets.Attributes[appKey].FillColor.A;
                         SwitchBackColorControlsVisible(true);
                     }
 
@@ -966,7 +966,7 @@ namespace ViewWave
             textBoxAxisUnit.Text = sets.Axes[axisKey].Unit;
             ignoreUpdates--;
 
-            SwitchAxisControslStatus();
+            SwitchAxisControlsStatus();
         }
 
         private void ListViewChanRel_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e)
@@ -1122,7 +1122,7 @@ namespace ViewWave
         {
             // The alpha is applied to the existing fill colour, keeping its RGB; the cast to byte
             // wraps values above 255, so the control's range should stay within 0 to 255.
-            Color newBackColor = Color.FromArgb((int)(byte)numericUpDownAppBackAlpha.Value, sets.Attributes[appKey].FillColor);
+            Color newBackColor = Color.FromArgb((byte)numericUpDownAppBackAlpha.Value, sets.Attributes[appKey].FillColor);
             sets.Attributes[appKey].FillColor = newBackColor;
             buttonAppBackColor.BackColor = newBackColor;
         }
