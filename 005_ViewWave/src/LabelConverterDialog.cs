@@ -26,8 +26,7 @@ namespace ViewWave
         public List<string> Labels { get; set; }
 
         /// <summary>
-        /// Directions go clockwise from north in 90° and 45° steps. ButtonConvert_Click hides these
-        /// with same-named locals, hence the this. prefix.
+        /// Directions go clockwise from north in 90° and 45° steps.
         /// </summary>
         readonly string[] az4 = new string[] { "N", "E", "S", "W" };
         readonly string[] az8 = new string[] { "N", "NE", "E", "SE", "S", "SW", "W", "NW" };
@@ -69,8 +68,8 @@ namespace ViewWave
             int azimuth = int.Parse(Labels[0].Substring(0, 3));
             // Rounds to the nearest quadrant and sector. For example, 100 gives 145/90 = 1 and
             // 122/45 = 2, both E. 338 gives 4 % 4 = 0 and 8 % 8 = 0, both N.
-            int az4 = ((azimuth + 45) / 90) % 4;
-            int az8 = ((azimuth + 22) / 45) % 8;
+            int quadrant = ((azimuth + 45) / 90) % 4;
+            int sector = ((azimuth + 22) / 45) % 8;
 
             int index = this.ComboBoxFormat.SelectedIndex;
             string[] directs = new string[3];
@@ -88,13 +87,13 @@ namespace ViewWave
                 case 5:
                     // The second horizontal is 90° clockwise of the first, which is one step in
                     // az4 and two in az8.
-                    directs[0] = this.az4[az4]; directs[1] = this.az4[(az4 + 1) % 4]; directs[2] = "U"; break;
+                    directs[0] = this.az4[quadrant]; directs[1] = this.az4[(quadrant + 1) % 4]; directs[2] = "U"; break;
                 case 6:
                 case 7:
-                    directs[0] = this.az8[az8]; directs[1] = this.az8[(az8 + 2) % 8]; directs[2] = "U"; break;
+                    directs[0] = this.az8[sector]; directs[1] = this.az8[(sector + 2) % 8]; directs[2] = "U"; break;
                 case 8:
                 case 9:
-                    switch (az4)
+                    switch (quadrant)
                     {
                         case 0: directs[0] = "NS"; directs[1] = "EW"; break;
                         case 1: directs[0] = "EW"; directs[1] = "SN"; break;
