@@ -89,14 +89,14 @@ namespace ViewWave
 			ignoreRefresh--;
 
 			//show preview
-			string cnt="";
+			string preview="";
 			// The preview shows at most 100 lines, numbered "001:" and up.
 			numLines=MAX_LINES;
 			if(numLines>lines.Length)
 				numLines=lines.Length;
 			for(int i=0;i<numLines;i++)
-				cnt+=(i+1).ToString("000:")+lines[i]+Environment.NewLine;
-			textBoxPreview.Text=cnt;
+				preview+=(i+1).ToString("000:")+lines[i]+Environment.NewLine;
+			textBoxPreview.Text=preview;
 
 			SwitchControlVisible();
 		}
