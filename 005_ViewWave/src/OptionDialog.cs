@@ -715,7 +715,7 @@ namespace ViewWave
 
             // Setting the index raises the axis-target selection handler, which fills the axis
             // fields and adjusts their enabled state; this requires at least one axis key.
-            listBoxAxisTarget.SelectedIndex = 0; // =listBoxAxisTarget_SelectedIndexChangedイベントが呼ばれてSwitchAxisControsStatus(); 
+            listBoxAxisTarget.SelectedIndex = 0; // =listBoxAxisTarget_SelectedIndexChangedイベントが呼ばれてSwitchAxisControlsStatus(); 
             comboBoxAccUnit.SelectedIndex = (int)sets.AccUnit;
             comboBoxDispUnit.SelectedIndex = (int)sets.DispUnit;
             comboBoxLegend.SelectedIndex = PositionToIndex(sets.LegPosition);
@@ -1197,7 +1197,7 @@ namespace ViewWave
             // it opens again.
             StartPosition = FormStartPosition.Manual;
             // Restores the axis target last selected; this again raises the selection handler.
-            listBoxAxisTarget.SelectedIndex = currentAxisIndex; // =listBoxAxisTarget_SelectedIndexChangedイベントが呼ばれてSwitchAxisControsStatus(); 
+            listBoxAxisTarget.SelectedIndex = currentAxisIndex; // =listBoxAxisTarget_SelectedIndexChangedイベントが呼ばれてSwitchAxisControlsStatus(); 
         }
 
         private void ReadExtraFile(string filename)
